@@ -1,0 +1,6 @@
+namespace CStorageLib
+{
+    public class LibraryMarker
+    {
+    }
+}

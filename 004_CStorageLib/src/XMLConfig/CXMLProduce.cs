@@ -1,0 +1,112 @@
+using System;
+using System.Collections;
+
+using System.Xml;
+using System.Reflection;
+
+namespace CStorageLib.XMLConfig
+{
+    public class CXMLProduce
+    {
+        //读取XML所有节点信息，存储于hashtable中
+        public static Hashtable SelectXML(string strPath)
+        {
+            Hashtable myhashtable_SourceUpgradeXML = new Hashtable();
+            CXMLUpgrade CXMLUpgrade_t = new CXMLUpgrade();
+
+
+            XmlDocument docXML = new XmlDocument();
+            docXML.Load(strPath);
+
+            //获取文档XML属性和规则
+            Type type_cony = CXMLUpgrade_t.GetType();
+            PropertyInfo[] props_cony = type_cony.GetProperties();
+            //获取所以升级单元节点数据
+            foreach (XmlNode node in docXML.SelectSingleNode(CXMLUpgrade.Upgrade).ChildNodes)
+            {
+                XmlElement elem = (XmlElement)node;
+
+                if (elem.Name == CXMLUpgrade.UpgradeFileInfo) //读取升级单元
+                {
+                    foreach (XmlNode node1 in elem.ChildNodes)
+                    {
+                        XmlElement elem_FileInfo = (XmlElement)node1;
+
+                        foreach (PropertyInfo prop_Cony in props_cony)
+                        {
+                            if (elem_FileInfo.Name.Equals(prop_Cony.Name))
+                                prop_Cony.SetValue(CXMLUpgrade_t, elem_FileInfo.InnerText, null);
+                        }
+                    }
+
+                    myhashtable_SourceUpgradeXML.Add(CXMLUpgrade_t.FileName, CXMLUpgrade_t);
+                    CXMLUpgrade_t = new CXMLUpgrade();
+                }
+            }
+
+            return myhashtable_SourceUpgradeXML;
+        }
+
+        //增加XML节点
+        public static void AddXMLNode(string strPath, CXMLUpgrade CXMLUpgrade_c)
+        {
+            Type type_cony = CXMLUpgrade_c.GetType();
+            PropertyInfo[] props_cony = type_cony.GetProperties();
+
+
+            XmlDocument docXML = new XmlDocument();    //定义一个XML文档对象
+            docXML.Load(strPath);                      //载入XML文档
+
+            XmlNode node = docXML.CreateElement(CXMLUpgrade.UpgradeFileInfo);     //升级单元节点
+            foreach (PropertyInfo prop_Cony in props_cony)
+            {
+                XmlNode node1 = docXML.CreateElement(prop_Cony.Name);                //添加的节点
+                node1.InnerText = (string)prop_Cony.GetValue(CXMLUpgrade_c, null);
+                node.AppendChild(node1);
+            }
+
+            docXML.DocumentElement.AppendChild(node);   //添加新节点到根节点下
+            docXML.Save(strPath);                       //进行保存
+        }
+
+        //判断XML节点是否存在
+        public static bool XMLNodeJudgeExist(string strPath, CXMLUpgrade CXMLUpgrade_c)
+        {
+            XmlDocument docXML = new XmlDocument();
+            docXML.Load(strPath);
+
+            //获取文档XML属性和规则
+            Type type_cony = CXMLUpgrade_c.GetType();
+            PropertyInfo[] props_cony = type_cony.GetProperties();
+
+            //获取所以升级单元节点数据
+            foreach (XmlNode node in docXML.SelectSingleNode(CXMLUpgrade.Upgrade).ChildNodes)
+            {
+                XmlElement elem = (XmlElement)node;
+
+                if (elem.Name == CXMLUpgrade.UpgradeFileInfo) //读取升级单元
+                {
+                    foreach (XmlNode node1 in elem.ChildNodes)
+                    {
+                        XmlElement elem_FileInfo = (XmlElement)node1;  //节点名称
+
+                        foreach (PropertyInfo prop_Cony in props_cony)
+                        {
+                            if (elem_FileInfo.Name.Equals(prop_Cony.Name))
+                            {
+                                if (prop_Cony.GetValue(CXMLUpgrade_c, null).Equals(elem_FileInfo.InnerText) == true)
+                                    return true;
+                            }
+                        }
+                    }
+                }
+            }
+
+            return false;
+        }
+
+
+
+
+    }
+}

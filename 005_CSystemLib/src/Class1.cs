@@ -1,0 +1,6 @@
+namespace CSystemLib
+{
+    public class Class1
+    {
+    }
+}

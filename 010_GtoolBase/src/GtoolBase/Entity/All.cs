@@ -1,0 +1,238 @@
+using GToolBase.Entity.Common;
+using System;
+using System.ComponentModel;
+using Zenas.ClassLib;
+
+namespace GToolBase.Entity
+{
+    /// <summary>
+    /// 基本类型
+    /// </summary>
+    public enum LightType : int
+    {
+        /// <summary>
+        /// 主灯
+        /// </summary>
+        [Description("主灯")]
+        MainLight,
+        /// <summary>
+        /// 侧灯
+        /// </summary>
+        [Description("侧灯")]
+        SideLight
+    }
+
+    /// <summary>
+    /// 灯光效果
+    /// </summary>
+    public enum LedEffect : int
+    {
+        /// <summary>
+        /// 全区颜色变化
+        /// </summary>
+        [Description("全区颜色变化")]
+        Random,
+        /// <summary>
+        /// 分区颜色设定
+        /// </summary>
+        [Description("分区颜色设定")]
+        Single
+    }
+
+    /// <summary>
+    /// DPI类型
+    /// </summary>
+    public enum DPIType : int
+    {
+        /// <summary>
+        /// Dpi#1
+        /// </summary>
+        [Description("DPI#1")]
+        DPI1,
+        /// <summary>
+        /// Dpi#2
+        /// </summary>
+        [Description("DPI#2")]
+        DPI2,
+        /// <summary>
+        /// Dpi#3
+        /// </summary>
+        [Description("DPI#3")]
+        DPI3,
+        /// <summary>
+        /// Dpi#4
+        /// </summary>
+        [Description("DPI#4")]
+        DPI4,
+        /// <summary>
+        /// Dpi#5
+        /// </summary>
+        [Description("DPI#5")]
+        DPI5,
+        /// <summary>
+        /// Smart
+        /// </summary>
+        [Description("SMART DPI")]
+        SMART_DPI,
+        /// <summary>
+        /// Dpi#6
+        /// </summary>
+        [UnbindEnumExtended]
+        [Description("DPI#6")]
+        DPI6
+    }
+
+    /// <summary>
+    /// 延时时间
+    /// </summary>
+    public enum DelayTime : int
+    {
+        /// <summary>
+        /// 0ms
+        /// </summary>
+        [Description("0")]
+        Delay0 = 0x00,
+        /// <summary>
+        /// 3ms
+        /// </summary>
+        [Description("3")]
+        Delay1 = 0x03,
+        /// <summary>
+        /// 6ms
+        /// </summary>
+        [Description("6")]
+        Delay2 = 0x06,
+        /// <summary>
+        /// 9ms
+        /// </summary>
+        [Description("9")]
+        Delay3 = 0x09,
+    }
+
+    /// <summary>
+    /// 延迟含义；0：记录，1：固定，2：忽略
+    /// </summary>
+    public enum DelayType : int
+    {
+        /// <summary>
+        /// 0：记录
+        /// </summary>
+        [Description("记录")]
+        Record,
+        /// <summary>
+        /// 1：固定
+        /// </summary>
+        [Description("固定")]
+        Fixed,
+        /// <summary>
+        /// 2：忽略
+        /// </summary>
+        [Description("忽略")]
+        Ignore
+    }
+
+    /// <summary>
+    /// 梯度点击
+    /// </summary>
+    public enum EMouse : int
+    {
+        /// <summary>
+        /// 左键
+        /// </summary>
+        [Description("左键")]
+        Lift = 0x01,
+        /// <summary>
+        /// 右键
+        /// </summary>
+        [Description("右键")]
+        Right = 0x02,
+        /// <summary>
+        /// 中键
+        /// </summary>
+        [Description("中键")]
+        Midle = 0x04,
+        /// <summary>
+        /// 后退
+        /// </summary>
+        [Description("后退")]
+        Back = 0x08,
+        /// <summary>
+        /// 前进
+        /// </summary>
+        [Description("前进")]
+        Forward = 0x16,
+    }
+
+    public enum HotKeyType : int
+    {
+        [Description("None")]
+        None = 0x00,
+        [Description("Ctrl")]
+        Ctrl = 0xE0,
+        [Description(" Shift")]
+        Shift = 0xE1,
+        [Description("Alt")]
+        Alt = 0xE2,
+        [Description("Win")]
+        Win = 0xE3,
+    }
+
+    /// <summary>
+    /// RGB单个显示ARGB下标号码
+    /// </summary>
+    public enum ERGB : int
+    {
+        /// <summary>
+        /// 红色
+        /// </summary>
+        [Description("红")]
+        A0_R = 0x00,
+        /// <summary>
+        /// 绿色
+        /// </summary>
+        [Description("绿")]
+        A1_G = 0x01,
+        /// <summary>
+        /// 蓝色
+        /// </summary>
+        [Description("蓝")]
+        A2_B = 0x02
+    }
+
+    /// <summary>
+    /// 键盘模式
+    /// </summary>
+    public enum GameMode : int
+    {
+        /// <summary>
+        /// Disable Alt+Tab Key
+        /// </summary>
+        [Description("禁用Alt+Tab键")]
+        DisableAltTabKey = 0x00,
+        /// <summary>
+        /// Disable Alt+F4 Key
+        /// </summary>
+        [Description("禁用Alt+F4键")]
+        DisableAltF4Key = 0x01,
+        /// <summary>
+        /// Disable Win Key
+        /// </summary>
+        [Description("禁用Win键")]
+        DisableWINKey = 0x02,
+        /// <summary>
+        /// Switch WASD and Arrow Keys
+        /// </summary>
+        [Description("切换WASD和方向键")]
+        SwitchWASDAndArrowKeys,
+        /// <summary>
+        /// Standard Key Mode
+        /// </summary>
+        [Description("标准")]
+        StandardKeyMode = 0x04,
+        /// <summary>
+        /// All-Key Key Mode
+        /// </summary>
+        [Description("全键")]
+        AllKeyKeyMode = 0x05
+    }
+}

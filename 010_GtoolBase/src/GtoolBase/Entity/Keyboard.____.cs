@@ -1,0 +1,46 @@
+using Zenas.ClassLib;
+using System.ComponentModel;
+
+namespace GToolBase.Entity
+{
+    /// <summary>
+    /// 宏动作
+    /// </summary>
+    public enum MacroAction
+    {
+        [UnbindEnumExtendedAttribute]
+        Null,
+        /// <summary>
+        /// 下
+        /// </summary>
+        [Description("↓")]
+        Dowm,
+
+        /// <summary>
+        /// 上
+        /// </summary>
+        [Description("↑")]
+        Up,
+    }
+
+    /// <summary>
+    /// 宏设备
+    /// </summary>
+    public enum MacroEquipment
+    {
+        [UnbindEnumExtendedAttribute]
+        Null,
+
+        /// <summary>
+        /// 键盘
+        /// </summary>
+        [Description("键盘")]
+        KeyBoard,
+
+        /// <summary>
+        /// 鼠标
+        /// </summary>
+        [Description("鼠标")]
+        Mouse
+    }
+}

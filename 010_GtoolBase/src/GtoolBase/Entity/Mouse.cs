@@ -1,0 +1,61 @@
+using Zenas.ClassLib;
+using System.ComponentModel;
+
+namespace GToolBase.Entity
+{
+    public enum ReportRate
+    {
+        [UnbindEnumExtendedAttribute]
+        [Description("0Hz")]
+        Rate0 = 0,
+        [Description("125Hz")]
+        Rate125 = 125,
+        [Description("250Hz")]
+        Rate250 = 250,
+        [Description("500Hz")]
+        Rate500 = 500,
+        [Description("1000Hz")]
+        Rate1000 = 1000
+    }
+
+    /// <summary>
+    /// 轮询率
+    /// </summary>
+    public enum PollingType
+    {
+        [Description("Polling1000")]
+        Polling1000 = 1,
+        [Description("Polling500")]
+        Polling500 = 2,
+        [Description("Polling250")]
+        Polling250 = 4,
+        [Description("Polling125")]
+        Polling125 = 8
+    }
+
+    /// <summary>
+    /// 灯光 特效
+    /// </summary>
+    public enum SYNC_EFFECT
+    {
+        /// <summary>
+        /// 全亮 
+        /// </summary>
+        [Description("全亮")]
+        LIGHT_EFFECT_FullLight = 0,
+
+        /// <summary>
+        /// 呼吸灯 
+        /// </summary>
+        [Description("呼吸灯")]
+        LIGHT_EFFECT_BreathCycle,
+
+        /// <summary>
+        /// 闪烁
+        /// </summary>
+        [Description("闪烁")]
+        LIGHT_EFFECT_Blink,
+        [UnbindEnumExtendedAttribute]
+        ZZ_LastOne
+    };
+}

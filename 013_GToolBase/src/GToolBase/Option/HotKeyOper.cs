@@ -1,0 +1,48 @@
+/*
+ * Builds a hotkey parameter table from a template, adding one key entry for each selected hotkey
+ * type and then the Windows key setting.
+ */
+using GToolBase;
+using GToolBase.Entity;
+using DraraNo.GTool.Main.KeyBoard;
+using Zenas.ClassLib;
+
+namespace GToolBase.Option
+{
+    public class HotKeyOper
+    {
+        #region 热键
+        /// <summary>
+        /// 设置热键
+        /// </summary>
+        /// <param name="hotKeys"></param>
+        /// <returns></returns>
+        public static CMainDefine.TMain_ParameterItem SetHotKey(HotKeyInfo hotKeys)
+        {
+            CMainDefine.TMain_ParameterItem tMain_ParameterItem =
+                CButtonTable.getcButtonTable().ButtonTable_hotKey.ToCloning();
+            // Entries are appended in list order, with WinKey always last.
+            foreach (HotKeyType hotKeyType in hotKeys.HotKeyList)
+            {
+                // sHotKeySet passes dataCnt with a post-increment, so each call writes the slot at
+                // the current count and then moves the count on. From a template count of 0, two
+                // hotkeys fill slots 0 and 1 and WinKey fills slot 2.
+                sHotKeySet((int)hotKeyType, ref tMain_ParameterItem);
+            }
+            sHotKeySet(hotKeys.WinKey, ref tMain_ParameterItem);
+            return tMain_ParameterItem;
+        }
+
+        /// <summary>
+        /// 设置和管理热键数据
+        /// </summary>
+        /// <param name="uUsagePageID"></param>
+        private static void sHotKeySet(int uUsagePageID,ref CMainDefine.TMain_ParameterItem tMain_ParameterItem)
+        {
+            //传入两个热键参数 fwVirtualKeyCode ：枚举自定义键值 usShiftState：0X0000：直接按键 0X0001：按下SHIFT后在按键
+            tMain_ParameterItem.fnSetdataMAIN_PARAMETER_DATA_TYPE_KEY((ushort)0, (ushort)0, tMain_ParameterItem.dataCnt++, (ushort)uUsagePageID.ToByte());
+
+        }
+        #endregion
+    }
+}
