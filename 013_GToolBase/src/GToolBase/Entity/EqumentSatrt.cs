@@ -6,6 +6,18 @@ namespace GToolBase.Entity
 
         USB = 0x1,
 
-        Monitor = 0x2
+        Monitor = 0x2,
+
+        Web,
+
+        Change,
+
+        ConnectUndateLast,
+
+        Default,
+
+        Online,
+
+        Offline
     }
 }
