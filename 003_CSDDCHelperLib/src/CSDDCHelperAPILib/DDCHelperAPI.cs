@@ -161,8 +161,8 @@ namespace CSDDCHelperAPILib
                 {
                     if (aListDeviceNameTmp[iIndex].ToUpper().Contains("DISPLAY"))
                     {
-                        string[] aDevice = aListDeviceNameTmp[iIndex].Split(new string[] { CSeparator.sPathDiv }, StringSplitOptions.None);
-                        string sTmp = aListDeviceNameTmp[iIndex].Replace(CSeparator.sPathDiv + aDevice[aDevice.Length - 1], string.Empty);
+                        string[] aDevice = aListDeviceNameTmp[iIndex].Split(new string[] { @"\" }, StringSplitOptions.None);
+                        string sTmp = aListDeviceNameTmp[iIndex].Replace(@"\" + aDevice[aDevice.Length - 1], string.Empty);
                         dicDisplay.Add(aListDisplayTmp[iIndex], sTmp);
                     }
                     else

@@ -277,7 +277,7 @@ namespace CSDDCHelperLib
                         //PatternUserDefine
                         if (DeviceLANRALIN_T.LightFXInfo.Pattern.Value.GetHashCode() == Pattern_E.Pattern_UserDefine.GetHashCode())
                         {
-                            DeviceLANRALIN_T.LightFXInfo.PatternUserDefine = new AttributeInfo("PatternUserDefine", attributes: new List<AttributeInfo>());
+                            DeviceLANRALIN_T.LightFXInfo.PatternUserDefine = new AttributeInfo("PatternUserDefine", value: new List<AttributeInfo>());
 
                             var tmp = new List<AttributeInfo>();
                             foreach (var item in typeof(PatternUserDefine_E).GetDatas())
@@ -286,7 +286,7 @@ namespace CSDDCHelperLib
 
                             }
 
-                            DeviceLANRALIN_T.LightFXInfo.PatternUserDefine = new AttributeInfo("PatternUserDefine", attributes: tmp);
+                            DeviceLANRALIN_T.LightFXInfo.PatternUserDefine = new AttributeInfo("PatternUserDefine", value: tmp);
 
                         }
                     }

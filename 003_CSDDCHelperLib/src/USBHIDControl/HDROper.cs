@@ -121,7 +121,7 @@ namespace USBHIDControl
             DISPLAYCONFIG_COLOR_ENCODING_INTENSITY
         }
 
-        private enum DISPLAYCONFIG_DEVICE_INFO_TYPE
+        public enum DISPLAYCONFIG_DEVICE_INFO_TYPE
         {
             DISPLAYCONFIG_DEVICE_INFO_GET_SOURCE_NAME = 1,
             DISPLAYCONFIG_DEVICE_INFO_GET_TARGET_NAME = 2,
@@ -159,14 +159,14 @@ namespace USBHIDControl
             DISPLAYCONFIG_PIXELFORMAT_NONGDI = 5
         }
 
-        private enum DISPLAYCONFIG_ROTATION
+        public enum DISPLAYCONFIG_ROTATION
         {
             DISPLAYCONFIG_ROTATION_IDENTITY = 1,
             DISPLAYCONFIG_ROTATION_ROTATE90 = 2,
             DISPLAYCONFIG_ROTATION_ROTATE180 = 3
         }
 
-        private enum DISPLAYCONFIG_SCALING
+        public enum DISPLAYCONFIG_SCALING
         {
             DISPLAYCONFIG_SCALING_IDENTITY = 1,
             DISPLAYCONFIG_SCALING_CENTERED = 2,
@@ -176,7 +176,7 @@ namespace USBHIDControl
             DISPLAYCONFIG_SCALING_PREFERRED = 128
         }
 
-        private enum DISPLAYCONFIG_SCANLINE_ORDERING
+        public enum DISPLAYCONFIG_SCANLINE_ORDERING
         {
             DISPLAYCONFIG_SCANLINE_ORDERING_UNSPECIFIED,
             DISPLAYCONFIG_SCANLINE_ORDERING_PROGRESSIVE,
@@ -191,7 +191,7 @@ namespace USBHIDControl
             DISPLAYCONFIG_SOURCE_IN_USE = 1
         }
 
-        private enum DISPLAYCONFIG_TARGET_FLAGS
+        public enum DISPLAYCONFIG_TARGET_FLAGS
         {
             DISPLAYCONFIG_TARGET_IN_USE = 1,
             DISPLAYCONFIG_TARGET_FORCIBLE = 2,
@@ -209,7 +209,7 @@ namespace USBHIDControl
             DISPLAYCONFIG_TOPOLOGY_EXTERNAL = 8,
         }
 
-        private enum DISPLAYCONFIG_VIDEO_OUTPUT_TECHNOLOGY
+        public enum DISPLAYCONFIG_VIDEO_OUTPUT_TECHNOLOGY
         {
             DISPLAYCONFIG_OUTPUT_TECHNOLOGY_OTHER = -1,
             DISPLAYCONFIG_OUTPUT_TECHNOLOGY_HD15 = 0,
@@ -245,7 +245,7 @@ namespace USBHIDControl
 
         #region Class
         [StructLayout(LayoutKind.Sequential)]
-        private struct LUID
+        public struct LUID
         {
             public uint LowPart;
             public int HighPart;
@@ -265,7 +265,7 @@ namespace USBHIDControl
         }
 
         [StructLayout(LayoutKind.Sequential)]
-        private struct DISPLAYCONFIG_RATIONAL
+        public struct DISPLAYCONFIG_RATIONAL
         {
             public uint Numerator;
             public uint Denominator;
@@ -341,7 +341,7 @@ namespace USBHIDControl
         }
 
         [StructLayout(LayoutKind.Sequential)]
-        private struct DISPLAYCONFIG_PATH_TARGET_INFO
+        public struct DISPLAYCONFIG_PATH_TARGET_INFO
         {
             public LUID adapterId;
             public uint id;
@@ -416,7 +416,7 @@ namespace USBHIDControl
         }
 
         [StructLayout(LayoutKind.Sequential)]
-        private struct POINTL
+        public struct POINTL
         {
             public int x;
             public int y;

@@ -1,3 +1,5 @@
+using static USBHIDControl.HDROper;
+
 namespace CSystemLib.User32
 {
     #region Structs

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using ILoggerLib;
 using CSystemLib.User32;
+using static USBHIDControl.HDROper;
 
 namespace CSystemLib.User32
 {

@@ -19,5 +19,8 @@ namespace CSDDCHelperLib.Entity
         /// </summary>
         [Description("PHL显示器")]
         PRIDETIX,
+        iMonitoring,
+        GamingOSD,
+        iManager,
     }
 }
