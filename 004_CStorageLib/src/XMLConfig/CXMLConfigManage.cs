@@ -14,7 +14,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 namespace CStorageLib.XMLConfig
 {
-    public class CXMLConfigManage
+    public static class CXMLConfigManage
     {
         static readonly Type LOG_TAG = MethodBase.GetCurrentMethod().DeclaringType;
         //文件名路径处理
@@ -145,7 +145,7 @@ namespace CStorageLib.XMLConfig
         /// <typeparam name="T"></typeparam>
         /// <param name="obj"></param>
         /// <param name="sConfigFileNameTmp"></param>
-        public static JsonResult SaveTXTConfig<T>(T obj, string sConfigFileNameTmp)
+        public static JsonResult SaveTXTConfig<T>(this T obj, string sConfigFileNameTmp)
         {
             if (String.IsNullOrEmpty(sConfigFileNameTmp))
                 return new JsonResult() { err_code = 9, err_msg = "保存文件路径为空", Tag = "Save the file path is empty" };

@@ -6,7 +6,6 @@ namespace Zenas.ClassLib.Event { internal static class NamespacePlaceholder { } 
 namespace Zenas.ClassLib.Common.Tools { internal static class NamespacePlaceholder { } }
 namespace Zenas.ClassLib.CTool { internal static class NamespacePlaceholder { } }
 namespace Zenas.ClassLib.Win32API { internal static class NamespacePlaceholder { } }
-namespace Zenas.ClassLib.Service { internal static class NamespacePlaceholder { } }
 namespace Zenas.Others { internal static class NamespacePlaceholder { } }
 namespace Evrenor.ClassLib.Others { internal static class NamespacePlaceholder { } }
 namespace Evrenor.ClassLib.Service { internal static class NamespacePlaceholder { } }

@@ -1,7 +1,6 @@
 using GToolBase.Entity.Common;
 using GToolBase.Entity.JsionEntity;
 using Zenas.ClassLib;
-using static GToolBase.Entity.JsionEntity.EffectMode;
 
 namespace GTool.Core
 {

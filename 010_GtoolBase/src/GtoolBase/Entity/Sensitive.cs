@@ -1,4 +1,3 @@
-using CSDDCHelperLib.Models;
 using CSystemLib;
 using GtoolBase.DevUSBEvent;
 using System.Collections.Generic;

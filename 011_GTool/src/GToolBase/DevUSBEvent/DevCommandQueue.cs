@@ -83,51 +83,96 @@ namespace GtoolBase.DevUSBEvent
         [Description("Keyboard")]
         JALBERIO_CDeviceKMB2,
 
+        [UnbindEnumExtended]
         AE_9,
+        [UnbindEnumExtended]
         AGH600,
+        [UnbindEnumExtended]
         AGK600,
+        [UnbindEnumExtended]
         AGK700,
+        [UnbindEnumExtended]
         AGM600,
+        [UnbindEnumExtended]
         AGM700,
         AZ7,
+        [UnbindEnumExtended]
         B550M_1,
+        [UnbindEnumExtended]
         B560M_1,
+        [UnbindEnumExtended]
         B660M_1,
+        [UnbindEnumExtended]
         B760M_1,
+        [UnbindEnumExtended]
         BEIYING_CDeviceAG520Tiger,
+        [UnbindEnumExtended]
         BEIYING_CDeviceAG520Unicorn,
+        [UnbindEnumExtended]
         BEIYING_CDeviceKM710,
+        [UnbindEnumExtended]
         CDeviceLANRALINAgon,
+        [UnbindEnumExtended]
         CDevice_VENDOR_X_USB_EP2,
+        [UnbindEnumExtended]
         Camera,
+        [UnbindEnumExtended]
         DEV2,
+        [UnbindEnumExtended]
         DEVICE_FMPad_FMPAD_OA6,
+        [UnbindEnumExtended]
         DIP,
+        [UnbindEnumExtended]
         D_AB13X_INT_V10,
+        [UnbindEnumExtended]
         D_GH300_GG_V10,
+        [UnbindEnumExtended]
         Default,
+        [UnbindEnumExtended]
         Device_Un,
+        [UnbindEnumExtended]
         Device_YUSB,
+        [UnbindEnumExtended]
         EDD_USB_KM_B,
+        [UnbindEnumExtended]
         EDD_USB_KM_B1,
+        [UnbindEnumExtended]
         EDD_USB_KM_B2,
+        [UnbindEnumExtended]
         EDD_USB_KM_D,
+        [UnbindEnumExtended]
         EDD_USB_KM_D1,
+        [UnbindEnumExtended]
         ENE6K7750,
+        [UnbindEnumExtended]
         EQUMENT_OPEN,
+        [UnbindEnumExtended]
         FURY_S_MINI,
+        [UnbindEnumExtended]
         GK330,
+        [UnbindEnumExtended]
         GK510,
+        [UnbindEnumExtended]
         GK530,
+        [UnbindEnumExtended]
         GM211,
+        [UnbindEnumExtended]
         GM211_SHARKOON,
+        [UnbindEnumExtended]
         GM300,
+        [UnbindEnumExtended]
         GM330,
+        [UnbindEnumExtended]
         GM500,
+        [UnbindEnumExtended]
         GM510,
+        [UnbindEnumExtended]
         GM530,
+        [UnbindEnumExtended]
         GMF211,
+        [UnbindEnumExtended]
         GM_AIR1X_WhiteRed,
+        [UnbindEnumExtended]
         GMenu,
         HEADSET_COLT,
         HEADSET_DAVIDA,
@@ -146,55 +191,98 @@ namespace GtoolBase.DevUSBEvent
         KEYBOARD_DIAMOND,
         KEYBOARD_GARNET,
         LANRALIN,
+        [UnbindEnumExtended]
         LANRALIN_CallMonitor,
+        [UnbindEnumExtended]
         MB3871_1,
+        [UnbindEnumExtended]
         MELVIBEX_MCU,
+        [UnbindEnumExtended]
         MIC_1,
+        [UnbindEnumExtended]
         MISC_1,
+        [UnbindEnumExtended]
         MK321,
+        [UnbindEnumExtended]
         MK321_GK530,
+        [UnbindEnumExtended]
         MK322_GK530,
+        [UnbindEnumExtended]
         MK330,
+        [UnbindEnumExtended]
         MK500,
+        [UnbindEnumExtended]
         MK530,
+        [UnbindEnumExtended]
         MNT,
         MOSART,
         MOUSEPAD,
         MOUSE_AZ2,
+        [UnbindEnumExtended]
         MPG430DI_1,
+        [UnbindEnumExtended]
         MPG575GI_1,
+        [UnbindEnumExtended]
         Main,
+        [UnbindEnumExtended]
         Manual,
         Monitor,
+        [UnbindEnumExtended]
         NON,
+        [UnbindEnumExtended]
         NULL,
+        [UnbindEnumExtended]
         None,
+        [UnbindEnumExtended]
         Null,
+        [UnbindEnumExtended]
         OLED_2,
+        [UnbindEnumExtended]
         SLIMLOGITECH,
+        [UnbindEnumExtended]
         SOUNDCARD_1,
+        [UnbindEnumExtended]
         SOUNDCARD_2,
+        [UnbindEnumExtended]
         SOUNDCARD_3,
         SPEAKER_CHESPIN,
+        [UnbindEnumExtended]
         System,
+        [UnbindEnumExtended]
         TAG,
+        [UnbindEnumExtended]
         UKN,
         Unknown,
+        [UnbindEnumExtended]
         VALLETO,
+        [UnbindEnumExtended]
         VP_3,
+        [UnbindEnumExtended]
         WIN32_1,
+        [UnbindEnumExtended]
         X790F_1,
+        [UnbindEnumExtended]
         XF301,
+        [UnbindEnumExtended]
         XH885,
+        [UnbindEnumExtended]
         Z790F_1,
+        [UnbindEnumExtended]
         Z790I_1,
+        [UnbindEnumExtended]
         _10AZ2,
+        [UnbindEnumExtended]
         _8_A_1R1,
+        [UnbindEnumExtended]
         _8_A_1R1_1,
+        [UnbindEnumExtended]
         _8_A_MIX,
+        [UnbindEnumExtended]
         _8_A_RGB,
+        [UnbindEnumExtended]
         _8_A_RGB_MACRO,
-        unknown,
+        [UnbindEnumExtended]
+        unknown = ZENAS_CDeviceDemo,
     }
 
     

@@ -16,6 +16,10 @@ namespace GToolBase.Entity.JALBERIO
         /// </summary>
         keyboardType1 = 0x04,
         /// <summary>
+        /// 键盘类型位(类型1~4)
+        /// </summary>
+        deviceModeMask = 0x3C,
+        /// <summary>
         /// 键盘类型2 (类型2，Viper)
         /// </summary>
         keyboardType2 = 0x08,

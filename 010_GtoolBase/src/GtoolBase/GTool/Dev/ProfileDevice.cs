@@ -8,7 +8,6 @@ using Zenas.ClassLib;
 using GToolBase.Entity;
 using GToolBase.Entity.Common;
 using CStorageLib.XMLConfig;
-using DTS.Core;
 using CToolClassLib.Sys;
 using GToolBase.Entity.Profile;
 using CDirectoryDealLib;

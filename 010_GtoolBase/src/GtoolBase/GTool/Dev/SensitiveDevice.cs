@@ -5,7 +5,6 @@ using GToolBase.Entity;
 using CStorageLib.XMLConfig;
 using CToolClassLib.Sys;
 using Zenas.ClassLib;
-using DTS.Core;
 using GTool.Core.Option.Common.Dev;
 
 namespace GtoolBase.GTool.Dev

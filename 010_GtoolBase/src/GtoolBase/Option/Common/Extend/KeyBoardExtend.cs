@@ -109,7 +109,7 @@ namespace GToolBase.Option.Common.Extend
 
         }
 
-        bool CheckKeyState(User32.VirtualKeyStates nVirtKey)
+        bool CheckKeyState(CSystemLib.User32.VirtualKeyStates nVirtKey)
         {
             return (CSystemLib.User32.User32Helper.GetKeyStateWithCatch(nVirtKey) & BIT0) != 0;
         }

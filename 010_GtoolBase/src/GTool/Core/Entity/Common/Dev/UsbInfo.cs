@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using GtoolBase.DevUSBEvent;
-using GToolBase.Control;
 using GToolBase.Entity.Common;
 using USBHIDControl;
 using static USBHIDControl.WindowsUSBAPI;

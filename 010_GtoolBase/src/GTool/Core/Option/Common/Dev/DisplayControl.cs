@@ -388,7 +388,7 @@ namespace GTool.Core.Option.Common.Dev
     public class DTSDevice<T> : DisPlayDevice<T>
     {
         public ServiceOper DTService { get; set; }
-        public MisaVex.Tools.DtsUIStringSingle DtsData { get; set; }
+        public MisaVex.Tools.RalmedexUIStringSingle DtsData { get; set; }
         public DTSDevice(
             Device_E device, 
             UInt16 iVID, 
@@ -402,18 +402,18 @@ namespace GTool.Core.Option.Common.Dev
         {
             this.DTService = new ServiceOper("DTS", 3000);
             this.DTService.RequestEvent += new ServiceOper.RequestBack(this.RequestMsg);
-            this.DtsData = new MisaVex.Tools.DtsUIStringSingle(iPID.ToString(16), iVID.ToString(16));
+            this.DtsData = new MisaVex.Tools.RalmedexUIStringSingle(iPID.ToString(16), iVID.ToString(16));
         }
         public void RequestMsg(MethodResult result)
         {
             if (((JsonResult)result).err_code == 0) {
-                this.DtsData = ((JsonResult)result).Tag.JsonDeserialize<MisaVex.Tools.DtsUIStringSingle>();
+                this.DtsData = ((JsonResult)result).Tag.JsonDeserialize<MisaVex.Tools.RalmedexUIStringSingle>();
                 this.DtsData.IsConnection = true;
             }
         }
 
 
-        public MisaVex.Tools.DtsUIStringSingle DefaultDts()
+        public MisaVex.Tools.RalmedexUIStringSingle DefaultDts()
         {
             try {
                 this.DTService.Request(new MethodResult() { RequestStr = this.DtsData.JsonSerialize() });
@@ -427,7 +427,7 @@ namespace GTool.Core.Option.Common.Dev
         /// DTS通用设备初始化
         /// </summary>
         /// <returns></returns>
-        public JsonResult DtsIni(MisaVex.Tools.DtsUIStringSingle dts)
+        public JsonResult DtsIni(MisaVex.Tools.RalmedexUIStringSingle dts)
         {
             if (dts != null) this.DtsData = dts;
             return this.GetDtsData();

@@ -1,0 +1,329 @@
+/*
+ * Stand-in for the Windows HID stack that USBHIDControl.WindowsUSBAPI calls: setupapi (device enumeration),
+ * hid (attributes, capabilities, feature reports) and kernel32 (device file open/read/write/close, tick count).
+ * The plugged-in devices are the lines of devices.txt beside this library (copied from stubs/devices.txt):
+ *   VID PID USAGEPAGE USAGE [VERSION [INPUTLEN [OUTPUTLEN [FEATURELEN]]]]   (hexadecimal; '#' starts a comment)
+ * Each device keeps its state in memory: the last feature report written under each report ID is what a read of
+ * that ID returns, and output reports follow the vendor memory layout [id][cmd][addrL][addrH][len][data]:
+ * a write command (0x04, 0x05) stores data at the address and is acknowledged, a read command (0x03) is
+ * answered with an input report that holds the stored bytes.
+ */
+#define _GNU_SOURCE
+#include <dlfcn.h>
+#include <libgen.h>
+#include <pthread.h>
+#include <stdint.h>
+#include <stdio.h>
+#include <stdlib.h>
+#include <string.h>
+#include <time.h>
+
+#define MAX_DEVICES 64
+#define MAX_QUEUE 64
+#define MAX_HANDLES 1024
+#define MAX_FEATURE 1024
+#define MEMORY_SIZE 0x10000
+#define HANDLE_BASE 0x48440000
+#define INVALID_HANDLE ((intptr_t)-1)
+
+typedef struct {
+    uint16_t vid, pid, usage_page, usage, version;
+    uint16_t input_len, output_len, feature_len;
+    char path[160];
+    int open_count;
+    uint8_t features[256][MAX_FEATURE];
+    uint16_t feature_lens[256];
+    uint8_t memory[MEMORY_SIZE];
+    uint8_t queue[MAX_QUEUE][256];
+    int queue_head, queue_count;
+} device_t;
+
+typedef struct { uint32_t size; uint16_t vid, pid, version; } hidd_attributes_t;
+typedef struct { uint16_t usage, usage_page, input_len, output_len, feature_len, rest[27]; } hidp_caps_t;
+typedef struct { uint32_t cb_size; uint8_t guid[16]; uint32_t flags; uintptr_t reserved; } interface_data_t;
+
+typedef struct {
+    device_t devices[MAX_DEVICES];
+    int handles[MAX_HANDLES]; /* the device index + 1 of each open handle, 0 when closed */
+    int device_count;
+    pthread_mutex_t lock;
+    pthread_cond_t arrived;
+} state_t;
+
+static state_t own = {.device_count = -1, .lock = PTHREAD_MUTEX_INITIALIZER, .arrived = PTHREAD_COND_INITIALIZER};
+
+/* This one library is copied under several names (hid.dll, setupapi.dll, kernel32.dll), and each copy loads
+   on its own; so that they share one set of devices, every copy uses the state of the copy named hid.dll. */
+state_t *hidstub_state(void)
+{
+    static state_t *shared;
+    if (!shared) {
+        Dl_info info;
+        char path[1024], file[1100];
+        state_t *(*get)(void) = NULL;
+        if (dladdr((void *)hidstub_state, &info)) {
+            strncpy(path, info.dli_fname, sizeof path - 1);
+            path[sizeof path - 1] = 0;
+            if (strcmp(basename(path), "hid.dll") != 0) {
+                strncpy(path, info.dli_fname, sizeof path - 1);
+                snprintf(file, sizeof file, "%s/hid.dll", dirname(path));
+                void *lib = dlopen(file, RTLD_NOW);
+                if (lib) get = (state_t * (*)(void)) dlsym(lib, "hidstub_state");
+            }
+        }
+        shared = get ? get() : &own;
+    }
+    return shared;
+}
+
+#define devices (hidstub_state()->devices)
+#define handles (hidstub_state()->handles)
+#define device_count (hidstub_state()->device_count)
+#define lock (hidstub_state()->lock)
+#define arrived (hidstub_state()->arrived)
+
+static void load_devices(void)
+{
+    Dl_info info;
+    char folder[1024], file[1100], line[256];
+    if (device_count >= 0) return;
+    device_count = 0;
+    if (!dladdr((void *)load_devices, &info)) return;
+    strncpy(folder, info.dli_fname, sizeof folder - 1);
+    folder[sizeof folder - 1] = 0;
+    snprintf(file, sizeof file, "%s/devices.txt", dirname(folder));
+    FILE *f = fopen(file, "r");
+    if (!f) return;
+    while (device_count < MAX_DEVICES && fgets(line, sizeof line, f)) {
+        unsigned v[8] = {0, 0, 0, 0, 0x0100, 65, 65, 65};
+        char *hash = strchr(line, '#');
+        if (hash) *hash = 0;
+        if (sscanf(line, "%x %x %x %x %x %x %x %x", &v[0], &v[1], &v[2], &v[3], &v[4], &v[5], &v[6], &v[7]) < 4) continue;
+        device_t *d = &devices[device_count];
+        memset(d, 0, sizeof *d);
+        d->vid = v[0]; d->pid = v[1]; d->usage_page = v[2]; d->usage = v[3]; d->version = v[4];
+        d->input_len = v[5] > 256 ? 256 : v[5];
+        d->output_len = v[6] > 256 ? 256 : v[6];
+        d->feature_len = v[7] > MAX_FEATURE ? MAX_FEATURE : v[7];
+        snprintf(d->path, sizeof d->path, "\\\\?\\hid#vid_%04x&pid_%04x&col%02d#stub&%d#{4d1e55b2-f16f-11cf-88cb-001111000030}",
+                 d->vid, d->pid, device_count + 1, device_count);
+        device_count++;
+    }
+    fclose(f);
+}
+
+/* the device of an open handle (the preparsed data of a handle is the handle itself) */
+static device_t *device_of(intptr_t handle)
+{
+    intptr_t slot = handle - HANDLE_BASE;
+    if (slot < 0 || slot >= MAX_HANDLES || handles[slot] == 0) return NULL;
+    return &devices[handles[slot] - 1];
+}
+
+static void enqueue(device_t *d, const uint8_t *report, int length)
+{
+    if (d->queue_count == MAX_QUEUE) return;
+    uint8_t *slot = d->queue[(d->queue_head + d->queue_count) % MAX_QUEUE];
+    memset(slot, 0, sizeof d->queue[0]);
+    memcpy(slot, report, length > 256 ? 256 : length);
+    d->queue_count++;
+    pthread_cond_broadcast(&arrived);
+}
+
+/* ---- setupapi ---- */
+
+void *SetupDiGetClassDevs(void *guid, void *enumerator, void *hwnd, uint32_t flags)
+{
+    pthread_mutex_lock(&lock);
+    load_devices();
+    pthread_mutex_unlock(&lock);
+    return (void *)(intptr_t)(HANDLE_BASE + MAX_HANDLES);
+}
+
+int SetupDiEnumDeviceInterfaces(void *set, void *info, void *guid, uint32_t index, interface_data_t *data)
+{
+    if (set == NULL || (int)index >= device_count) return 0;
+    data->reserved = index;
+    return 1;
+}
+
+int SetupDiGetDeviceInterfaceDetail(void *set, interface_data_t *data, uint8_t *detail, int size, int *required, void *info)
+{
+    if (set == NULL || (int)data->reserved >= device_count) return 0;
+    const char *path = devices[data->reserved].path;
+    int need = 4 + (int)strlen(path) + 1;
+    if (required) *required = need < 8 ? 8 : need;
+    if (detail == NULL || size < need) return 0;
+    memcpy(detail + 4, path, strlen(path) + 1);
+    return 1;
+}
+
+int SetupDiDestroyDeviceInfoList(void *set)
+{
+    return set != NULL;
+}
+
+/* ---- hid ---- */
+
+void HidD_GetHidGuid(uint8_t *guid)
+{
+    static const uint8_t hid_guid[16] = {0xb2, 0x55, 0x1e, 0x4d, 0x6f, 0xf1, 0xcf, 0x11, 0x88, 0xcb, 0x00, 0x11, 0x11, 0x00, 0x00, 0x30};
+    memcpy(guid, hid_guid, 16);
+}
+
+int HidD_GetAttributes(intptr_t handle, hidd_attributes_t *attributes)
+{
+    device_t *d = device_of(handle);
+    if (!d) return 0;
+    attributes->vid = d->vid;
+    attributes->pid = d->pid;
+    attributes->version = d->version;
+    return 1;
+}
+
+int HidD_GetPreparsedData(intptr_t handle, intptr_t *preparsed)
+{
+    if (!device_of(handle)) return 0;
+    *preparsed = handle;
+    return 1;
+}
+
+int HidD_FreePreparsedData(intptr_t preparsed)
+{
+    return 1;
+}
+
+int HidP_GetCaps(intptr_t preparsed, hidp_caps_t *caps)
+{
+    device_t *d = device_of(preparsed);
+    if (!d) return 0;
+    memset(caps, 0, sizeof *caps);
+    caps->usage = d->usage;
+    caps->usage_page = d->usage_page;
+    caps->input_len = d->input_len;
+    caps->output_len = d->output_len;
+    caps->feature_len = d->feature_len;
+    return 0x00110000; /* HIDP_STATUS_SUCCESS */
+}
+
+int HidD_SetFeature(intptr_t handle, const uint8_t *buffer, int length)
+{
+    device_t *d = device_of(handle);
+    if (!d || length < 1) return 0;
+    pthread_mutex_lock(&lock);
+    int n = length > MAX_FEATURE ? MAX_FEATURE : length;
+    memcpy(d->features[buffer[0]], buffer, n);
+    d->feature_lens[buffer[0]] = n;
+    pthread_mutex_unlock(&lock);
+    return 1;
+}
+
+int HidD_GetFeature(intptr_t handle, uint8_t *buffer, int length)
+{
+    device_t *d = device_of(handle);
+    if (!d || length < 1) return 0;
+    pthread_mutex_lock(&lock);
+    uint8_t id = buffer[0];
+    memset(buffer + 1, 0, length - 1);
+    int n = d->feature_lens[id] < length ? d->feature_lens[id] : length;
+    if (n > 1) memcpy(buffer + 1, d->features[id] + 1, n - 1);
+    pthread_mutex_unlock(&lock);
+    return 1;
+}
+
+/* ---- kernel32 ---- */
+
+intptr_t CreateFile(const char *name, uint32_t access, uint32_t share, void *security, uint32_t creation, uint32_t flags, void *template_file)
+{
+    pthread_mutex_lock(&lock);
+    load_devices();
+    for (int i = 0; name && i < device_count; i++) {
+        device_t *d = &devices[i];
+        if (strcmp(d->path, name) == 0) {
+            if (d->open_count > 0 && share == 0) break;
+            for (int slot = 0; slot < MAX_HANDLES; slot++) {
+                if (handles[slot] == 0) {
+                    handles[slot] = i + 1;
+                    d->open_count++;
+                    pthread_mutex_unlock(&lock);
+                    return HANDLE_BASE + slot;
+                }
+            }
+            break;
+        }
+    }
+    pthread_mutex_unlock(&lock);
+    return INVALID_HANDLE;
+}
+
+intptr_t CreateFileW(const char *name, uint32_t access, uint32_t share, void *security, uint32_t creation, uint32_t flags, void *template_file)
+{
+    return CreateFile(name, access, share, security, creation, flags, template_file);
+}
+
+int CloseHandle(intptr_t handle)
+{
+    pthread_mutex_lock(&lock);
+    device_t *d = device_of(handle);
+    if (!d) {
+        pthread_mutex_unlock(&lock);
+        return 0;
+    }
+    handles[handle - HANDLE_BASE] = 0;
+    if (--d->open_count == 0) d->queue_count = 0;
+    pthread_cond_broadcast(&arrived);
+    pthread_mutex_unlock(&lock);
+    return 1;
+}
+
+int WriteFile(intptr_t handle, const uint8_t *buffer, int length, int *written, void *overlapped)
+{
+    device_t *d = device_of(handle);
+    if (!d || length < 5) return 0;
+    pthread_mutex_lock(&lock);
+    uint8_t cmd = buffer[1];
+    int addr = buffer[2] | (buffer[3] << 8), count = buffer[4];
+    uint8_t reply[256] = {0};
+    int reply_len = d->input_len;
+    memcpy(reply, buffer, 5);
+    if (count > reply_len - 5) count = reply_len - 5;
+    if (count < 0) count = 0;
+    if (addr + count > MEMORY_SIZE) count = MEMORY_SIZE - addr;
+    if (cmd == 0x04 || cmd == 0x05) {
+        memcpy(d->memory + addr, buffer + 5, count < length - 5 ? count : length - 5);
+        enqueue(d, reply, reply_len);
+    } else if (cmd == 0x03) {
+        memcpy(reply + 5, d->memory + addr, count);
+        enqueue(d, reply, reply_len);
+    }
+    if (written) *written = length;
+    pthread_mutex_unlock(&lock);
+    return 1;
+}
+
+/* blocks until an input report arrives; fails once the handle is closed */
+int ReadFile(intptr_t handle, uint8_t *buffer, int length, int *read, void *overlapped)
+{
+    pthread_mutex_lock(&lock);
+    device_t *d = device_of(handle);
+    while (d && device_of(handle) == d && d->queue_count == 0)
+        pthread_cond_wait(&arrived, &lock);
+    if (!d || device_of(handle) != d) {
+        pthread_mutex_unlock(&lock);
+        return 0;
+    }
+    int n = length < d->input_len ? length : d->input_len;
+    memcpy(buffer, d->queue[d->queue_head], n);
+    d->queue_head = (d->queue_head + 1) % MAX_QUEUE;
+    d->queue_count--;
+    if (read) *read = n;
+    pthread_mutex_unlock(&lock);
+    return 1;
+}
+
+uint32_t GetTickCount(void)
+{
+    struct timespec now;
+    clock_gettime(CLOCK_MONOTONIC, &now);
+    return (uint32_t)(now.tv_sec * 1000 + now.tv_nsec / 1000000);
+}
