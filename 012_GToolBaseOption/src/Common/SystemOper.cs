@@ -1,5 +1,4 @@
 using CDirectoryDealLib;
-using CDirectoryDealLib.CDirectoryDealOper;
 using CStorageLib.XMLConfig;
 using GTool.Core;
 using GTool.Core.Entity.Common.Dev;

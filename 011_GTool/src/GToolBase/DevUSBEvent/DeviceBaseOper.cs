@@ -2,9 +2,9 @@ using Zenas.ClassLib;
 
 namespace GtoolBase.DevUSBEvent
 {
-    public class DeviceBaseOper
+    public static class DeviceBaseOper
     {
-        public static Device_E GetDevice(string device) 
+        public static Device_E GetDevice(this string device) 
         {
             Device_E d = device.Parse<Device_E>();
             if(d == Device_E.ZZ_CDeviceSync || d.ToString() == device)

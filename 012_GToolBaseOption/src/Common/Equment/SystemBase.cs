@@ -1,6 +1,5 @@
 using CDirectoryDealLib;
 using CStorageLib.XMLConfig;
-using GToolBase.MonitorControl;
 using GToolBase.Option.Common.Profile;
 using GtoolBase.DevUSBEvent;
 using GTool.Core;
@@ -13,7 +12,6 @@ using GToolBase.Entity.Common.Profile;
 using GToolBase.Entity.Profile;
 using GToolBase.Entity.BRISALIO;
 using GToolBase.Option.Equment;
-using GToolBase.Option.Equment.BRISALIO;
 using Gtool.Entity;
 using ILoggerLib;
 using System;

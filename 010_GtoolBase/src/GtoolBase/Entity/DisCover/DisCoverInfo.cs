@@ -115,6 +115,13 @@ namespace GToolBase.Entity.DisCover
             get;
             set;
         }
+        /// <summary>
+        /// 按名称列出的设备(如多个显示器)
+        /// </summary>
+        public DeviceDeatil(string deviceName)
+        {
+            this.DeviceName = deviceName;
+        }
         public DeviceDeatil(Device_E device)
         {
             this.Device = device;
