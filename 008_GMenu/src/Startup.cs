@@ -1,13 +1,9 @@
-using Game.Core.Init;
 using GtoolBase.DevUSBEvent;
 using GTool.Core;
-using GToolBase.Base;
 using GToolBase.Entity;
 using GToolBase.Entity.Profile;
 using GToolBase.Option.Common;
 using GToolBase.Option.Common.Equment;
-using GToolBase.Option.Common.USB;
-using GToolBase.Option.GTool;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Cors.Infrastructure;
 using Microsoft.AspNetCore.Hosting;

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using GToolBase.Equment;
 using GToolBase.Option.Common;
 using GToolBase.Option.Equment;
-using GToolBase.Option.Equment.Entity;
 using Microsoft.AspNetCore.SignalR;
 using Microsoft.Extensions.Logging;
 using Evrenor.ClassLib;

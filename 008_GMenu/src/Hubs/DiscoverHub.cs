@@ -1,14 +1,10 @@
 using CDirectoryDealLib;
-using Game.Core.Init;
 using GtoolBase.DevUSBEvent;
 using GTool.Core;
-using GToolBase.Base;
 using GToolBase.Entity;
 using GToolBase.Entity.Profile;
 using GToolBase.Option.Common;
 using GToolBase.Option.Common.Equment;
-using GToolBase.Option.Common.USB;
-using GToolBase.Option.GTool;
 using Microsoft.AspNetCore.SignalR;
 using Microsoft.Extensions.Logging;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using Gtools.Core.Entity;
 using GToolBase.Entity;
 using GToolBase.Entity.Common.Dev;
 using GToolBase.Option;
@@ -6,8 +5,6 @@ using GToolBase.Option.Common;
 using GToolBase.Option.Common.Dev;
 using GToolBase.Option.Common.Equment;
 using GToolBase.Option.Equment;
-using GtoolBase.InfoFmt;
-using GtoolBase.Logger;
 using GTool.Core.Option;
 using Microsoft.AspNetCore.SignalR;
 using Microsoft.Extensions.Logging;
@@ -17,7 +14,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Evrenor.ClassLib;
 using Evrenor.ClassLib.Others;
-using static GtoolBase.DevUSBEvent;
+using GtoolBase.DevUSBEvent;
 using LightType = GToolBase.Entity.LightType;
 
 namespace G_Menu.Hubs

@@ -2,6 +2,8 @@ using GTool.Core.Option;
 using GToolBase;
 using GtoolBase.DevUSBEvent;
 using GToolBase.Entity;
+using GToolBase.Entity.Common.Profile;
+using GToolBase.Option.Common.Equment;
 using GToolBase.Option;
 using GToolBase.Option.Common;
 using GToolBase.Option.Equment;
@@ -1745,6 +1747,40 @@ namespace G_Menu.Hubs
             {
                 SystemHub.LogWriteLock.ExitWriteLock();
             };
+        }
+        /// <summary>
+        /// 按前台软件切换配置: 前台软件换了且关联了当前设备的配置文件时, 切换到该配置和模式并通知客户端
+        /// </summary>
+        public void SoftProfile()
+        {
+            string lastSoftware = string.Empty;
+            while (true)
+            {
+                try
+                {
+                    string software = SystemBase.GetForegroundProcess();
+                    if (SystemOper.IsStart && software != lastSoftware)
+                    {
+                        lastSoftware = software;
+                        var info = SystemBase.SoftProfile(software).JsonDeserialize<List<SoftProfileAssInfo>>()?.Find(x => x.Device == EquimentBase.Device);
+                        if (info != null)
+                        {
+                            JsonResult result = SystemOper.ProfileChange(info.ProfileName);
+                            if (result.err_code == 0)
+                            {
+                                result = SystemOper.ModelFileChange(info.Model);
+                            }
+                            result.RequestId = nameof(SoftProfile);
+                            StartClient.All.SendAsync("SoftProfile", ConvertExtender.JsonSerialize(result));
+                        }
+                    }
+                }
+                catch (Exception e)
+                {
+                    ConsoleExtend.WriteLine(e.ToString());
+                }
+                Thread.Sleep(1000);
+            }
         }
         public void ButtonColor()
         {

@@ -1,4 +1,3 @@
-using GToolBase.Option.Common.Abstract;
 using Microsoft.AspNetCore.SignalR;
 using Microsoft.Extensions.Logging;
 using System;
@@ -12,7 +11,6 @@ using Zenas.Others;
 using GToolBase.Option.Common.Equment;
 using GToolBase.Entity.Common.Dev;
 using GToolBase.Entity.Profile;
-using GToolBase.Entity.HID;
 using GToolBase.Option.Common;
 
 namespace G_Menu.Hubs

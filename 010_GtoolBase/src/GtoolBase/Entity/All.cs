@@ -19,7 +19,12 @@ namespace GToolBase.Entity
         /// 侧灯
         /// </summary>
         [Description("侧灯")]
-        SideLight
+        SideLight,
+        /// <summary>
+        /// 标志灯
+        /// </summary>
+        [UnbindEnumExtended]
+        Logo
     }
 
     /// <summary>
@@ -36,7 +41,17 @@ namespace GToolBase.Entity
         /// 分区颜色设定
         /// </summary>
         [Description("分区颜色设定")]
-        Single
+        Single,
+        /// <summary>
+        /// 常亮(同步测试)
+        /// </summary>
+        [UnbindEnumExtended]
+        staticlight,
+        /// <summary>
+        /// 按配置文件的灯效(游戏灯效)
+        /// </summary>
+        [UnbindEnumExtended]
+        Profile
     }
 
     /// <summary>

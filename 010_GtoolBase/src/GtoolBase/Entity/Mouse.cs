@@ -56,6 +56,11 @@ namespace GToolBase.Entity
         [Description("闪烁")]
         LIGHT_EFFECT_Blink,
         [UnbindEnumExtendedAttribute]
-        ZZ_LastOne
+        ZZ_LastOne,
+        /// <summary>
+        /// 常亮
+        /// </summary>
+        [UnbindEnumExtended]
+        Static = LIGHT_EFFECT_FullLight
     };
 }

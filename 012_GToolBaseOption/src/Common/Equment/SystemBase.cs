@@ -17,10 +17,12 @@ using ILoggerLib;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Net.NetworkInformation;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using Evrenor.ClassLib;
 
@@ -391,6 +393,44 @@ namespace GToolBase.Option.Common.Equment
         }
 
 
+
+        [DllImport("user32.dll")]
+        private static extern uint GetWindowThreadProcessId(IntPtr hWnd, out uint processId);
+
+        /// <summary>
+        /// 获取已开启的软件: 每个程序一项(名称与路径)
+        /// </summary>
+        /// <returns></returns>
+        public static JsonResult GetProcess()
+        {
+            List<ProgramAndPathInfo> list = new List<ProgramAndPathInfo>();
+            foreach (Process process in Process.GetProcesses())
+            {
+                try
+                {
+                    string path = process.MainModule?.FileName;
+                    if (!string.IsNullOrEmpty(path) && list.FindIndex(x => x.ProgramPath == path) < 0)
+                    {
+                        list.Add(new ProgramAndPathInfo() { Program = process.ProcessName, ProgramPath = path });
+                    }
+                }
+                catch (Exception)
+                {
+                    //无权读取的进程
+                }
+            }
+            return new JsonResult() { Tag = list };
+        }
+
+        /// <summary>
+        /// 前台窗口所属软件的进程名
+        /// </summary>
+        /// <returns></returns>
+        public static string GetForegroundProcess()
+        {
+            GetWindowThreadProcessId(CToolClassLib.Sys.CWinSysGetWnd.GetForegroundWindow(), out uint processId);
+            return Process.GetProcessById((int)processId).ProcessName;
+        }
 
         /// <summary>
         /// 当前软件的配置关系

@@ -26,6 +26,12 @@ namespace Gtool.Entity.LightEffect
         LIGHT_EFFECT_Default = 13,
 
         /// <summary>
+        /// 随音乐律动的波浪
+        /// </summary>
+        [UnbindEnumExtended]
+        瞬_波浪 = LIGHT_EFFECT_MUSIC,
+
+        /// <summary>
         /// 击杀纳什男爵
         /// </summary>
         [Description("击杀纳什男爵")]
