@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using CSDDCHelperAPILib;
+using CSDDCHelperAPILib.VCPCodeCmd;
+using CSDDCHelperLib;
+using CSDDCHelperLib.Entity;
+using CSystemLib.User32;
+using CToolClassLib.Sys;
+using Xunit;
+
+namespace G_Menu.Tests
+{
+    public class MonitorTests
+    {
+        private const string Display = @"\\.\DISPLAY1";
+
+        public MonitorTests()
+        {
+            // the monitor profile folder goes under the application-data folder: a temporary one
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "G_Menu.Tests.Monitor"));
+        }
+
+        [Fact]
+        public void TheMonitorIsFoundAndAVcpValueSetIsReadBack()
+        {
+            DDCHelAPIOper.DDCHelAPIIni(new List<CSDDCType> { CSDDCType.iMonitoring, CSDDCType.GamingOSD, CSDDCType.iManager });
+
+            string name = Assert.Single(DDCHelAPIOper.G_aListDisplayName);
+            Assert.Equal(Display, DDCHelperAPI.dicDisplayAndDeviceName[name]);
+            HDRInfo hdr = Assert.Single(DDCHelAPIOper.HDRList);
+
+            // the index form of the name (as with two monitors); a lone name has none, see DDCHelAPIOper.DisPlayChange
+            Assert.Equal(0, DDCHelAPIOper.DisPlayChange("0-" + name, true).err_code);
+            Assert.True(DDCHelAPIOper.G_bSupportDDCCICommand);
+            Assert.Equal(hdr.MonitorName, DDCHelAPIOper.DeviceLANRALIN_T.stMonitorEDIDInfo_T.sMonitorName);
+            Assert.Contains(DDCHelAPIOper.SupportInfos, s => s.Name == nameof(StandardeVCPOpCode_E.OP_10_Luminance) && s.IsSupport);
+
+            Assert.Equal(0, DDCHelperAttrOper.SetValue(StandardeVCPOpCode_E.OP_10_Luminance, 73).err_code);
+            AttributeInfo luminance = DDCHelperAttrOper.GetValue(StandardeVCPOpCode_E.OP_10_Luminance);
+            Assert.Equal(73, luminance.Value);
+            Assert.Equal(100, luminance.MaxValue);
+
+            DDCHelperAttrOper.SetValue(eVCPOpCode_E.LowBlueMode, (int)LowBlueMode.Office);
+            Assert.Equal((int)LowBlueMode.Office, DDCHelperAttrOper.GetValue(nameof(eVCPOpCode_E.LowBlueMode)).Value);
+        }
+
+        [Fact]
+        public void AResolutionAndOrientationChosenFromTheListBecomeTheCurrentSetting()
+        {
+            List<string> settings = CWinSysDisplay.getAllDisplaySetting(Display);
+            Assert.Contains("1920x1080@120Hz", settings);
+
+            CWinSysDisplay.ChangeScreenDisplaySetting("1920x1080@120Hz", Display);
+            CWinSysDisplay.setOrientation("90°", Display);
+            CWinSysDisplay.getCurDisplaySetting(ref CWinSysDisplay.CCurDisplaySetting_c, Display);
+
+            Assert.Equal("1080x1920@120Hz", CWinSysDisplay.CCurDisplaySetting_c.curResolutionDisplayFrequency);
+            Assert.Equal("90°", CWinSysDisplay.CCurDisplaySetting_c.curOrientation);
+            Assert.Equal("1920x1080", User32Helper.GetActiveSignalResolution(0));
+            CWinSysDisplay.setOrientation("0°", Display);
+        }
+    }
+}
