@@ -1,6 +1,7 @@
 using ObmeFen.PropertiesData;
 using System;
 using System.Collections.Generic;
+using CMediaDSP0 = ObmeFen.PropertiesData.ZalreRelDSP0;
 
 
 namespace ObmeFen
@@ -50,8 +51,8 @@ namespace ObmeFen
             CreateProperties();
 
             //属性初始化（加载配置表信息并记录默认属性）
-            PropertyExtend.PropertiesInit(RenderProperties, isReadDevice: false);
-            PropertyExtend.PropertiesInit(CaptureProperties, isReadDevice: false);
+            PropertyExtend.PropertiesInit(RenderProperties, isControlProperty: false);
+            PropertyExtend.PropertiesInit(CaptureProperties, isControlProperty: false);
         }
 
 
@@ -179,7 +180,7 @@ namespace ObmeFen
         public static IEnumerable<Enum> GetRenderSupportFeature(bool isReadDevice = false)
         {
             if (isReadDevice)
-                SDKExtend.GlobalDeviceInfoInit(SDKExtend.JackDevRender, SDKExtend.ReadPropertyAndKeepProperty(GetRenderProperty(DeviceMangementProperty.GetSupportFeature)).GetStringValue());
+                SDKExtend.GlobalDeviceInfoInit(SDKExtend.JackDevRender, PropertyExtend.ReadPropertyAndKeepProperty(GetRenderProperty(DeviceMangementProperty.GetSupportFeature)).GetStringValue());
             foreach (Enum item in Enum.GetValues(typeof(CMediaDSP0)))
             {
                 if ((item.GetHashCode() & SDKExtend.JackDevRender.m_dwCMediaDSP0) != 0)
@@ -272,7 +273,7 @@ namespace ObmeFen
         public static IEnumerable<Enum> GetCaptureSupportFeature(bool isReadDevice = false)
         {
             if (isReadDevice)
-                SDKExtend.GlobalDeviceInfoInit(SDKExtend.JackDevCapture, SDKExtend.ReadPropertyAndKeepProperty(GetCaptureProperty(DeviceMangementProperty.GetSupportFeature)).GetStringValue());
+                SDKExtend.GlobalDeviceInfoInit(SDKExtend.JackDevCapture, PropertyExtend.ReadPropertyAndKeepProperty(GetCaptureProperty(DeviceMangementProperty.GetSupportFeature)).GetStringValue());
             foreach (CMediaDSP0 item in Enum.GetValues(typeof(CMediaDSP0)))
             {
                 if ((item.GetHashCode() & SDKExtend.JackDevCapture.m_dwCMediaDSP0) != 0)

@@ -37,6 +37,8 @@ namespace ObmeFen
     {
         Render = EDataFlow.eRender,
         Capture = EDataFlow.eCapture,
+        eRender = Render,
+        eCapture = Capture,
     }
 
     /// <summary>

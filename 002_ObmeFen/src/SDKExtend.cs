@@ -124,7 +124,7 @@ namespace ObmeFen
             try
             {
                 var infoList = support.Split(',');
-                deviceInfo.m_dwZalreRelDSP0 = Convert.ToInt32(infoList[0]);
+                deviceInfo.m_dwCMediaDSP0 = Convert.ToInt32(infoList[0]);
                 deviceInfo.m_dwThirdPartyDSP0 = Convert.ToInt32(infoList[4]);
                 deviceInfo.m_dwExtraStreamFunc = Convert.ToInt32(infoList[6]);
             }

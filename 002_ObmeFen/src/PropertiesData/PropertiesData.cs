@@ -114,6 +114,10 @@ namespace ObmeFen.PropertiesData
         DevFormatControl = 0x0009,
 
         GetVolumeChannelCount = 0x000A,
+
+        // 耳机业务层在 switch 中使用的别名（与上面的协议码相同），其余别名见 PropertyAlias.cs
+        DevSampleRate = DevSampleRateControl,
+        DevBitDepth = DevBitDepthControl,
     }
 
 
@@ -280,7 +284,9 @@ namespace ObmeFen.PropertiesData
 
     public enum VirtualSurroundEffectProperty
     {
-        VirtualSurroundEffectControl = 0
+        VirtualSurroundEffectControl = 0,
+        // 别名（耳机业务层在 switch 中使用）
+        VSurround_VirtualSurroundCtrl = VirtualSurroundEffectControl
     }
 
 
@@ -292,7 +298,12 @@ namespace ObmeFen.PropertiesData
         RegOperation_Feature_Enable = -1,
         Reg_XearSurroundHP_Room = 0,
         Reg_XearSurroundHP_Mode,
-        Reg_XearSurroundHP_TOP
+        Reg_XearSurroundHP_TOP,
+
+        // 别名（耳机业务层在 switch 中使用）
+        State = RegOperation_Feature_Enable,
+        Room = Reg_XearSurroundHP_Room,
+        Mode = Reg_XearSurroundHP_Mode
     }
 
     [JsonConverter(typeof(StringEnumConverter))]
@@ -339,7 +350,11 @@ namespace ObmeFen.PropertiesData
         Center,
         Subwoofer,
         SideLeft,
-        SideRight
+        SideRight,
+
+        // 别名（耳机只有左右两个通道，业务层在 switch 中使用）
+        Left = FrontLeft,
+        Right = FrontRight
     }
 
 
