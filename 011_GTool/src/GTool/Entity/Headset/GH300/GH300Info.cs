@@ -58,6 +58,45 @@ namespace Gtool.Entity.Headset.GH300
         public string SampleRate { get; set; } = "SampleRate_441KHz";
 
         public string BitDepth { get; set; } = "BitDepth_16bits";
+
+        #region 音效属性名
+        // GH300Helper 以 nameof(GH300AudioInfoBase.X) 按属性名对应设备属性；取值在 GH300RenderInfo
+        // （虚拟低音、语音增强）和 GH300CaptureInfo（魔声、降噪）中的同名成员上。这里声明为 internal，
+        // 反射（GetProperties）和 JSON 只看到子类的成员。
+
+        internal bool VirtualBass { get; set; }
+
+        internal string VirtualBassMode { get; set; }
+
+        internal ValueRange VirtualBassModeRange { get; set; }
+
+        internal uint VirtualBassLevel { get; set; }
+
+        internal ValueRange VirtualBassLevelRange { get; set; }
+
+        internal uint VirtualBassCutOffFrequency { get; set; }
+
+        internal ValueRange VirtualBassCutOffFrequencyRange { get; set; }
+
+        internal bool VoiceClarity { get; set; }
+
+        internal uint VoiceClarityLevel { get; set; }
+
+        internal ValueRange VoiceClarityLevelRange { get; set; }
+
+        internal uint VoiceClarityNoiseSuppressionLevel { get; set; }
+
+        internal ValueRange VoiceClarityNoiseSuppressionLevelRange { get; set; }
+
+        internal bool MagicVoice { get; set; }
+
+        internal string MagicVoiceSelection { get; set; }
+
+        internal bool NoiseReduction { get; set; }
+
+        internal uint NoiseReductionLevel { get; set; }
+
+        #endregion
     }
 
     public class ValueRange

@@ -25,5 +25,15 @@ namespace Gtool.Entity.Headset.GH300
         /// </summary>
         [Description("心跳")]
         LIGHT_EFFECT_HeartBeat = 3,
+
+        // 设备层（CDeviceGH300）使用的短名，不列入灯效列表
+        [UnbindEnumExtended]
+        FullLight = LIGHT_EFFECT_FullLight,
+        [UnbindEnumExtended]
+        BreatheCycle = LIGHT_EFFECT_BreathCycle,
+        [UnbindEnumExtended]
+        Blink = LIGHT_EFFECT_Blink,
+        [UnbindEnumExtended]
+        HeartBeat = LIGHT_EFFECT_HeartBeat,
     }
 }
