@@ -1,3 +1,4 @@
+using CoreAudioApi;
 using ObmeFen.PropertiesData;
 using System.Runtime.InteropServices;
 
@@ -37,6 +38,8 @@ namespace ObmeFen
     {
         Render = EDataFlow.eRender,
         Capture = EDataFlow.eCapture,
+        eRender = Render,
+        eCapture = Capture,
     }
 
     /// <summary>
