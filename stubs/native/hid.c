@@ -6,7 +6,7 @@
  * Each device keeps its state in memory: the last feature report written under each report ID is what a read of
  * that ID returns, and output reports follow the vendor memory layout [id][cmd][addrL][addrH][len][data]:
  * a write command (0x04, 0x05) stores data at the address and is acknowledged, a read command (0x03) is
- * answered with an input report that holds the stored bytes.
+ * answered with an input report that holds the stored bytes; an answer goes to the handle that asked.
  */
 #define _GNU_SOURCE
 #include <dlfcn.h>
@@ -19,7 +19,7 @@
 #include <time.h>
 
 #define MAX_DEVICES 64
-#define MAX_QUEUE 64
+#define MAX_QUEUE 16
 #define MAX_HANDLES 1024
 #define MAX_FEATURE 1024
 #define MEMORY_SIZE 0x10000
@@ -34,9 +34,13 @@ typedef struct {
     uint8_t features[256][MAX_FEATURE];
     uint16_t feature_lens[256];
     uint8_t memory[MEMORY_SIZE];
+} device_t;
+
+typedef struct {
+    int device; /* the device index + 1, 0 when the handle is closed */
     uint8_t queue[MAX_QUEUE][256];
     int queue_head, queue_count;
-} device_t;
+} handle_t;
 
 typedef struct { uint32_t size; uint16_t vid, pid, version; } hidd_attributes_t;
 typedef struct { uint16_t usage, usage_page, input_len, output_len, feature_len, rest[27]; } hidp_caps_t;
@@ -44,7 +48,7 @@ typedef struct { uint32_t cb_size; uint8_t guid[16]; uint32_t flags; uintptr_t r
 
 typedef struct {
     device_t devices[MAX_DEVICES];
-    int handles[MAX_HANDLES]; /* the device index + 1 of each open handle, 0 when closed */
+    handle_t handles[MAX_HANDLES];
     int device_count;
     pthread_mutex_t lock;
     pthread_cond_t arrived;
@@ -116,17 +120,18 @@ static void load_devices(void)
 static device_t *device_of(intptr_t handle)
 {
     intptr_t slot = handle - HANDLE_BASE;
-    if (slot < 0 || slot >= MAX_HANDLES || handles[slot] == 0) return NULL;
-    return &devices[handles[slot] - 1];
+    if (slot < 0 || slot >= MAX_HANDLES || handles[slot].device == 0) return NULL;
+    return &devices[handles[slot].device - 1];
 }
 
-static void enqueue(device_t *d, const uint8_t *report, int length)
+/* an input report for the handle that asked for it */
+static void enqueue(handle_t *h, const uint8_t *report, int length)
 {
-    if (d->queue_count == MAX_QUEUE) return;
-    uint8_t *slot = d->queue[(d->queue_head + d->queue_count) % MAX_QUEUE];
-    memset(slot, 0, sizeof d->queue[0]);
+    if (h->queue_count == MAX_QUEUE) return;
+    uint8_t *slot = h->queue[(h->queue_head + h->queue_count) % MAX_QUEUE];
+    memset(slot, 0, sizeof h->queue[0]);
     memcpy(slot, report, length > 256 ? 256 : length);
-    d->queue_count++;
+    h->queue_count++;
     pthread_cond_broadcast(&arrived);
 }
 
@@ -242,8 +247,9 @@ intptr_t CreateFile(const char *name, uint32_t access, uint32_t share, void *sec
         if (strcmp(d->path, name) == 0) {
             if (d->open_count > 0 && share == 0) break;
             for (int slot = 0; slot < MAX_HANDLES; slot++) {
-                if (handles[slot] == 0) {
-                    handles[slot] = i + 1;
+                if (handles[slot].device == 0) {
+                    handles[slot].device = i + 1;
+                    handles[slot].queue_count = 0;
                     d->open_count++;
                     pthread_mutex_unlock(&lock);
                     return HANDLE_BASE + slot;
@@ -269,8 +275,8 @@ int CloseHandle(intptr_t handle)
         pthread_mutex_unlock(&lock);
         return 0;
     }
-    handles[handle - HANDLE_BASE] = 0;
-    if (--d->open_count == 0) d->queue_count = 0;
+    handles[handle - HANDLE_BASE].device = 0;
+    d->open_count--;
     pthread_cond_broadcast(&arrived);
     pthread_mutex_unlock(&lock);
     return 1;
@@ -291,10 +297,10 @@ int WriteFile(intptr_t handle, const uint8_t *buffer, int length, int *written, 
     if (addr + count > MEMORY_SIZE) count = MEMORY_SIZE - addr;
     if (cmd == 0x04 || cmd == 0x05) {
         memcpy(d->memory + addr, buffer + 5, count < length - 5 ? count : length - 5);
-        enqueue(d, reply, reply_len);
+        enqueue(&handles[handle - HANDLE_BASE], reply, reply_len);
     } else if (cmd == 0x03) {
         memcpy(reply + 5, d->memory + addr, count);
-        enqueue(d, reply, reply_len);
+        enqueue(&handles[handle - HANDLE_BASE], reply, reply_len);
     }
     if (written) *written = length;
     pthread_mutex_unlock(&lock);
@@ -306,16 +312,17 @@ int ReadFile(intptr_t handle, uint8_t *buffer, int length, int *read, void *over
 {
     pthread_mutex_lock(&lock);
     device_t *d = device_of(handle);
-    while (d && device_of(handle) == d && d->queue_count == 0)
+    handle_t *h = d ? &handles[handle - HANDLE_BASE] : NULL;
+    while (d && device_of(handle) == d && h->queue_count == 0)
         pthread_cond_wait(&arrived, &lock);
     if (!d || device_of(handle) != d) {
         pthread_mutex_unlock(&lock);
         return 0;
     }
     int n = length < d->input_len ? length : d->input_len;
-    memcpy(buffer, d->queue[d->queue_head], n);
-    d->queue_head = (d->queue_head + 1) % MAX_QUEUE;
-    d->queue_count--;
+    memcpy(buffer, h->queue[h->queue_head], n);
+    h->queue_head = (h->queue_head + 1) % MAX_QUEUE;
+    h->queue_count--;
     if (read) *read = n;
     pthread_mutex_unlock(&lock);
     return 1;

@@ -23,7 +23,7 @@ namespace G_Menu.Tests
         [Fact]
         public void ADeviceOpensItsOwnPathOnlyAndReadsBackTheFeatureReportItWrote()
         {
-            ProfileDevice<SyncDevFile> mouse = new ProfileDevice<SyncDevFile>(Device_E.MOUSE_AZ2, 0x3938, 0x1161, 0xFF32, 0xFF32, true);
+            ProfileDevice<SyncDevFile> mouse = new ProfileDevice<SyncDevFile>(Device_E.MOUSE_AZ2, 0x3938, 0x1161, 0xFF32, 0xFF32, true, WindowsUSBAPI.CreateDeviceFileMode_E.FILE_SHARE_READWRITE__FILE_FLAG_OVERLAPPED);
             List<string> paths = UsbOper.GetUsbList();
 
             Assert.False(mouse.ConnectionCkecked(paths.Find(p => p.Contains("pid_1179"))));
@@ -44,7 +44,7 @@ namespace G_Menu.Tests
         [Fact]
         public void InputReportsArriveThroughDataReceivedAfterUSBIni()
         {
-            ProfileDevice<SyncDevFile> mouse = new ProfileDevice<SyncDevFile>(Device_E.MOUSE_AZ2, 0x3938, 0x1161, 0xFF32, 0xFF32, true);
+            ProfileDevice<SyncDevFile> mouse = new ProfileDevice<SyncDevFile>(Device_E.MOUSE_AZ2, 0x3938, 0x1161, 0xFF32, 0xFF32, true, WindowsUSBAPI.CreateDeviceFileMode_E.FILE_SHARE_READWRITE__FILE_FLAG_OVERLAPPED);
             Assert.True(mouse.ConnectionCkecked(UsbOper.GetUsbList().Find(p => p.Contains("pid_1161"))));
             List<byte[]> received = new List<byte[]>();
             mouse.DataReceived += (sender, e) => { lock (received) received.Add(((WindowsUSBAPI.Report)e).reportBuff); };

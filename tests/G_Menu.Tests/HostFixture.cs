@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Http.Connections;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.AspNetCore.SignalR.Client;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace G_Menu.Tests
+{
+    internal static class TestSettings
+    {
+        /// <summary>Settings and profiles go to a folder of this test run (FileConfig.ConfigPath follows XDG_CONFIG_HOME).</summary>
+        [ModuleInitializer]
+        internal static void UseTemporaryConfigFolder()
+        {
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateTempSubdirectory("gmenu-tests").FullName);
+        }
+    }
+
+    /// <summary>The program's host, started once in process; hub calls go through a SignalR client.</summary>
+    public sealed class HostFixture : IDisposable
+    {
+        private readonly WebApplicationFactory<Program> factory = new WebApplicationFactory<Program>();
+
+        /// <summary>Calls a hub method and returns the first answer on the given client event that names the method.</summary>
+        public async Task<JObject> Call(string hub, string method, string answer, params object[] args)
+        {
+            HubConnection connection = new HubConnectionBuilder()
+                .WithUrl(new Uri(factory.Server.BaseAddress, hub), options =>
+                {
+                    options.HttpMessageHandlerFactory = _ => factory.Server.CreateHandler();
+                    options.Transports = HttpTransportType.LongPolling;
+                })
+                .Build();
+            TaskCompletionSource<JObject> answered = new TaskCompletionSource<JObject>(TaskCreationOptions.RunContinuationsAsynchronously);
+            connection.On<string>(answer, json =>
+            {
+                JObject result = JObject.Parse(json);
+                if ((string)result["RequestId"] == method && (int)result["err_code"] != 1)
+                {
+                    answered.TrySetResult(result);
+                }
+            });
+            await connection.StartAsync();
+            try
+            {
+                await connection.InvokeCoreAsync(method, args);
+                return await answered.Task.WaitAsync(TimeSpan.FromSeconds(60));
+            }
+            finally
+            {
+                await connection.DisposeAsync();
+            }
+        }
+
+        public void Dispose()
+        {
+            factory.Dispose();
+        }
+    }
+
+    [CollectionDefinition("Host")]
+    public class HostCollection : ICollectionFixture<HostFixture>
+    {
+    }
+}

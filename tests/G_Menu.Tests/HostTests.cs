@@ -1,0 +1,72 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace G_Menu.Tests
+{
+    [Collection("Host")]
+    public class HostTests
+    {
+        private readonly HostFixture host;
+
+        public HostTests(HostFixture host)
+        {
+            this.host = host;
+        }
+
+        [Fact]
+        public async Task StartAnswersWithTheConnectedDevices()
+        {
+            JObject result = await host.Call("/GtoolHub", "Start", "receive");
+
+            Assert.Equal(2, (int)result["err_code"]);
+            Assert.IsType<JArray>(result["Tag"]);
+        }
+
+        [Fact]
+        public async Task GMenuDetectionAnswers()
+        {
+            JObject result = await host.Call("/GMenuHub", "GMenuDetection", "GMenuDetection");
+
+            Assert.Equal(0, (int)result["err_code"]);
+        }
+
+        [Fact]
+        public async Task GetGameListListsTheGames()
+        {
+            JObject result = await host.Call("/GameHub", "GetGameList", "GetGameList");
+
+            Assert.Contains(result["Tag"], game => (string)game["Name"] == "LOL");
+        }
+
+        [Fact]
+        public async Task AnAddedMacroIsInTheMacroList()
+        {
+            await host.Call("/GtoolHub", "MacroAdd", "Macro", "{\"Facturer\":1,\"macro_name\":\"Combo\",\"macros_list\":[]}");
+
+            JObject result = await host.Call("/GtoolHub", "GetMacroList", "Macro");
+
+            JToken jalberio = result["Tag"].First(r => (int)r["Facturer"] == 1);
+            Assert.Contains("Combo", jalberio["MacroList"].Values<string>());
+        }
+
+        [Fact]
+        public async Task AlwaysTopIsKeptInTheGlobalData()
+        {
+            await host.Call("/GtoolHub", "SetAlwaysTop", "GetGlobalData", "1");
+
+            JObject result = await host.Call("/GtoolHub", "GetGlobalData", "GetGlobalData");
+
+            Assert.Equal(1, (int)result["Tag"]["AlwaysTop"]);
+        }
+
+        [Fact]
+        public async Task ABadArgumentAnswersWithTheErrorCode()
+        {
+            JObject result = await host.Call("/GtoolHub", "SetAlwaysTop", "GetGlobalData", "not a number");
+
+            Assert.Equal(9, (int)result["err_code"]);
+        }
+    }
+}
