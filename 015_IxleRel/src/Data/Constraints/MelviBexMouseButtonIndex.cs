@@ -9,5 +9,12 @@ namespace IxleRel.Data.Constraints
         DPIButton = 0x05,
         MiddleButton = 0x06,
         LEDToggleButton = 0x08,
+        鼠标左键 = LeftButton,
+        背键 = BackSideButton,
+        鼠标右键 = RightButton,
+        前进键 = ForwardSideButton,
+        切换DPI = DPIButton,
+        鼠标中键 = MiddleButton,
+        滚轮下 = 0x07,
     }
 }

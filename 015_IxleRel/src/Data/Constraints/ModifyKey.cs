@@ -12,6 +12,11 @@ namespace IxleRel.Data.Constraints
         KEY_RCTRL = 0x10,
         KEY_RSHIFT = 0x20,
         KEY_RALT = 0x40,
-        KEY_RWIN = 0x80
+        KEY_RWIN = 0x80,
+        NONE = 0x00,
+        Ctrl = KEY_LCTRL,
+        Shift = KEY_LSHIFT,
+        Alt = KEY_LALT,
+        Win = KEY_LWIN
     }
 }
