@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using GTool.Core.Option.Common.Dev;
 using GtoolBase.DevUSBEvent;
 using GtoolBase.GTool.Dev;
@@ -15,7 +18,8 @@ namespace G_Menu.Tests
         {
             List<string> paths = UsbOper.GetUsbList();
 
-            Assert.Equal(8, paths.Count);
+            int plugged = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "devices.txt")).Count(l => l.Trim().Length > 0 && !l.StartsWith("#"));
+            Assert.Equal(plugged, paths.Count);
             Assert.Equal(paths.Count, new HashSet<string>(paths).Count);
             Assert.Contains(paths, p => p.Contains("vid_3938&pid_1161"));
         }
