@@ -1,3 +1,4 @@
+using System.Linq;
 using CDirectoryDealLib;
 using GtoolBase.DevUSBEvent;
 using System;
@@ -87,7 +88,7 @@ namespace GToolBase.Entity.Profile
                 var name = CSDDCHelperLib.DDCHelAPIOper.DeviceLANRALIN_T.stMonitorEDIDInfo_T.sMonitorName;
                 return string.IsNullOrEmpty(name) ? "LANRALIN" : name;
             }
-            return device.ToString().Split('_')[1].Replace("CDevice", "");
+            return (device.ToString().Split('_').ElementAtOrDefault(1) ?? device.ToString()).Replace("CDevice", "");
         }
     }
 }
