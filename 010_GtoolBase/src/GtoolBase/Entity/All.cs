@@ -51,7 +51,17 @@ namespace GToolBase.Entity
         /// 按配置文件的灯效(游戏灯效)
         /// </summary>
         [UnbindEnumExtended]
-        Profile
+        Profile,
+        /// <summary>
+        /// 耳机灯光: 炫彩(RGB)
+        /// </summary>
+        [UnbindEnumExtended]
+        RGB,
+        /// <summary>
+        /// 耳机灯光: 单色
+        /// </summary>
+        [UnbindEnumExtended]
+        Monochrome
     }
 
     /// <summary>

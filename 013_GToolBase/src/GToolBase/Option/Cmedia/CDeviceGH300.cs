@@ -40,6 +40,11 @@ namespace GToolBase.Option.Cmedia
 
         public bool DeviceAccessible = false;
 
+        /// <summary>
+        /// 线控灯报文写入的HID设备
+        /// </summary>
+        private readonly HidStream hidDevice;
+
         public CDeviceGH300(Device_E device)
             : base(device,
                    CmediaEqumentOper.GetEqument(device).USB_VID,
@@ -47,6 +52,7 @@ namespace GToolBase.Option.Cmedia
                    CmediaEqumentOper.GetEqument(device).USB_USAGE_PAGE,
                    CmediaEqumentOper.GetEqument(device).USB_USAGE)
         {
+            hidDevice = new HidStream(this);
         }
 
         public override HardwareInformationInfo HardwareInformation()
