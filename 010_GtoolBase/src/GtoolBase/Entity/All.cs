@@ -24,7 +24,12 @@ namespace GToolBase.Entity
         /// 标志灯
         /// </summary>
         [UnbindEnumExtended]
-        Logo
+        Logo,
+        /// <summary>
+        /// 自定义颜色
+        /// </summary>
+        [UnbindEnumExtended]
+        Custom
     }
 
     /// <summary>
@@ -61,7 +66,17 @@ namespace GToolBase.Entity
         /// 耳机灯光: 单色
         /// </summary>
         [UnbindEnumExtended]
-        Monochrome
+        Monochrome,
+        /// <summary>
+        /// 耳机灯光: 自定义(RGB)
+        /// </summary>
+        [UnbindEnumExtended]
+        Custom,
+        /// <summary>
+        /// 耳机灯光: 玩家颜色(单色)
+        /// </summary>
+        [UnbindEnumExtended]
+        Player_Color
     }
 
     /// <summary>

@@ -6,6 +6,6 @@ namespace GToolBase.Entity.ValleTo
     {
         public HeadsetLight LightInfo { get; set; } = new HeadsetLight();
         public AudioInfo AudioInfo { get; set; } = new AudioInfo();
-        public DtsUIStringSingle DtsUIStringSingle { get; set; }
+        public RalmedexUIStringSingle DtsUIStringSingle { get; set; }
     }
 }
