@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
@@ -16,18 +17,19 @@ namespace G_Menu.Tests
             this.host = host;
         }
 
-        /// <summary>Selects the connected device whose hardware model is the given one.</summary>
-        private async Task SelectModel(string model)
+        /// <summary>Selects the first connected device that matches and answers its connection info.</summary>
+        private async Task<JToken> Select(Func<JToken, bool> match)
         {
             JObject start = await host.Call("/GtoolHub", "Start", "receive");
-            JToken device = start["Tag"].First(d => (string)d["HardwareInformation"]["Model"] == model);
+            JToken device = start["Tag"].First(match);
             await host.Call("/GtoolHub", "DeviceChange", "DeviceChange", (string)device["DeviceName"]);
+            return device;
         }
 
         [Fact]
         public async Task TheGH300VolumeMuteAndVirtualBassSetAreReadBack()
         {
-            await SelectModel("GH300");
+            await Select(d => (string)d["HardwareInformation"]["Model"] == "GH300");
 
             await host.Call("/GtoolHub", "VolumeScalarChanged", "GetRenderData", "37", "Left");
             await host.Call("/GtoolHub", "MuteChanged", "GetRenderData", "1");
@@ -37,6 +39,18 @@ namespace G_Menu.Tests
             Assert.Equal(37, (int)render["LeftVolumeScalar"]);
             Assert.True((bool)render["Mute"]);
             Assert.True((bool)render["VirtualBass"]);
+        }
+
+        [Fact]
+        public async Task TheOpenAGH600KeepsTheVolumeSet()
+        {
+            JToken device = await Select(d => (string)d["DeviceName"] == "HEADSET_DAVIDA");
+            Assert.Equal("AGH600", (string)device["HardwareInformation"]["Model"]);
+
+            await host.Call("/GtoolHub", "VolumeChanged", "GetRenderData", "-12.5", "Master");
+            JToken render = (await host.Call("/GtoolHub", "GetRenderData", "GetRenderData"))["Tag"];
+
+            Assert.Equal(-12.5f, (float)render["LeftVolume"]);
         }
     }
 }

@@ -1,23 +1,17 @@
 using System;
 using Gtool.Entity.Headset.GH300;
-using static GtoolBase.DevUSBEvent;
+using GtoolBase.DevUSBEvent;
 using static USBHIDControl.WindowsUSBAPI;
 using GToolBase.Entity;
 using ILoggerLib;
-using GTool.Core.Event;
 using static ILoggerLib.ILoggerImpl;
 using GTool.Core;
 using GtoolBase.GTool.Dev;
 using Zenas.ClassLib;
 using ILoggerLib.CSTool;
-using static GTool.Core.Option.Common.Dev.CDevSmartproOper;
 using GToolBase.Entity.Profile;
 using System.Runtime.CompilerServices;
 using GToolBase.Entity.Common;
-using Gtool.Entity.Headset.Gt800.ManaAGT800PRO;
-using Gtool.Entity.Headset.GH800;
-using Gtool.Entity.Headset.GH800OpenTwo;
-using Gtool.Entity.Headset.Gt800.ManaAGH600;
 
 namespace EqumentOpenBase.Option
 {
@@ -30,7 +24,7 @@ namespace EqumentOpenBase.Option
         public const string sUSBDeviceNameWithUITmp = "";
 
         public CDeviceOpenAGH600()
-            : base(Device_E.AGH600, USB_VID, USB_PID, USB_USAGE_PAGE, USB_USAGE, true, default(CreateDeviceFileMode_E), default(DeviceFileFinishCheckFState_E))
+            : base(Device_E.VALLETO_CDeviceOpenAGH600, USB_VID, USB_PID, USB_USAGE_PAGE, USB_USAGE, true, default(CreateDeviceFileMode_E), default(DeviceFileFinishCheckFState_E))
         {
         }
 

@@ -9,24 +9,16 @@ using ILoggerLib;
 
 using Zenas.ClassLib;
 using static USBHIDControl.WindowsUSBAPI;
-using static GTool.Core.Event.GToolDevEventClass;
-using GToolBase.GTool.Data;
 
 using GtoolBase.GTool.Dev;
 using System.Resources;
-using static GTool.Core.Const.DeviceEvent.DevKeyBoardEvent;
 using GToolBase.Option.Common.Profile;
-using static GTool.Core.Option.Common.Dev.CDevSmartproOper;
 using GtoolBase;
 using System.Runtime.CompilerServices;
 using Gtool.Entity.Headset.GH300;
-using Gtool.Entity.Headset.GH800;
-using Gtool.Entity.Headset.GH800OpenTwo;
-using Gtool.Entity.Headset.Gt800.ManaAGT800PRO;
 using GToolBase.Entity;
 using GToolBase.Entity.Common.Profile;
 using GTool.Core;
-using Gtool.Entity.Headset.Gt800.ManaAGH600;
 
 namespace EqumentOpenBase.Option
 {
@@ -432,7 +424,7 @@ namespace EqumentOpenBase.Option
 #endregion
 
 #region 設備自動生成
-        DevUSBEvent.Device_E IEqument.GetDevice()
+        GtoolBase.DevUSBEvent.Device_E IEqument.GetDevice()
         {
             return base.GetDevice();
         }
