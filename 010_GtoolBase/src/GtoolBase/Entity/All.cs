@@ -24,7 +24,12 @@ namespace GToolBase.Entity
         /// 标志灯
         /// </summary>
         [UnbindEnumExtended]
-        Logo
+        Logo,
+        /// <summary>
+        /// 自定义颜色
+        /// </summary>
+        [UnbindEnumExtended]
+        Custom
     }
 
     /// <summary>
@@ -51,7 +56,27 @@ namespace GToolBase.Entity
         /// 按配置文件的灯效(游戏灯效)
         /// </summary>
         [UnbindEnumExtended]
-        Profile
+        Profile,
+        /// <summary>
+        /// 耳机灯光: 炫彩(RGB)
+        /// </summary>
+        [UnbindEnumExtended]
+        RGB,
+        /// <summary>
+        /// 耳机灯光: 单色
+        /// </summary>
+        [UnbindEnumExtended]
+        Monochrome,
+        /// <summary>
+        /// 耳机灯光: 自定义(RGB)
+        /// </summary>
+        [UnbindEnumExtended]
+        Custom,
+        /// <summary>
+        /// 耳机灯光: 玩家颜色(单色)
+        /// </summary>
+        [UnbindEnumExtended]
+        Player_Color
     }
 
     /// <summary>

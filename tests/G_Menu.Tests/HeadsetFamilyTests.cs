@@ -1,0 +1,56 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace G_Menu.Tests
+{
+    /// <summary>The headsets reached through the host's HeadSetHub methods on the selected device.</summary>
+    [Collection("Host")]
+    public class HeadsetFamilyTests
+    {
+        private readonly HostFixture host;
+
+        public HeadsetFamilyTests(HostFixture host)
+        {
+            this.host = host;
+        }
+
+        /// <summary>Selects the first connected device that matches and answers its connection info.</summary>
+        private async Task<JToken> Select(Func<JToken, bool> match)
+        {
+            JObject start = await host.Call("/GtoolHub", "Start", "receive");
+            JToken device = start["Tag"].First(match);
+            await host.Call("/GtoolHub", "DeviceChange", "DeviceChange", (string)device["DeviceName"]);
+            return device;
+        }
+
+        [Fact]
+        public async Task TheGH300VolumeMuteAndVirtualBassSetAreReadBack()
+        {
+            await Select(d => (string)d["HardwareInformation"]["Model"] == "GH300");
+
+            await host.Call("/GtoolHub", "VolumeScalarChanged", "GetRenderData", "37", "Left");
+            await host.Call("/GtoolHub", "MuteChanged", "GetRenderData", "1");
+            await host.Call("/GtoolHub", "VirtualBassChanged", "GetRenderData", "1");
+            JToken render = (await host.Call("/GtoolHub", "GetRenderData", "GetRenderData"))["Tag"];
+
+            Assert.Equal(37, (int)render["LeftVolumeScalar"]);
+            Assert.True((bool)render["Mute"]);
+            Assert.True((bool)render["VirtualBass"]);
+        }
+
+        [Fact]
+        public async Task TheOpenAGH600KeepsTheVolumeSet()
+        {
+            JToken device = await Select(d => (string)d["DeviceName"] == "HEADSET_DAVIDA");
+            Assert.Equal("AGH600", (string)device["HardwareInformation"]["Model"]);
+
+            await host.Call("/GtoolHub", "VolumeChanged", "GetRenderData", "-12.5", "Master");
+            JToken render = (await host.Call("/GtoolHub", "GetRenderData", "GetRenderData"))["Tag"];
+
+            Assert.Equal(-12.5f, (float)render["LeftVolume"]);
+        }
+    }
+}
