@@ -24,7 +24,12 @@ namespace GToolBase.Entity
         /// 标志灯
         /// </summary>
         [UnbindEnumExtended]
-        Logo
+        Logo,
+        // 常亮（DPI 颜色等）
+        [UnbindEnumExtended]
+        Static,
+        [UnbindEnumExtended]
+        常亮 = Static,
     }
 
     /// <summary>
@@ -51,7 +56,16 @@ namespace GToolBase.Entity
         /// 按配置文件的灯效(游戏灯效)
         /// </summary>
         [UnbindEnumExtended]
-        Profile
+        Profile,
+        // 北鹰(BeiYing) 设备用的名：炫彩(全彩) 与 单色
+        [UnbindEnumExtended]
+        Full = Random,
+        [UnbindEnumExtended]
+        Normal = Random,
+        [UnbindEnumExtended]
+        炫彩 = Random,
+        [UnbindEnumExtended]
+        单色 = Single,
     }
 
     /// <summary>
@@ -94,7 +108,16 @@ namespace GToolBase.Entity
         /// </summary>
         [UnbindEnumExtended]
         [Description("DPI#6")]
-        DPI6
+        DPI6,
+        // 北鹰(BeiYing)、MelviBex 设备的 DPI 名
+        [UnbindEnumExtended]
+        DPI400,
+        [UnbindEnumExtended]
+        DPI450,
+        [UnbindEnumExtended]
+        D1plus,
+        [UnbindEnumExtended]
+        Xdpi,
     }
 
     /// <summary>
@@ -143,7 +166,10 @@ namespace GToolBase.Entity
         /// 2：忽略
         /// </summary>
         [Description("忽略")]
-        Ignore
+        Ignore,
+        // 实际延迟（记录）
+        [UnbindEnumExtended]
+        real = Record,
     }
 
     /// <summary>
@@ -190,6 +216,15 @@ namespace GToolBase.Entity
         Alt = 0xE2,
         [Description("Win")]
         Win = 0xE3,
+        // 左侧修饰键（HID 用法码同上）
+        [UnbindEnumExtended]
+        LCtr = Ctrl,
+        [UnbindEnumExtended]
+        LShift = Shift,
+        [UnbindEnumExtended]
+        LAlt = Alt,
+        [UnbindEnumExtended]
+        LWin = Win,
     }
 
     /// <summary>

@@ -21,6 +21,13 @@ namespace GToolBase.Entity
         /// </summary>
         [Description("↑")]
         Up,
+        // 北鹰(BeiYing)、MelviBex 设备用的名
+        [UnbindEnumExtended]
+        press = Dowm,
+        [UnbindEnumExtended]
+        key = Up,
+        [UnbindEnumExtended]
+        按下 = Dowm,
     }
 
     /// <summary>
@@ -41,6 +48,17 @@ namespace GToolBase.Entity
         /// 鼠标
         /// </summary>
         [Description("鼠标")]
-        Mouse
+        Mouse,
+        // 北鹰(BeiYing)、MelviBex 设备用的名
+        [UnbindEnumExtended]
+        unused = Null,
+        [UnbindEnumExtended]
+        keyboard = KeyBoard,
+        [UnbindEnumExtended]
+        mouse = Mouse,
+        [UnbindEnumExtended]
+        键盘 = KeyBoard,
+        [UnbindEnumExtended]
+        鼠标 = Mouse,
     }
 }

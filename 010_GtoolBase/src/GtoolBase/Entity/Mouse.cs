@@ -30,7 +30,24 @@ namespace GToolBase.Entity
         [Description("Polling250")]
         Polling250 = 4,
         [Description("Polling125")]
-        Polling125 = 8
+        Polling125 = 8,
+        // 北鹰(BeiYing)、MelviBex 设备的回报率名
+        [UnbindEnumExtended]
+        P1000 = Polling1000,
+        [UnbindEnumExtended]
+        P500 = Polling500,
+        [UnbindEnumExtended]
+        P250 = Polling250,
+        [UnbindEnumExtended]
+        P125 = Polling125,
+        [UnbindEnumExtended]
+        R1000 = Polling1000,
+        [UnbindEnumExtended]
+        R500 = Polling500,
+        [UnbindEnumExtended]
+        R125 = Polling125,
+        [UnbindEnumExtended]
+        R8000 = 16,
     }
 
     /// <summary>
@@ -61,6 +78,13 @@ namespace GToolBase.Entity
         /// 常亮
         /// </summary>
         [UnbindEnumExtended]
-        Static = LIGHT_EFFECT_FullLight
+        Static = LIGHT_EFFECT_FullLight,
+        // 北鹰(BeiYing) 设备用的名
+        [UnbindEnumExtended]
+        Normal = LIGHT_EFFECT_FullLight,
+        [UnbindEnumExtended]
+        Breath = LIGHT_EFFECT_BreathCycle,
+        [UnbindEnumExtended]
+        Blink = LIGHT_EFFECT_Blink,
     };
 }

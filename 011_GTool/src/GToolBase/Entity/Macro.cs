@@ -157,6 +157,113 @@ namespace GToolBase.Entity
         ButtonTable_lightSwitch = 20,
 
         ButtonTable_lightEnable = 21,
+        // 北鹰(BeiYing)、MelviBex 设备用的按键名（同义名，不进列表）
+        [UnbindEnumExtended]
+        宏 = ButtonTable_macro,
+        [UnbindEnumExtended]
+        组合键 = ButtonTable_newForm,
+        [UnbindEnumExtended]
+        连射 = ButtonTable_fireBtn,
+        [UnbindEnumExtended]
+        LED指示灯开关 = ButtonTable_lightSwitch,
+        [UnbindEnumExtended]
+        默认 = ButtonTable_KeyDisable,
+        [UnbindEnumExtended]
+        DPI切换 = ButtonTable_userBtnDpiCycle,
+        [UnbindEnumExtended]
+        不支持 = -1,
+        [UnbindEnumExtended]
+        Default = ButtonTable_macro,
+        [UnbindEnumExtended]
+        WebCut = ButtonTable_newForm,
+        [UnbindEnumExtended]
+        None = ButtonTable_KeyDisable,
+        [UnbindEnumExtended]
+        HotKey = ButtonTable_newForm,
+        [UnbindEnumExtended]
+        Fire = ButtonTable_fireBtn,
+        [UnbindEnumExtended]
+        MacroKW = ButtonTable_macro,
+        [UnbindEnumExtended]
+        Cut = ButtonTable_editorCut,
+        [UnbindEnumExtended]
+        Copy = ButtonTable_editorCopy,
+        [UnbindEnumExtended]
+        Paste = ButtonTable_editorPaste,
+        [UnbindEnumExtended]
+        SelectAll = ButtonTable_editorSelectAll,
+        [UnbindEnumExtended]
+        New = ButtonTable_editorNew,
+        [UnbindEnumExtended]
+        Save = ButtonTable_editorSave,
+        [UnbindEnumExtended]
+        Open = ButtonTable_editorOpen,
+        [UnbindEnumExtended]
+        Undo = ButtonTable_editorUndo,
+        [UnbindEnumExtended]
+        Find = ButtonTable_editorFind,
+        [UnbindEnumExtended]
+        WinKey = ButtonTable_winKey,
+        [UnbindEnumExtended]
+        PlayPause = ButtonTable_mediaPlayPause,
+        [UnbindEnumExtended]
+        NextTrack = ButtonTable_mediaNextTrack,
+        [UnbindEnumExtended]
+        PreviousTrack = ButtonTable_mediaPrevTrack,
+        [UnbindEnumExtended]
+        Stop = ButtonTable_mediaStop,
+        [UnbindEnumExtended]
+        Mute = ButtonTable_mediaMute,
+        [UnbindEnumExtended]
+        VolumeUp = ButtonTable_mediaVolInc,
+        [UnbindEnumExtended]
+        VolumeDown = ButtonTable_mediaVolDec,
+        [UnbindEnumExtended]
+        MediaPlayer = ButtonTable_mediaCenter,
+        [UnbindEnumExtended]
+        DpiLoop = ButtonTable_userBtnDpiCycle,
+        [UnbindEnumExtended]
+        DpiUp = ButtonTable_userBtnDpiInc,
+        [UnbindEnumExtended]
+        DpiDown = ButtonTable_userBtnDpiDec,
+        [UnbindEnumExtended]
+        Calculator = ButtonTable_windowCalculator,
+        [UnbindEnumExtended]
+        Email = ButtonTable_windowEmail,
+        [UnbindEnumExtended]
+        BrowserBack = ButtonTable_windowWebBack,
+        [UnbindEnumExtended]
+        BrowserFavorites = ButtonTable_windowFavorites,
+        [UnbindEnumExtended]
+        BrowserStop = ButtonTable_windowWebStop,
+        [UnbindEnumExtended]
+        BrowserSearch = ButtonTable_windowWebSearch,
+        [UnbindEnumExtended]
+        BrowserHome = ButtonTable_windowHome,
+        [UnbindEnumExtended]
+        BrowserRefresh = ButtonTable_windowWebRefresh,
+        [UnbindEnumExtended]
+        BrowserForward = ButtonTable_windowWebForward,
+        [UnbindEnumExtended]
+        MyComputer = ButtonTable_windowMyComputer,
+        [UnbindEnumExtended]
+        LeftButton = ButtonTable_msBtnL,
+        [UnbindEnumExtended]
+        RightButton = ButtonTable_msBtnR,
+        [UnbindEnumExtended]
+        WheelButton = ButtonTable_msBtnM,
+        [UnbindEnumExtended]
+        Backward = ButtonTable_msBtn4,
+        [UnbindEnumExtended]
+        Forward = ButtonTable_msBtn5,
+        [UnbindEnumExtended]
+        LedSwitch = ButtonTable_lightSwitch,
+        [UnbindEnumExtended]
+        RapidFire = ButtonTable_threeTime,
+        [UnbindEnumExtended]
+        WheelUp = ButtonTable_scrollUp,
+        [UnbindEnumExtended]
+        WheelDown = ButtonTable_scrollDown,
     }
 
     /// <summary>
@@ -194,6 +301,15 @@ namespace GToolBase.Entity
         /// </summary>
         [Description("重复到触发键按下")]
         RepeatKeyDown = 3,
+        // 北鹰(BeiYing)、MelviBex 设备用的重复方式名
+        [UnbindEnumExtended]
+        single = RepeatSingle,
+        [UnbindEnumExtended]
+        specified = RepeatMultiple,
+        [UnbindEnumExtended]
+        infinite = RepeatKeyDown,
+        [UnbindEnumExtended]
+        不重复 = RepeatSingle,
     }
 
 }

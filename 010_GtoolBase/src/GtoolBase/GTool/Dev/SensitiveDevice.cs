@@ -14,7 +14,7 @@ namespace GtoolBase.GTool.Dev
     /// </summary>
     public class SensitiveDevice<T> : HeadSetDevice<T>
     {
-        public SensitiveDevice(Device_E device, UInt16 iVID, UInt16 iPID, UInt16 iUSB_USAGE_PAGE, UInt16 iUSB_USAGE, bool bASyncReadTmp, WindowsUSBAPI.CreateDeviceFileMode_E createDevice = WindowsUSBAPI.CreateDeviceFileMode_E.FILE_EXCLUSIVE_READWRITE__FILE_FLAG_OVERLAPPED, WindowsUSBAPI.DeviceFileFinishCheckFState_E checkFState_E = WindowsUSBAPI.DeviceFileFinishCheckFState_E.Close)
+        public SensitiveDevice(Device_E device, UInt16 iVID, UInt16 iPID, UInt16 iUSB_USAGE_PAGE, UInt16 iUSB_USAGE, bool bASyncReadTmp = false, WindowsUSBAPI.CreateDeviceFileMode_E createDevice = WindowsUSBAPI.CreateDeviceFileMode_E.FILE_EXCLUSIVE_READWRITE__FILE_FLAG_OVERLAPPED, WindowsUSBAPI.DeviceFileFinishCheckFState_E checkFState_E = WindowsUSBAPI.DeviceFileFinishCheckFState_E.Close)
              : base(device, iVID, iPID, iUSB_USAGE_PAGE, iUSB_USAGE, bASyncReadTmp, createDevice, checkFState_E)
         {
         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using BeiYingUSBLib.Data.Entities;
 using GtoolBase;
+using DevUSBEvent = GtoolBase.DevUSBEvent;
 using GtoolBase.GTool.Dev;
 using ILoggerLib;
 using Zenas.ClassLib;

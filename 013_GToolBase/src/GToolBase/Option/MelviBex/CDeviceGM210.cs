@@ -1,5 +1,3 @@
-using GMenuBase.Common;
-using GTool.Core.MultilingualAssistant;
 using GtoolBase.DevUSBEvent;
 using GToolBase.Entity;
 using GToolBase.Entity.Profile;
@@ -9,16 +7,13 @@ using GTool.Core;
 using GTool.Core.Entity;
 using System;
 using Zenas.ClassLib;
-using static GToolBase.Entity.Common;
-using GTool.GameEvent;
-using GToolBase.Entity.USBInfo;
+using GToolBase.Entity.Common;
 using static IxleRel.Data.DataUtils;
 using static IxleRel.Data.DataAttributes;
 using System.Runtime.CompilerServices;
 using static GToolBase.Option.MelviBex.CDeviceGM210;
 using IxleRel;
 using IxleRel.Data;
-using PageElement = GMenuBase.Entity.PageElement;
 
 namespace GToolBase.Option.MelviBex
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using CDeviceGM210;
 using CToolClassLib;
 using Gtool.Entity;
 using GToolBase.Entity;
@@ -26,7 +25,6 @@ using IxleRel.Data.Entities;
 
 using Evrenor.ClassLib;
 
-using static CDeviceGM210.CDeviceGM210;
 
 using DPIType = GToolBase.Entity.DPIType;
 using IEqument = GToolBase.Option.Common.Profile.IEqument;
