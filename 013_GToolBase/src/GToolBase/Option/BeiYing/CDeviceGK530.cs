@@ -71,7 +71,7 @@ namespace GToolBase.Option.BeiYing
         public override bool GetDeviceInfo()
         {
             CloseDevice();
-            if (_controller.Init())
+            if (ConnectionState = _controller.Init())
             {
                 return true;
             }

@@ -61,7 +61,7 @@ namespace GToolBase.Option.MelviBex
             CloseDevice();
             _controller.Notify -= Device_Notify;
             _controller.Notify += Device_Notify;
-            if(_controller.Init())
+            if(ConnectionState = _controller.Init())
             {
                 return true;
             }
