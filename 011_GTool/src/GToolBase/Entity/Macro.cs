@@ -157,113 +157,114 @@ namespace GToolBase.Entity
         ButtonTable_lightSwitch = 20,
 
         ButtonTable_lightEnable = 21,
-        // 北鹰(BeiYing)、MelviBex 设备用的按键名（同义名，不进列表）
+        // MelviBex、北鹰(BeiYing) 设备用的名（不进列表）：宏、连射、LED指示灯开关与宏管理、火力键、灯开关同值
         [UnbindEnumExtended]
         宏 = ButtonTable_macro,
-        [UnbindEnumExtended]
-        组合键 = ButtonTable_newForm,
         [UnbindEnumExtended]
         连射 = ButtonTable_fireBtn,
         [UnbindEnumExtended]
         LED指示灯开关 = ButtonTable_lightSwitch,
         [UnbindEnumExtended]
-        默认 = ButtonTable_KeyDisable,
-        [UnbindEnumExtended]
-        DPI切换 = ButtonTable_userBtnDpiCycle,
-        [UnbindEnumExtended]
-        不支持 = -1,
+        MacroKW = ButtonTable_macro,
         [UnbindEnumExtended]
         Default = ButtonTable_macro,
         [UnbindEnumExtended]
-        WebCut = ButtonTable_newForm,
+        默认 = ButtonTable_macro,
+        // 北鹰(BeiYing) 设备的按键功能名：各自的值（HotKey、WebCut 同组合键）
         [UnbindEnumExtended]
-        None = ButtonTable_KeyDisable,
+        不支持 = -1,
         [UnbindEnumExtended]
-        HotKey = ButtonTable_newForm,
+        组合键 = 1000,
         [UnbindEnumExtended]
-        Fire = ButtonTable_fireBtn,
+        DPI切换 = 1001,
         [UnbindEnumExtended]
-        MacroKW = ButtonTable_macro,
+        None = 1002,
         [UnbindEnumExtended]
-        Cut = ButtonTable_editorCut,
+        Fire = 1003,
         [UnbindEnumExtended]
-        Copy = ButtonTable_editorCopy,
+        Cut = 1004,
         [UnbindEnumExtended]
-        Paste = ButtonTable_editorPaste,
+        Copy = 1005,
         [UnbindEnumExtended]
-        SelectAll = ButtonTable_editorSelectAll,
+        Paste = 1006,
         [UnbindEnumExtended]
-        New = ButtonTable_editorNew,
+        SelectAll = 1007,
         [UnbindEnumExtended]
-        Save = ButtonTable_editorSave,
+        New = 1008,
         [UnbindEnumExtended]
-        Open = ButtonTable_editorOpen,
+        Save = 1009,
         [UnbindEnumExtended]
-        Undo = ButtonTable_editorUndo,
+        Open = 1010,
         [UnbindEnumExtended]
-        Find = ButtonTable_editorFind,
+        Undo = 1011,
         [UnbindEnumExtended]
-        WinKey = ButtonTable_winKey,
+        Find = 1012,
         [UnbindEnumExtended]
-        PlayPause = ButtonTable_mediaPlayPause,
+        WinKey = 1013,
         [UnbindEnumExtended]
-        NextTrack = ButtonTable_mediaNextTrack,
+        PlayPause = 1014,
         [UnbindEnumExtended]
-        PreviousTrack = ButtonTable_mediaPrevTrack,
+        NextTrack = 1015,
         [UnbindEnumExtended]
-        Stop = ButtonTable_mediaStop,
+        PreviousTrack = 1016,
         [UnbindEnumExtended]
-        Mute = ButtonTable_mediaMute,
+        Stop = 1017,
         [UnbindEnumExtended]
-        VolumeUp = ButtonTable_mediaVolInc,
+        Mute = 1018,
         [UnbindEnumExtended]
-        VolumeDown = ButtonTable_mediaVolDec,
+        VolumeUp = 1019,
         [UnbindEnumExtended]
-        MediaPlayer = ButtonTable_mediaCenter,
+        VolumeDown = 1020,
         [UnbindEnumExtended]
-        DpiLoop = ButtonTable_userBtnDpiCycle,
+        MediaPlayer = 1021,
         [UnbindEnumExtended]
-        DpiUp = ButtonTable_userBtnDpiInc,
+        DpiLoop = 1022,
         [UnbindEnumExtended]
-        DpiDown = ButtonTable_userBtnDpiDec,
+        DpiUp = 1023,
         [UnbindEnumExtended]
-        Calculator = ButtonTable_windowCalculator,
+        DpiDown = 1024,
         [UnbindEnumExtended]
-        Email = ButtonTable_windowEmail,
+        Calculator = 1025,
         [UnbindEnumExtended]
-        BrowserBack = ButtonTable_windowWebBack,
+        Email = 1026,
         [UnbindEnumExtended]
-        BrowserFavorites = ButtonTable_windowFavorites,
+        BrowserBack = 1027,
         [UnbindEnumExtended]
-        BrowserStop = ButtonTable_windowWebStop,
+        BrowserFavorites = 1028,
         [UnbindEnumExtended]
-        BrowserSearch = ButtonTable_windowWebSearch,
+        BrowserStop = 1029,
         [UnbindEnumExtended]
-        BrowserHome = ButtonTable_windowHome,
+        BrowserSearch = 1030,
         [UnbindEnumExtended]
-        BrowserRefresh = ButtonTable_windowWebRefresh,
+        BrowserHome = 1031,
         [UnbindEnumExtended]
-        BrowserForward = ButtonTable_windowWebForward,
+        BrowserRefresh = 1032,
         [UnbindEnumExtended]
-        MyComputer = ButtonTable_windowMyComputer,
+        BrowserForward = 1033,
         [UnbindEnumExtended]
-        LeftButton = ButtonTable_msBtnL,
+        MyComputer = 1034,
         [UnbindEnumExtended]
-        RightButton = ButtonTable_msBtnR,
+        LeftButton = 1035,
         [UnbindEnumExtended]
-        WheelButton = ButtonTable_msBtnM,
+        RightButton = 1036,
         [UnbindEnumExtended]
-        Backward = ButtonTable_msBtn4,
+        WheelButton = 1037,
         [UnbindEnumExtended]
-        Forward = ButtonTable_msBtn5,
+        Backward = 1038,
         [UnbindEnumExtended]
-        LedSwitch = ButtonTable_lightSwitch,
+        Forward = 1039,
         [UnbindEnumExtended]
-        RapidFire = ButtonTable_threeTime,
+        LedSwitch = 1040,
         [UnbindEnumExtended]
-        WheelUp = ButtonTable_scrollUp,
+        RapidFire = 1041,
         [UnbindEnumExtended]
-        WheelDown = ButtonTable_scrollDown,
+        WheelUp = 1042,
+        [UnbindEnumExtended]
+        WheelDown = 1043,
+        [UnbindEnumExtended]
+        HotKey = 组合键,
+        [UnbindEnumExtended]
+        WebCut = 组合键,
     }
 
     /// <summary>
