@@ -29,7 +29,12 @@ namespace GToolBase.Entity
         /// 自定义颜色
         /// </summary>
         [UnbindEnumExtended]
-        Custom
+        Custom,
+        // 常亮（DPI 颜色等）
+        [UnbindEnumExtended]
+        Static,
+        [UnbindEnumExtended]
+        常亮 = Static,
     }
 
     /// <summary>
@@ -76,7 +81,16 @@ namespace GToolBase.Entity
         /// 耳机灯光: 玩家颜色(单色)
         /// </summary>
         [UnbindEnumExtended]
-        Player_Color
+        Player_Color,
+        // 北鹰(BeiYing) 设备用的名：炫彩(全彩) 与 单色
+        [UnbindEnumExtended]
+        Full = Random,
+        [UnbindEnumExtended]
+        Normal = Random,
+        [UnbindEnumExtended]
+        炫彩 = Random,
+        [UnbindEnumExtended]
+        单色 = Single,
     }
 
     /// <summary>
@@ -119,7 +133,16 @@ namespace GToolBase.Entity
         /// </summary>
         [UnbindEnumExtended]
         [Description("DPI#6")]
-        DPI6
+        DPI6,
+        // 北鹰(BeiYing)、MelviBex 设备的 DPI 名
+        [UnbindEnumExtended]
+        DPI400,
+        [UnbindEnumExtended]
+        DPI450,
+        [UnbindEnumExtended]
+        D1plus,
+        [UnbindEnumExtended]
+        Xdpi,
     }
 
     /// <summary>
@@ -168,7 +191,10 @@ namespace GToolBase.Entity
         /// 2：忽略
         /// </summary>
         [Description("忽略")]
-        Ignore
+        Ignore,
+        // 实际延迟（记录）
+        [UnbindEnumExtended]
+        real = Record,
     }
 
     /// <summary>
@@ -215,6 +241,15 @@ namespace GToolBase.Entity
         Alt = 0xE2,
         [Description("Win")]
         Win = 0xE3,
+        // 左侧修饰键（HID 用法码同上）
+        [UnbindEnumExtended]
+        LCtr = Ctrl,
+        [UnbindEnumExtended]
+        LShift = Shift,
+        [UnbindEnumExtended]
+        LAlt = Alt,
+        [UnbindEnumExtended]
+        LWin = Win,
     }
 
     /// <summary>

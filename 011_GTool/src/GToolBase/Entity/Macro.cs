@@ -157,6 +157,114 @@ namespace GToolBase.Entity
         ButtonTable_lightSwitch = 20,
 
         ButtonTable_lightEnable = 21,
+        // MelviBex、北鹰(BeiYing) 设备用的名（不进列表）：宏、连射、LED指示灯开关与宏管理、火力键、灯开关同值
+        [UnbindEnumExtended]
+        宏 = ButtonTable_macro,
+        [UnbindEnumExtended]
+        连射 = ButtonTable_fireBtn,
+        [UnbindEnumExtended]
+        LED指示灯开关 = ButtonTable_lightSwitch,
+        [UnbindEnumExtended]
+        MacroKW = ButtonTable_macro,
+        [UnbindEnumExtended]
+        Default = ButtonTable_macro,
+        [UnbindEnumExtended]
+        默认 = ButtonTable_macro,
+        // 北鹰(BeiYing) 设备的按键功能名：各自的值（HotKey、WebCut 同组合键）
+        [UnbindEnumExtended]
+        不支持 = -1,
+        [UnbindEnumExtended]
+        组合键 = 1000,
+        [UnbindEnumExtended]
+        DPI切换 = 1001,
+        [UnbindEnumExtended]
+        None = 1002,
+        [UnbindEnumExtended]
+        Fire = 1003,
+        [UnbindEnumExtended]
+        Cut = 1004,
+        [UnbindEnumExtended]
+        Copy = 1005,
+        [UnbindEnumExtended]
+        Paste = 1006,
+        [UnbindEnumExtended]
+        SelectAll = 1007,
+        [UnbindEnumExtended]
+        New = 1008,
+        [UnbindEnumExtended]
+        Save = 1009,
+        [UnbindEnumExtended]
+        Open = 1010,
+        [UnbindEnumExtended]
+        Undo = 1011,
+        [UnbindEnumExtended]
+        Find = 1012,
+        [UnbindEnumExtended]
+        WinKey = 1013,
+        [UnbindEnumExtended]
+        PlayPause = 1014,
+        [UnbindEnumExtended]
+        NextTrack = 1015,
+        [UnbindEnumExtended]
+        PreviousTrack = 1016,
+        [UnbindEnumExtended]
+        Stop = 1017,
+        [UnbindEnumExtended]
+        Mute = 1018,
+        [UnbindEnumExtended]
+        VolumeUp = 1019,
+        [UnbindEnumExtended]
+        VolumeDown = 1020,
+        [UnbindEnumExtended]
+        MediaPlayer = 1021,
+        [UnbindEnumExtended]
+        DpiLoop = 1022,
+        [UnbindEnumExtended]
+        DpiUp = 1023,
+        [UnbindEnumExtended]
+        DpiDown = 1024,
+        [UnbindEnumExtended]
+        Calculator = 1025,
+        [UnbindEnumExtended]
+        Email = 1026,
+        [UnbindEnumExtended]
+        BrowserBack = 1027,
+        [UnbindEnumExtended]
+        BrowserFavorites = 1028,
+        [UnbindEnumExtended]
+        BrowserStop = 1029,
+        [UnbindEnumExtended]
+        BrowserSearch = 1030,
+        [UnbindEnumExtended]
+        BrowserHome = 1031,
+        [UnbindEnumExtended]
+        BrowserRefresh = 1032,
+        [UnbindEnumExtended]
+        BrowserForward = 1033,
+        [UnbindEnumExtended]
+        MyComputer = 1034,
+        [UnbindEnumExtended]
+        LeftButton = 1035,
+        [UnbindEnumExtended]
+        RightButton = 1036,
+        [UnbindEnumExtended]
+        WheelButton = 1037,
+        [UnbindEnumExtended]
+        Backward = 1038,
+        [UnbindEnumExtended]
+        Forward = 1039,
+        [UnbindEnumExtended]
+        LedSwitch = 1040,
+        [UnbindEnumExtended]
+        RapidFire = 1041,
+        [UnbindEnumExtended]
+        WheelUp = 1042,
+        [UnbindEnumExtended]
+        WheelDown = 1043,
+        [UnbindEnumExtended]
+        HotKey = 组合键,
+        [UnbindEnumExtended]
+        WebCut = 组合键,
     }
 
     /// <summary>
@@ -194,6 +302,15 @@ namespace GToolBase.Entity
         /// </summary>
         [Description("重复到触发键按下")]
         RepeatKeyDown = 3,
+        // 北鹰(BeiYing)、MelviBex 设备用的重复方式名
+        [UnbindEnumExtended]
+        single = RepeatSingle,
+        [UnbindEnumExtended]
+        specified = RepeatMultiple,
+        [UnbindEnumExtended]
+        infinite = RepeatKeyDown,
+        [UnbindEnumExtended]
+        不重复 = RepeatSingle,
     }
 
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using BeiYingUSBLib.Data.Entities;
 using GtoolBase;
+using DevUSBEvent = GtoolBase.DevUSBEvent;
 using GtoolBase.GTool.Dev;
 using ILoggerLib;
 using Zenas.ClassLib;
@@ -88,7 +89,7 @@ namespace GToolBase.Option.BeiYing {
             CloseDevice();
             MouseController.Notify -= CDeviceGM510_Notify;
             MouseController.Notify += CDeviceGM510_Notify;
-            return MouseController.Init(Device) == 1 ? true : false;
+            return ConnectionState = MouseController.Init(Device) == 1 ? true : false;
         }
 
         public override void DeviceDataCheck() {
