@@ -42,7 +42,7 @@ namespace G_Menu.Tests
             Assert.Equal(new byte[] { 1, 2, 3 }, read.reportBuff);
 
             mouse.CloseDevice();
-            Assert.False(mouse.GetConnectionState());
+            Assert.Equal(IntPtr.Zero, mouse.G_HidDeviceObject);
         }
 
         [Fact]

@@ -71,7 +71,7 @@ namespace GToolBase.Option.BeiYing
         public override bool GetDeviceInfo()
         {
             CloseDevice();
-            if (ConnectionState = _controller.Init())
+            if (_controller.Init())
             {
                 return true;
             }

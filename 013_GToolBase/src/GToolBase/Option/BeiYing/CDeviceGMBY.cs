@@ -89,7 +89,7 @@ namespace GToolBase.Option.BeiYing {
             CloseDevice();
             MouseController.Notify -= CDeviceGM510_Notify;
             MouseController.Notify += CDeviceGM510_Notify;
-            return ConnectionState = MouseController.Init(Device) == 1 ? true : false;
+            return MouseController.Init(Device) == 1 ? true : false;
         }
 
         public override void DeviceDataCheck() {

@@ -61,7 +61,7 @@ namespace GToolBase.Option.MelviBex
             CloseDevice();
             _controller.Notify -= Device_Notify;
             _controller.Notify += Device_Notify;
-            if(ConnectionState = _controller.Init())
+            if(_controller.Init())
             {
                 return true;
             }
