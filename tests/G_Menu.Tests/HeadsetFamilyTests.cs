@@ -17,19 +17,10 @@ namespace G_Menu.Tests
             this.host = host;
         }
 
-        /// <summary>Selects the first connected device that matches and answers its connection info.</summary>
-        private async Task<JToken> Select(Func<JToken, bool> match)
-        {
-            JObject start = await host.Call("/GtoolHub", "Start", "receive");
-            JToken device = start["Tag"].First(match);
-            await host.Call("/GtoolHub", "DeviceChange", "DeviceChange", (string)device["DeviceName"]);
-            return device;
-        }
-
         [Fact]
         public async Task TheGH300VolumeMuteAndVirtualBassSetAreReadBack()
         {
-            await Select(d => (string)d["HardwareInformation"]["Model"] == "GH300");
+            await host.Select(d => (string)d["HardwareInformation"]["Model"] == "GH300");
 
             await host.Call("/GtoolHub", "VolumeScalarChanged", "GetRenderData", "37", "Left");
             await host.Call("/GtoolHub", "MuteChanged", "GetRenderData", "1");
@@ -44,7 +35,7 @@ namespace G_Menu.Tests
         [Fact]
         public async Task TheOpenAGH600KeepsTheVolumeSet()
         {
-            JToken device = await Select(d => (string)d["DeviceName"] == "HEADSET_DAVIDA");
+            JToken device = await host.Select(d => (string)d["DeviceName"] == "HEADSET_DAVIDA");
             Assert.Equal("AGH600", (string)device["HardwareInformation"]["Model"]);
 
             await host.Call("/GtoolHub", "VolumeChanged", "GetRenderData", "-12.5", "Master");

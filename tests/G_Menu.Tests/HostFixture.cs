@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Http.Connections;
@@ -55,6 +56,15 @@ namespace G_Menu.Tests
             {
                 await connection.DisposeAsync();
             }
+        }
+
+        /// <summary>Selects the first connected device that matches (J1, J2) and answers its connection info.</summary>
+        public async Task<JToken> Select(Func<JToken, bool> match)
+        {
+            JObject start = await Call("/GtoolHub", "Start", "receive");
+            JToken device = start["Tag"].First(match);
+            await Call("/GtoolHub", "DeviceChange", "DeviceChange", (string)device["DeviceName"]);
+            return device;
         }
 
         public void Dispose()
