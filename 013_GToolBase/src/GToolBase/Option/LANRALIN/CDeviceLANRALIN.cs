@@ -1,18 +1,19 @@
 using System;
 using System.Collections.Generic;
 using GMenuBase.Entity;
-using static GToolBase.CommonHelper;
 using GTool.Core;
-using static GToolBase.Entity.Common;
+using GToolBase.Entity.Common;
 using Zenas.ClassLib;
 using GToolBase.Entity;
 using CSDDCHelperLib;
 using CSDDCHelperLib.Entity;
 using CSDDCHelperLib.Entity.GmenuBase;
-using static CSDDCHelperAPILib.VCPCodeCmd;
+using CSDDCHelperAPILib.VCPCodeCmd;
 using System.Threading;
 using GToolBase.Entity.Profile;
 using System.Runtime.CompilerServices;
+using GameModeInfo = GMenuBase.Entity.GameModeInfo;
+using HotKeyInfo = GMenuBase.Entity.HotKeyInfo;
 
 namespace GToolBase.Option.LANRALIN
 {

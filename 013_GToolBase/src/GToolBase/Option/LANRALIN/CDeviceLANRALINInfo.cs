@@ -3,8 +3,6 @@ using GtoolBase.DevUSBEvent;
 using GToolBase.Entity.Profile;
 using GtoolBase.GTool.Dev;
 using GTool.Core;
-using GTool.Core.MultilingualAssistant;
-using HIDManagerAPI;
 using Zenas.ClassLib;
 using USBHIDControl;
 

@@ -532,7 +532,7 @@ namespace GToolBase.Option.LANRALIN
         /// <returns></returns>
         public override JsonResult GameSyncStart(string flg)
         {
-            var att = DDCHelperAttrOper.SetValue(DDCHelAPIOper.DeviceLANRALIN_T.GameSyncData.GameSyncChgMode, flg);
+            DDCHelperAttrOper.SetValue(DDCHelAPIOper.DeviceLANRALIN_T.GameSyncData.GameSyncChgMode, flg);
             base.DeviceData = DDCHelAPIOper.DeviceLANRALIN_T.ToCloning();
             return new JsonResult() { Tag = DDCHelAPIOper.DeviceLANRALIN_T.GameSyncData };
         }
@@ -759,7 +759,7 @@ namespace GToolBase.Option.LANRALIN
                     {
                         date = DateTime.Now;
                         // 关闭屏幕电源
-                        DDCHelperAttrOper.SetValue(new AttributeInfo(StandardeVCPOpCode_E.PowerState.ToString(), ConvertExtender.ToInt32(StandardPowerMode_E.Standby5)));
+                        DDCHelperAttrOper.SetValue(new AttributeInfo(StandardeVCPOpCode_E.OP_D6_PowerMode.ToString(), ConvertExtender.ToInt32(StandardPowerMode_E.Standby5)));
 
                     }
                 }
@@ -807,7 +807,7 @@ namespace GToolBase.Option.LANRALIN
                         if (ConvertExtender.ToInt32(DateTime.Now.ToString("HHmm")) == ConvertExtender.ToInt32(eCOModeData.HourMinute.Value))
                         {
                             date = DateTime.Now.AddMinutes(1);
-                            DDCHelperAttrOper.SetValue(new AttributeInfo(StandardeVCPOpCode_E.PowerState.ToString(), ConvertExtender.ToInt32(StandardPowerMode_E.Standby5)));
+                            DDCHelperAttrOper.SetValue(new AttributeInfo(StandardeVCPOpCode_E.OP_D6_PowerMode.ToString(), ConvertExtender.ToInt32(StandardPowerMode_E.Standby5)));
                         }
                     }
                 }
@@ -1181,7 +1181,7 @@ namespace GToolBase.Option.LANRALIN
         public override JsonResult SetVGAAuto()
         {
             // 无app支持
-            AttributeInfo attributeInfo = new(StandardeVCPOpCode_E.AutoSetup, 1);
+            AttributeInfo attributeInfo = new(StandardeVCPOpCode_E.OP_1E_AutoSetup, 1);
             // 数据刷新
             DDCHelperAttrOper.GetValue(DDCHelAPIOper.DeviceLANRALIN_T.VGAInfo, false);
             base.DeviceData = DDCHelAPIOper.DeviceLANRALIN_T.ToCloning();
