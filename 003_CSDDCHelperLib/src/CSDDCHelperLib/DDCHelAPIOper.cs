@@ -217,7 +217,7 @@ namespace CSDDCHelperLib
                 if ((G_CurDisplayName != curDisplayName) || (!G_bSupportDDCCICommand && G_aListDisplayName.Contains(curDisplayName)))
                 {
                     G_CurDisplayName = curDisplayName;
-                    G_DisplayIDIndex = G_CurDisplayName.Split('-')[0].ToInt32();
+                    G_DisplayIDIndex = G_AllDisplayName.Count >= 2 ? G_CurDisplayName.Split('-')[0].ToInt32() : 0; // 只有一个显示器时, 名称无 "index-" 前缀, index = 0
 
                     DeviceLANRALIN_T = null;
 

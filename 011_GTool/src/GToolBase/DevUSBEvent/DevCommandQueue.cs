@@ -226,7 +226,6 @@ namespace GtoolBase.DevUSBEvent
         Main,
         [UnbindEnumExtended]
         Manual,
-        Monitor,
         [UnbindEnumExtended]
         NON,
         [UnbindEnumExtended]
@@ -283,6 +282,11 @@ namespace GtoolBase.DevUSBEvent
         _8_A_RGB_MACRO,
         [UnbindEnumExtended]
         unknown = ZENAS_CDeviceDemo,
+        /// <summary>
+        /// 显示器: EqumentIni 以 Monitor 初始化, DefaultEqument/DisPlayBase 以 LANRALIN 取同一个显示器接口
+        /// </summary>
+        [UnbindEnumExtended]
+        Monitor = LANRALIN,
     }
 
     
