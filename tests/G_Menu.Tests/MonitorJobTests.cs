@@ -30,5 +30,19 @@ namespace G_Menu.Tests
             JObject read = await host.Call("/GMenuHub", "GetGameModeData", "GameModeData");
             Assert.Equal(37, (int)read["Tag"]["OP_10_Luminance"]["Value"]);
         }
+
+        [Fact]
+        public async Task AColourSetOnTheLightSyncHubIsReadBack()
+        {
+            await host.Call("/GtoolHub", "Start", "receive");
+            JObject chosen = await host.Call("/GtoolHub", "DeviceChange", "DeviceChange", "A3_CDeviceMNTENE6K7750");
+            Assert.Equal("A3_CDeviceMNTENE6K7750", (string)chosen["Device"]);
+
+            await host.Call("/GtoolHub", "TrackBarColorChange", "Light", "[{\"R\":10,\"G\":20,\"B\":30}]", "");
+            JObject light = await host.Call("/GtoolHub", "LightData", "Light");
+
+            JToken colour = light["Tag"]["ColorList"][0];
+            Assert.Equal(new[] { 10, 20, 30 }, new[] { (int)colour["R"], (int)colour["G"], (int)colour["B"] });
+        }
     }
 }

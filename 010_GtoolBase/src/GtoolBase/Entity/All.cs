@@ -51,7 +51,12 @@ namespace GToolBase.Entity
         /// 按配置文件的灯效(游戏灯效)
         /// </summary>
         [UnbindEnumExtended]
-        Profile
+        Profile,
+        /// <summary>
+        /// 同步灯效: 由主机直接下发颜色 (6K7750 以 rainbow 方式)
+        /// </summary>
+        [UnbindEnumExtended]
+        Direct
     }
 
     /// <summary>

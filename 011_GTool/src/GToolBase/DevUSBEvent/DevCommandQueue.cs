@@ -143,8 +143,6 @@ namespace GtoolBase.DevUSBEvent
         [UnbindEnumExtended]
         EDD_USB_KM_D1,
         [UnbindEnumExtended]
-        ENE6K7750,
-        [UnbindEnumExtended]
         EQUMENT_OPEN,
         [UnbindEnumExtended]
         FURY_S_MINI,
@@ -215,7 +213,6 @@ namespace GtoolBase.DevUSBEvent
         MK530,
         [UnbindEnumExtended]
         MNT,
-        MOSART,
         MOUSEPAD,
         MOUSE_AZ2,
         [UnbindEnumExtended]
@@ -287,6 +284,13 @@ namespace GtoolBase.DevUSBEvent
         /// </summary>
         [UnbindEnumExtended]
         Monitor = LANRALIN,
+        /// <summary>
+        /// 灯效同步器 6K7750: DefaultEqument/DisPlayBase 以 MOSART 取, 设备类以 ENE6K7750 建; 与 A3_CDeviceMNTENE6K7750 同一设备
+        /// </summary>
+        [UnbindEnumExtended]
+        MOSART = A3_CDeviceMNTENE6K7750,
+        [UnbindEnumExtended]
+        ENE6K7750 = A3_CDeviceMNTENE6K7750,
     }
 
     

@@ -5,6 +5,7 @@ using GToolBase.Entity;
 using GToolBase.Entity.Common;
 using GToolBase.Entity.Profile;
 using GtoolBase;
+using DevUSBEvent = GtoolBase.DevUSBEvent;
 using GtoolBase.GTool.Dev;
 using Gtool.Entity.LightEffect;
 using GTooleBase.Option.BRISALIO.MNT;
@@ -183,7 +184,7 @@ namespace MNT.USBENE6K7750CSLib
 
         public override ProfileInfo<USBENE6K7750_T> DefaultProfile(int pid = -1)
         {
-            return new ProfileInfo<USBENE6K7750_T>(Device, new USBENE6K7750_T(true), DefaultSetupData());
+            return new ProfileInfo<USBENE6K7750_T>(Device, new USBENE6K7750_T(true), DefaultSetupData(), pid);
         }
     }
 }

@@ -181,6 +181,17 @@ namespace Gtool.Entity.LightEffect
         [Description("游戏开始")]
         LIGHT_EFFECT_Game_Start = 43,
 
+        /// <summary>
+        /// 固定(常亮)
+        /// </summary>
+        [UnbindEnumExtended]
+        FIXED = LIGHT_EFFECT_FullLight,
+
+        /// <summary>
+        /// 霓虹(颜色循环变化)
+        /// </summary>
+        [UnbindEnumExtended]
+        Neon = LIGHT_EFFECT_DISCOLOR,
     }
 
 }

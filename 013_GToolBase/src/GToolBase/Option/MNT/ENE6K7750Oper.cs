@@ -2,7 +2,6 @@ using GToolBase.Entity;
 using GToolBase.Entity.Common.Light;
 using GToolBase.Entity.Common.Profile;
 using GToolBase.Option.Common.Profile;
-using GToolBase.Option.MNT.Profile;
 using GtoolBase.GTool.Dev;
 using GTool.Core;
 using Gtool.Entity.LightEffect;
