@@ -91,6 +91,11 @@ namespace GToolBase.Entity
         炫彩 = Random,
         [UnbindEnumExtended]
         单色 = Single,
+        /// <summary>
+        /// 同步灯效: 由主机直接下发颜色 (6K7750 以 rainbow 方式)
+        /// </summary>
+        [UnbindEnumExtended]
+        Direct
     }
 
     /// <summary>

@@ -143,8 +143,6 @@ namespace GtoolBase.DevUSBEvent
         [UnbindEnumExtended]
         EDD_USB_KM_D1,
         [UnbindEnumExtended]
-        ENE6K7750,
-        [UnbindEnumExtended]
         EQUMENT_OPEN,
         [UnbindEnumExtended]
         FURY_S_MINI,
@@ -215,7 +213,6 @@ namespace GtoolBase.DevUSBEvent
         MK530,
         [UnbindEnumExtended]
         MNT,
-        MOSART,
         MOUSEPAD,
         MOUSE_AZ2,
         [UnbindEnumExtended]
@@ -226,7 +223,6 @@ namespace GtoolBase.DevUSBEvent
         Main,
         [UnbindEnumExtended]
         Manual,
-        Monitor,
         [UnbindEnumExtended]
         NON,
         [UnbindEnumExtended]
@@ -283,6 +279,18 @@ namespace GtoolBase.DevUSBEvent
         _8_A_RGB_MACRO,
         [UnbindEnumExtended]
         unknown = ZENAS_CDeviceDemo,
+        /// <summary>
+        /// 显示器: EqumentIni 以 Monitor 初始化, DefaultEqument/DisPlayBase 以 LANRALIN 取同一个显示器接口
+        /// </summary>
+        [UnbindEnumExtended]
+        Monitor = LANRALIN,
+        /// <summary>
+        /// 灯效同步器 6K7750: DefaultEqument/DisPlayBase 以 MOSART 取, 设备类以 ENE6K7750 建; 与 A3_CDeviceMNTENE6K7750 同一设备
+        /// </summary>
+        [UnbindEnumExtended]
+        MOSART = A3_CDeviceMNTENE6K7750,
+        [UnbindEnumExtended]
+        ENE6K7750 = A3_CDeviceMNTENE6K7750,
     }
 
     
