@@ -21,7 +21,8 @@ namespace G_Menu.Tests
             JObject result = await host.Call("/GtoolHub", "Start", "receive");
 
             Assert.Equal(2, (int)result["err_code"]);
-            Assert.IsType<JArray>(result["Tag"]);
+            Assert.Contains(result["Tag"], d => (string)d["DeviceName"] == "LANRALIN" && (bool)d["ConnectState"]);
+            Assert.Contains(result["Tag"], d => (string)d["HardwareInformation"]["Model"] == "GM210");
         }
 
         [Fact]
