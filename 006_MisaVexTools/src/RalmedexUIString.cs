@@ -83,16 +83,6 @@ namespace MisaVex.Tools
 
         public Int32 GEQ_Band9_Gain { get; set; }
     }
-    /// <summary>
-    /// 设备（耳机、显示器）的 DTS 音效设置，与 RalmedexUIStringSingle 是同一份数据
-    /// </summary>
-    public class DtsUIStringSingle : RalmedexUIStringSingle
-    {
-        public DtsUIStringSingle() { }
-
-        public DtsUIStringSingle(string pid, string vid) : base(pid, vid) { }
-    }
-
     public enum CurrentOperateMode
     {
         [Description("OFF")]
