@@ -52,6 +52,59 @@ namespace GToolBase.Entity
         /// </summary>
         [UnbindEnumExtended]
         Profile
+        ,
+        // 键盘/鼠标/鼠标垫 (JALBERIO) 设备类使用的名称: rgbMode 开 = 全区颜色变化, 分区/单色 = 分区颜色设定
+        [UnbindEnumExtended]
+        [Description("全区颜色变化")]
+        RGB = Random,
+        [UnbindEnumExtended]
+        [Description("全区颜色变化")]
+        RGB模式 = Random,
+        [UnbindEnumExtended]
+        [Description("全区颜色变化")]
+        COLORFULL = Random,
+        [UnbindEnumExtended]
+        [Description("全区颜色变化")]
+        colorful = Random,
+        [UnbindEnumExtended]
+        [Description("全区颜色变化")]
+        Bright = Random,
+        [UnbindEnumExtended]
+        [Description("分区颜色设定")]
+        MONOCHROME = Single,
+        [UnbindEnumExtended]
+        [Description("分区颜色设定")]
+        single = Single,
+        [UnbindEnumExtended]
+        [Description("分区颜色设定")]
+        Custom = Single,
+        [UnbindEnumExtended]
+        [Description("分区颜色设定")]
+        customized = Single,
+        /// <summary>
+        /// 关闭
+        /// </summary>
+        [UnbindEnumExtended]
+        [Description("关闭")]
+        Off = 0x40,
+        [UnbindEnumExtended]
+        [Description("关闭")]
+        关闭模式 = Off,
+        [UnbindEnumExtended]
+        [Description("关闭")]
+        BrightOff = Off,
+        /// <summary>
+        /// 玩家颜色
+        /// </summary>
+        [UnbindEnumExtended]
+        [Description("玩家颜色")]
+        Player_Color = 0x41,
+        /// <summary>
+        /// 由主机直接控制 (同步)
+        /// </summary>
+        [UnbindEnumExtended]
+        [Description("直接控制")]
+        Direct = 0x42
     }
 
     /// <summary>
@@ -212,6 +265,17 @@ namespace GToolBase.Entity
         /// </summary>
         [Description("蓝")]
         A2_B = 0x02
+        ,
+        // 鼠标 (JALBERIO AZ2/AZ7) 使用的名称
+        [UnbindEnumExtended]
+        [Description("红")]
+        R = A0_R,
+        [UnbindEnumExtended]
+        [Description("绿")]
+        G = A1_G,
+        [UnbindEnumExtended]
+        [Description("蓝")]
+        B = A2_B
     }
 
     /// <summary>
@@ -249,5 +313,43 @@ namespace GToolBase.Entity
         /// </summary>
         [Description("全键")]
         AllKeyKeyMode = 0x05
+        ,
+        // 键盘 (JALBERIO KMB/KMD) 使用的名称
+        [UnbindEnumExtended]
+        [Description("禁用Alt+Tab键")]
+        ALT_TAB = DisableAltTabKey,
+        [UnbindEnumExtended]
+        [Description("禁用Alt+Tab键")]
+        NOALTTAB = DisableAltTabKey,
+        [UnbindEnumExtended]
+        [Description("禁用Alt+F4键")]
+        ALT_F4 = DisableAltF4Key,
+        [UnbindEnumExtended]
+        [Description("禁用Alt+F4键")]
+        NOALTF4 = DisableAltF4Key,
+        [UnbindEnumExtended]
+        [Description("禁用Win键")]
+        LOCK = DisableWINKey,
+        [UnbindEnumExtended]
+        [Description("禁用Win键")]
+        NOWINKEY = DisableWINKey,
+        [UnbindEnumExtended]
+        [Description("切换WASD和方向键")]
+        EXCHANGE = SwitchWASDAndArrowKeys,
+        [UnbindEnumExtended]
+        [Description("切换WASD和方向键")]
+        HAND = SwitchWASDAndArrowKeys,
+        [UnbindEnumExtended]
+        [Description("标准")]
+        KEYBOARD = StandardKeyMode,
+        [UnbindEnumExtended]
+        [Description("标准")]
+        WINDOWSMODE = StandardKeyMode,
+        [UnbindEnumExtended]
+        [Description("全键")]
+        MOUSE = AllKeyKeyMode,
+        [UnbindEnumExtended]
+        [Description("全键")]
+        BMPMODE = AllKeyKeyMode
     }
 }

@@ -62,5 +62,13 @@ namespace GToolBase.Entity
         /// </summary>
         [UnbindEnumExtended]
         Static = LIGHT_EFFECT_FullLight
+        ,
+        // 鼠标 (JALBERIO AZ2) 使用的名称
+        [UnbindEnumExtended]
+        [Description("呼吸灯")]
+        Respiration = LIGHT_EFFECT_BreathCycle,
+        [UnbindEnumExtended]
+        [Description("闪烁")]
+        LightingMode = LIGHT_EFFECT_Blink
     };
 }

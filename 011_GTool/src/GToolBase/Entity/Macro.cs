@@ -157,6 +157,297 @@ namespace GToolBase.Entity
         ButtonTable_lightSwitch = 20,
 
         ButtonTable_lightEnable = 21,
+
+        // 键盘/鼠标 (JALBERIO) 设备类与 MacroRecordOper 使用的名称
+        [UnbindEnumExtended]
+        None = ButtonTable_unkown,
+
+        [UnbindEnumExtended]
+        NONE = ButtonTable_unkown,
+
+        [UnbindEnumExtended]
+        [Description("宏管理")]
+        MACRO = ButtonTable_macro,
+
+        [UnbindEnumExtended]
+        [Description("指派快捷键")]
+        Macro = ButtonTable_newForm,
+
+        [UnbindEnumExtended]
+        [Description("左键")]
+        MsBtn_L = ButtonTable_msBtnL,
+
+        [UnbindEnumExtended]
+        [Description("右键")]
+        MsBtn_R = ButtonTable_msBtnR,
+
+        [UnbindEnumExtended]
+        [Description("中键")]
+        MsBtn_M = ButtonTable_msBtnM,
+
+        [UnbindEnumExtended]
+        [Description("后退")]
+        MsBtn_4 = ButtonTable_msBtn4,
+
+        [UnbindEnumExtended]
+        [Description("前进")]
+        MsBtn_5 = ButtonTable_msBtn5,
+
+        [UnbindEnumExtended]
+        [Description("双击")]
+        MsBtn_L_DbClick = ButtonTable_msBtnLDbClick,
+
+        [UnbindEnumExtended]
+        [Description("左键")]
+        MacroKey_msBtnL = ButtonTable_msBtnL,
+
+        [UnbindEnumExtended]
+        [Description("右键")]
+        MacroKey_msBtnR = ButtonTable_msBtnR,
+
+        [UnbindEnumExtended]
+        [Description("中键")]
+        MacroKey_msBtnM = ButtonTable_msBtnM,
+
+        [UnbindEnumExtended]
+        [Description("后退")]
+        MacroKey_msBtn4 = ButtonTable_msBtn4,
+
+        [UnbindEnumExtended]
+        [Description("前进")]
+        MacroKey_msBtn5 = ButtonTable_msBtn5,
+
+        [UnbindEnumExtended]
+        [Description("左键")]
+        MouseLeft = ButtonTable_msBtnL,
+
+        [UnbindEnumExtended]
+        [Description("右键")]
+        MouseRight = ButtonTable_msBtnR,
+
+        [UnbindEnumExtended]
+        [Description("中键")]
+        MouseMiddle = ButtonTable_msBtnM,
+
+        [UnbindEnumExtended]
+        [Description("后退")]
+        MouseBack = ButtonTable_msBtn4,
+
+        [UnbindEnumExtended]
+        [Description("前进")]
+        MouseForward = ButtonTable_msBtn5,
+
+        [UnbindEnumExtended]
+        [Description("火力键")]
+        FireBtn = ButtonTable_fireBtn,
+
+        [UnbindEnumExtended]
+        [Description("Windows键")]
+        WinKey = ButtonTable_winKey,
+
+        [UnbindEnumExtended]
+        [Description("智能按键")]
+        SmartKey = ButtonTable_userBtnSmartKey,
+
+        [UnbindEnumExtended]
+        [Description("智能按键")]
+        UserBtn_SmartKey = ButtonTable_userBtnSmartKey,
+
+        [UnbindEnumExtended]
+        [Description("模式切换")]
+        UserBtn_MacroGroup = ButtonTable_userBtnMacroGroup,
+
+        [UnbindEnumExtended]
+        [Description("预设按键")]
+        KeyDisable = ButtonTable_KeyDisable,
+
+        [UnbindEnumExtended]
+        [Description("打开播放器")]
+        Media_CenterMenu = ButtonTable_mediaCenter,
+
+        [UnbindEnumExtended]
+        [Description("上一首")]
+        Media_PrevTrack = ButtonTable_mediaPrevTrack,
+
+        [UnbindEnumExtended]
+        [Description("下一首")]
+        Media_NextTrack = ButtonTable_mediaNextTrack,
+
+        [UnbindEnumExtended]
+        [Description("播放/暂停")]
+        Media_PlayPause = ButtonTable_mediaPlayPause,
+
+        [UnbindEnumExtended]
+        [Description("停止")]
+        Media_Stop = ButtonTable_mediaStop,
+
+        [UnbindEnumExtended]
+        [Description("静音")]
+        Media_Mute = ButtonTable_mediaMute,
+
+        [UnbindEnumExtended]
+        [Description("音量+")]
+        Media_VolInc = ButtonTable_mediaVolInc,
+
+        [UnbindEnumExtended]
+        [Description("音量-")]
+        Media_VolDec = ButtonTable_mediaVolDec,
+
+        [UnbindEnumExtended]
+        [Description("DPI循环")]
+        UserBtn_DpiCycle = ButtonTable_userBtnDpiCycle,
+
+        [UnbindEnumExtended]
+        [Description("DPI循环")]
+        DpiLoop = ButtonTable_userBtnDpiCycle,
+
+        [UnbindEnumExtended]
+        [Description("DPI+")]
+        UserBtn_DpiInc = ButtonTable_userBtnDpiInc,
+
+        [UnbindEnumExtended]
+        [Description("DPI-")]
+        UserBtn_DpiDec = ButtonTable_userBtnDpiDec,
+
+        [UnbindEnumExtended]
+        [Description("特定DPI")]
+        UserBtn_DpiShift = ButtonTable_userBtnDpiShift,
+
+        [UnbindEnumExtended]
+        [Description("特定DPI")]
+        DpiFixed = ButtonTable_userBtnDpiShift,
+
+        [UnbindEnumExtended]
+        [Description("计算器")]
+        Window_Calculator = ButtonTable_windowCalculator,
+
+        [UnbindEnumExtended]
+        [Description("邮件")]
+        Window_Email = ButtonTable_windowEmail,
+
+        [UnbindEnumExtended]
+        [Description("我的最爱")]
+        Window_Favorites = ButtonTable_windowFavorites,
+
+        [UnbindEnumExtended]
+        [Description("浏览器下一页")]
+        Window_WebForward = ButtonTable_windowWebForward,
+
+        [UnbindEnumExtended]
+        [Description("浏览器上一页")]
+        Window_WebBack = ButtonTable_windowWebBack,
+
+        [UnbindEnumExtended]
+        [Description("浏览器停止")]
+        Window_WebStop = ButtonTable_windowWebStop,
+
+        [UnbindEnumExtended]
+        [Description("我的电脑")]
+        Window_MyComputer = ButtonTable_windowMyComputer,
+
+        [UnbindEnumExtended]
+        [Description("浏览器重新整理")]
+        Window_WebRefresh = ButtonTable_windowWebRefresh,
+
+        [UnbindEnumExtended]
+        [Description("浏览器主画面")]
+        Window_Home = ButtonTable_windowHome,
+
+        [UnbindEnumExtended]
+        [Description("浏览器主画面")]
+        BrowserHome = ButtonTable_windowHome,
+
+        [UnbindEnumExtended]
+        [Description("浏览器搜索")]
+        Window_WebSearch = ButtonTable_windowWebSearch,
+
+        [UnbindEnumExtended]
+        [Description("显示桌面")]
+        Window_Desktop = ButtonTable_windowDesktop,
+
+        [UnbindEnumExtended]
+        [Description("剪切")]
+        Editor_Cut = ButtonTable_editorCut,
+
+        [UnbindEnumExtended]
+        [Description("复制")]
+        Editor_Copy = ButtonTable_editorCopy,
+
+        [UnbindEnumExtended]
+        [Description("粘贴")]
+        Editor_Paste = ButtonTable_editorPaste,
+
+        [UnbindEnumExtended]
+        [Description("还原")]
+        Editor_Undo = ButtonTable_editorUndo,
+
+        [UnbindEnumExtended]
+        [Description("全选")]
+        Editor_SelectAll = ButtonTable_editorSelectAll,
+
+        [UnbindEnumExtended]
+        [Description("查询")]
+        Editor_Find = ButtonTable_editorFind,
+
+        [UnbindEnumExtended]
+        [Description("新增")]
+        Editor_New = ButtonTable_editorNew,
+
+        [UnbindEnumExtended]
+        [Description("保存")]
+        Editor_Save = ButtonTable_editorSave,
+
+        [UnbindEnumExtended]
+        [Description("开启")]
+        Editor_Open = ButtonTable_editorOpen,
+
+        [UnbindEnumExtended]
+        [Description("灯光模式")]
+        LightMode = 1008,
+
+        [UnbindEnumExtended]
+        [Description("不支持")]
+        不支持 = -1,
+
+        [UnbindEnumExtended]
+        [Description("未设置")]
+        NULL = 1000,
+
+        [UnbindEnumExtended]
+        [Description("未设置")]
+        NoAssigned = NULL,
+
+        [UnbindEnumExtended]
+        [Description("未设置")]
+        MacroKeyMax = NULL,
+
+        [UnbindEnumExtended]
+        [Description("宏管理")]
+        LMO = ButtonTable_macro,
+
+        [UnbindEnumExtended]
+        [Description("启用/禁用")]
+        ENDISABLE = 1002,
+
+        [UnbindEnumExtended]
+        [Description("重力感应")]
+        MacroKeyGrvitiy = 1003,
+
+        [UnbindEnumExtended]
+        [Description("智能平移")]
+        MacroKey_SmartPanImmunity = 1004,
+
+        [UnbindEnumExtended]
+        [Description("Windows上一页")]
+        MacroKey_WinPageUp = 1005,
+
+        [UnbindEnumExtended]
+        [Description("Windows下一页")]
+        Macrokey_WinPageDown = 1006,
+
+        [UnbindEnumExtended]
+        [Description("Fn键")]
+        MacroKey_FnEnable = 1007,
     }
 
     /// <summary>
@@ -194,6 +485,20 @@ namespace GToolBase.Entity
         /// </summary>
         [Description("重复到触发键按下")]
         RepeatKeyDown = 3,
+
+        // 键盘/鼠标 (JALBERIO) MacroRecordOper 使用的名称
+        [UnbindEnumExtended]
+        [Description("默认")]
+        Disable = RepeatSingle,
+        [UnbindEnumExtended]
+        [Description("多次重复")]
+        Count = RepeatMultiple,
+        [UnbindEnumExtended]
+        [Description("重复到触发键放开")]
+        PressDown = RepeatKeyUp,
+        [UnbindEnumExtended]
+        [Description("重复到触发键按下")]
+        Cycle = RepeatKeyDown,
     }
 
 }

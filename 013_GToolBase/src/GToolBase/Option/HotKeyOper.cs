@@ -43,6 +43,24 @@ namespace GToolBase.Option
             tMain_ParameterItem.fnSetdataMAIN_PARAMETER_DATA_TYPE_KEY((ushort)0, (ushort)0, tMain_ParameterItem.dataCnt++, (ushort)uUsagePageID.ToByte());
 
         }
+
+        /// <summary>
+        /// 读取热键: SetHotKey 的逆过程, 前面各项为热键类型, 最后一项为 Windows 键设定
+        /// </summary>
+        public static HotKeyInfo GetHotKey(CMainDefine.TMain_ParameterItem tMain_ParameterItem)
+        {
+            HotKeyInfo hotKeyInfo = new HotKeyInfo();
+            if (tMain_ParameterItem.data == null || tMain_ParameterItem.dataCnt == 0)
+            {
+                return hotKeyInfo;
+            }
+            for (byte i = 0; i < tMain_ParameterItem.dataCnt - 1; i++)
+            {
+                hotKeyInfo.HotKeyList.Add((HotKeyType)tMain_ParameterItem.fnGetdataMAIN_PARAMETER_DATA_TYPE_KEY(i));
+            }
+            hotKeyInfo.WinKey = tMain_ParameterItem.fnGetdataMAIN_PARAMETER_DATA_TYPE_KEY((byte)(tMain_ParameterItem.dataCnt - 1));
+            return hotKeyInfo;
+        }
         #endregion
     }
 }

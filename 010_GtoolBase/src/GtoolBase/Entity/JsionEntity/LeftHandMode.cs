@@ -18,5 +18,12 @@ namespace GToolBase.Entity.JsionEntity
         /// </summary>
         [Description("左手")]
         Left,
+
+        /// <summary>
+        /// 左手 (AZ7 使用的名称)
+        /// </summary>
+        [Zenas.ClassLib.UnbindEnumExtended]
+        [Description("左手")]
+        LeftHand = Left,
     }
 }

@@ -9,14 +9,13 @@
  * stage, and drive the calibration steps.
  */
 using System;
-using CSystemLib.Kernel32.Timer;
 using ILoggerLib;
 using CSDDCHelperLib;
 using CToolClassLib.StringDeal;
 using DraraNo.GTool.Main.KeyBoard;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
-using DraraNo.GTool.DevUSBEvent.CDeviceAZ2Event;
+using static DraraNo.GTool.DevUSBEvent.CDeviceAZ2Event;
 using CToolClassLib.StructDeal;
 using CSystemLib.Kernel32.Tick;
 using Gtool.Entity;

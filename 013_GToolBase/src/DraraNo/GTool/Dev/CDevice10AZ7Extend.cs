@@ -2,12 +2,10 @@ using Gtool.Entity;
 using GToolBase.Entity;
 using GToolBase.Entity.Common;
 using GToolBase.Entity.Profile;
-using DTS.DTSGaming.DTSCore.Constants;
 using Rectangle = System.Drawing.Rectangle;
 using Zenas.ClassLib;
 using USBHIDControl;
 using zOSTool;
-using CmediaLib;
 using zomMedia;
 using zomMedia.DevMedia;
 

@@ -1,4 +1,3 @@
-using GTool.Core.Common;
 using Zenas.ClassLib;
 
 namespace DraraNo.GTool.Dev

@@ -12,7 +12,7 @@
  */
 using GtoolBase.DevUSBEvent;
 using GtoolBase.GTool.Dev;
-using GToolBase.Entity.JALBERIO.StractBase;
+using static GToolBase.Entity.JALBERIO.StractBase;
 using GToolBase.Option;
 using GToolBase.Option.Common.Extend;
 using GToolBase.Option.JALBERIO.KMD;

@@ -84,7 +84,7 @@ namespace DraraNo.GTool.Dev
                     if (button.item.data != null)
                     {
                         string data = null;
-                        button_info.child_menu = GToolBase.Option.Maco.MacroRecordOper.GetMacroType(button.item, ref data);
+                        button_info.child_menu = GToolBase.Option.Maco.MacroRecordOper.GetMacroType(button.item, out data);
                         if (button_info.child_menu == MacroType.MACRO)
                         {
                             MacroList macro = global::GTool.Core.Option.MacroOper.GetMacoName(GtoolBase.DevUSBEvent.Facturer_E.ENE, data).JsonDeserialize<MacroList>();
@@ -97,7 +97,7 @@ namespace DraraNo.GTool.Dev
                     }
 
                     int RepeatCount = 0;
-                    button_info.RepeatType = GToolBase.Option.Maco.MacroRecordOper.GetRepeat(button.item, ref RepeatCount);
+                    button_info.RepeatType = GToolBase.Option.Maco.MacroRecordOper.GetRepeat(button.item, out RepeatCount);
                     button_info.RepeatCount = RepeatCount;
                     button_info.key_name = button_info.key_id.Parse<LedRgb_apLedIdxTable>().ToString();
                     lstButton.Add(button_info);

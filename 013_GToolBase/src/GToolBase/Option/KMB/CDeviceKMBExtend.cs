@@ -2,12 +2,7 @@ using GtoolBase.DevUSBEvent;
 using GToolBase.Entity;
 using GToolBase.Entity.DisCover;
 using GToolBase.Entity.Profile;
-using GToolBase.Option.Profile;
 using GTool.Core;
-using GTool.Core.Entity.Profile.Default;
-using GTool.Entity.Profile.Complete;
-using GTool.Entity.Profile.Default;
-using GTool.Entity.Profile.Discover;
 using System;
 using Zenas.ClassLib;
 

@@ -1,7 +1,4 @@
-using ENELib;
-using Gtool.Entity.Enum;
 using GTool.Core;
-using GTool.Core.Info;
 using GTool.Core.Option;
 using GtoolBase.DevUSBEvent;
 using GToolBase.Entity;
@@ -12,11 +9,6 @@ using GToolBase.Entity.KMB;
 using GToolBase.Option.Common.Profile;
 using GToolBase.Option.Maco;
 using GtoolBase.GTool.Dev;
-using GtoolBase.GTool.Entity.Main.MainForm;
-using GtoolBase.GTool.Form;
-using GtoolBase.GTool.Main;
-using GtoolBase.GTool.Reg;
-using GToolBase.Option.USB;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -24,7 +16,6 @@ using System.Runtime.InteropServices;
 using DraraNo.GTool.Main.KeyBoard;
 using Zenas.ClassLib;
 using static GToolBase.Option.KMB.KMBOper;
-using static DraraNo.GTool.CDevMain;
 namespace GToolBase.Option.KMB
 {
     public partial class KMBOper : DraraNo.GTool.Dev.CDeviceKMB, IEqument, IHedSet, IDTS, IDisPlay
@@ -77,7 +68,7 @@ namespace GToolBase.Option.KMB
                     if (data.item.data != null)
                     {
                         string macroFile = null;
-                        info.child_menu = MacroRecordOper.GetMacroType(data.item, ref macroFile);
+                        info.child_menu = MacroRecordOper.GetMacroType(data.item, out macroFile);
                         if (info.child_menu == default)
                         {
                             var macro = MacroOper.GetMacoName(Facturer_E.KMB, macroFile).JsonDeserialize<MacroList>();
@@ -92,7 +83,7 @@ namespace GToolBase.Option.KMB
                     // 获取重复方式
                     {
                         int repeat = 0;
-                        info.RepeatType = MacroRecordOper.GetRepeat(data.item, ref repeat);
+                        info.RepeatType = MacroRecordOper.GetRepeat(data.item, out repeat);
                         info.RepeatCount = repeat;
                     }
 
@@ -549,7 +540,7 @@ namespace GToolBase.Option.KMB
             byte ledRgbMatrix = ledRgbMatrixTab_Report.reportBuff[key_id];
             int iLed_x = 0, iLed_y = 0;
             if (ledRgbMatrix != 0
-                && IsLedRgbIdxValValid((byte)(ledRgbMatrix - 1), out iLed_x, out iLed_y))
+                && IsLedRgbIdxValValid((byte)(ledRgbMatrix - 1), ref iLed_x, ref iLed_y))
             {
                 int iToSegLimit = usbVendorDeviceInfo_e.ledRgbSegNum * usbVendorDeviceInfo_e.ledRgbComNum;
                 int iDiff = iLed_y * usbVendorDeviceInfo_e.ledRgbSegNum + iLed_x;
@@ -573,7 +564,7 @@ namespace GToolBase.Option.KMB
             byte ledRgbMatrix = ledRgbMatrixTab_Report.reportBuff[key_id];
             int iLed_x = 0, iLed_y = 0;
             if (ledRgbMatrix != 0
-                && IsLedRgbIdxValValid((byte)(ledRgbMatrix - 1), out iLed_x, out iLed_y))
+                && IsLedRgbIdxValValid((byte)(ledRgbMatrix - 1), ref iLed_x, ref iLed_y))
             {
                 int iToSegLimit = usbVendorDeviceInfo_e.ledRgbSegNum * usbVendorDeviceInfo_e.ledRgbComNum;
                 int iDiff = iLed_y * usbVendorDeviceInfo_e.ledRgbSegNum + iLed_x;

@@ -93,7 +93,7 @@ namespace GToolBase.Option.Mouse
                 TMain_ProfileItem button = this.DeviceData.parameter[this.DeviceData.golbal.bParamterGroupIdx].button[bt.key_id];
                 if (button.item.data != null)
                 {
-                    bt.child_menu = MacroRecordOper.GetMacroType(button.item, ref macro_name);
+                    bt.child_menu = MacroRecordOper.GetMacroType(button.item, out macro_name);
                     if (bt.child_menu == MacroType.NONE)
                     {
                         MacroList macro = ConvertExtender.JsonDeserialize<MacroList>(MacroOper.GetMacoName(Facturer_E.GT_ZALTANEX, macro_name));
@@ -106,11 +106,11 @@ namespace GToolBase.Option.Mouse
                 }
                 else
                 {
-                    bt.child_menu = MacroRecordOper.GetMacroType(DefaultButton[bt.key_id], ref macro_name);
+                    bt.child_menu = MacroRecordOper.GetMacroType(DefaultButton[bt.key_id], out macro_name);
                     bt.macro_name = bt.child_menu.ToString();
                 }
 
-                bt.RepeatType = MacroRecordOper.GetRepeat(button.item, ref repeatCount);
+                bt.RepeatType = MacroRecordOper.GetRepeat(button.item, out repeatCount);
                 bt.RepeatCount = repeatCount;
 
                 bt.key_name = EnumExtender.Parse<EnumMouseIndex>(bt.key_id).ToString();

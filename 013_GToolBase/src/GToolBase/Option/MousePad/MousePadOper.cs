@@ -1,16 +1,11 @@
 using GtoolBase.DevUSBEvent;
 using GToolBase.Entity;
 using GToolBase.Entity.Common.Light;
-using GToolBase.Entity.ValleTo;
-using GToolBase.Entity.Light;
 using GToolBase.Entity.Profile;
 using GToolBase.Option.Common.Profile;
 using GTool.Core;
 using GTool.Core.Entity;
 using GTool.Core.Option.Common.Dev;
-using GTool.Core.Option.Common.Light;
-using GTool.Core.Option.Common.Profile;
-using GTool.Core.Option.Source.DTS;
 using System;
 using System.Collections.Generic;
 using Zenas.ClassLib;
