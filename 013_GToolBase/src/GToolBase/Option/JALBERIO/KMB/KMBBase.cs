@@ -12,10 +12,13 @@ namespace GToolBase.Option.JALBERIO.KMB
             switch (device)
             {
                 case Device_E.EDD_USB_KM_B:
+                case Device_E.HEADSET_Groins:
                     return 0x1160;
                 case Device_E.EDD_USB_KM_B1:
+                case Device_E.HEADSET_Nahanni:
                     return 0x1227;
                 case Device_E.EDD_USB_KM_B2:
+                case Device_E.HEADSET_Pegasus:
                     return 0x1228;
                 default:
                     return 0x0;
@@ -27,9 +30,12 @@ namespace GToolBase.Option.JALBERIO.KMB
             switch (device)
             {
                 case Device_E.EDD_USB_KM_B:
+                case Device_E.HEADSET_Groins:
                     return 0x0100;
                 case Device_E.EDD_USB_KM_B1:
+                case Device_E.HEADSET_Nahanni:
                 case Device_E.EDD_USB_KM_B2:
+                case Device_E.HEADSET_Pegasus:
                     return 0x0001;
                 default:
                     return 0x0;
@@ -41,9 +47,12 @@ namespace GToolBase.Option.JALBERIO.KMB
             switch (device)
             {
                 case Device_E.EDD_USB_KM_B:
+                case Device_E.HEADSET_Groins:
                     return 0x0199;
                 case Device_E.EDD_USB_KM_B1:
+                case Device_E.HEADSET_Nahanni:
                 case Device_E.EDD_USB_KM_B2:
+                case Device_E.HEADSET_Pegasus:
                     return 0x0099;
                 default:
                     return 0x0;
@@ -55,10 +64,13 @@ namespace GToolBase.Option.JALBERIO.KMB
             switch (device)
             {
                 case Device_E.EDD_USB_KM_B:
+                case Device_E.HEADSET_Groins:
                     return EnumExtender.GetDatas(typeof(KMBType));
                 case Device_E.EDD_USB_KM_B1:
+                case Device_E.HEADSET_Nahanni:
                     return EnumExtender.GetDatas(typeof(KMB1Type));
                 case Device_E.EDD_USB_KM_B2:
+                case Device_E.HEADSET_Pegasus:
                     return EnumExtender.GetDatas(typeof(KMB2Type));
                 default:
                     return new List<EnumItem>();

@@ -12,8 +12,10 @@ namespace GToolBase.Option.JALBERIO.KMD
             switch (device)
             {
                 case Device_E.EDD_USB_KM_D:
+                case Device_E.KEYBOARD_GARNET:
                     return 0x1178;
                 case Device_E.EDD_USB_KM_D1:
+                case Device_E.KEYBOARD_DIAMOND:
                     return 0x1229;
                 default:
                     return 0x0;
@@ -25,8 +27,10 @@ namespace GToolBase.Option.JALBERIO.KMD
             switch (device)
             {
                 case Device_E.EDD_USB_KM_D:
+                case Device_E.KEYBOARD_GARNET:
                     return 0x0200;
                 case Device_E.EDD_USB_KM_D1:
+                case Device_E.KEYBOARD_DIAMOND:
                     return 0x0001;
                 default:
                     return 0x0;
@@ -38,8 +42,10 @@ namespace GToolBase.Option.JALBERIO.KMD
             switch (device)
             {
                 case Device_E.EDD_USB_KM_D:
+                case Device_E.KEYBOARD_GARNET:
                     return 0x0299;
                 case Device_E.EDD_USB_KM_D1:
+                case Device_E.KEYBOARD_DIAMOND:
                     return 0x0099;
                 default:
                     return 0x0;
@@ -51,8 +57,10 @@ namespace GToolBase.Option.JALBERIO.KMD
             switch (device)
             {
                 case Device_E.EDD_USB_KM_D:
+                case Device_E.KEYBOARD_GARNET:
                     return EnumExtender.GetDatas(typeof(KMDType));
                 case Device_E.EDD_USB_KM_D1:
+                case Device_E.KEYBOARD_DIAMOND:
                     return EnumExtender.GetDatas(typeof(KMEType));
                 default:
                     return new List<EnumItem>();

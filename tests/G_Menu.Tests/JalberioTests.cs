@@ -1,0 +1,78 @@
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Threading.Tasks;
+using DraraNo.GTool.Main.KeyBoard;
+using GToolBase.Entity;
+using GToolBase.Option.Maco;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace G_Menu.Tests
+{
+    /// <summary>The keyboard, mouse and mouse-pad family (JALBERIO) through the host, and its button/macro encoding.</summary>
+    [Collection("Host")]
+    public class JalberioTests
+    {
+        private readonly HostFixture host;
+
+        public JalberioTests(HostFixture host)
+        {
+            this.host = host;
+        }
+
+        private async Task Select(string device)
+        {
+            await host.Call("/GtoolHub", "Start", "receive");
+            JObject changed = await host.Call("/GtoolHub", "DeviceChange", "DeviceChange", device);
+            Assert.Equal(device, (string)changed["Tag"]);
+        }
+
+        [Fact]
+        public async Task TheAZ2MouseKeepsTheDpiThatIsSet()
+        {
+            await Select("MOUSE_AZ2");
+
+            await host.Call("/GtoolHub", "DPIChange", "Sensitive", "DPI2", "1650");
+            JObject result = await host.Call("/GtoolHub", "GetSensitiveData", "Sensitive");
+
+            JToken dpi2 = result["Tag"]["DPIList"][(int)DPIType.DPI2];
+            Assert.Equal(1650, (int)dpi2["DpiValue"]);
+            Assert.True((bool)dpi2["isChecked"]);
+        }
+
+        [Fact]
+        public async Task TheAZ2MouseKeepsTheLightingEffectThatIsSet()
+        {
+            await Select("MOUSE_AZ2");
+
+            JObject breath = await host.Call("/GtoolHub", "EffectChanged", "Light", ((int)SYNC_EFFECT.LIGHT_EFFECT_BreathCycle).ToString(), "");
+            JObject blink = await host.Call("/GtoolHub", "EffectChanged", "Light", ((int)SYNC_EFFECT.LIGHT_EFFECT_Blink).ToString(), "");
+
+            Assert.Equal((int)SYNC_EFFECT.LIGHT_EFFECT_BreathCycle, (int)breath["Tag"]["Effect"]);
+            Assert.Equal((int)SYNC_EFFECT.LIGHT_EFFECT_Blink, (int)blink["Tag"]["Effect"]);
+        }
+
+        [Fact]
+        public void ARecordedMacroIsEncodedAsDelayAndKeyWordsAndReadsBack()
+        {
+            MacroList macro = new MacroList();
+            macro.macros_list.Add(new MacroInfo { MacroEquipment = MacroEquipment.KeyBoard, MacroAction = MacroAction.Dowm, uUsagePageID = 0x04 });
+            macro.macros_list.Add(new MacroInfo { MacroEquipment = MacroEquipment.KeyBoard, MacroAction = MacroAction.Up, uUsagePageID = 0x04, DelayTime = 30 });
+            macro.macros_list.Add(new MacroInfo { MacroEquipment = MacroEquipment.Mouse, MacroAction = MacroAction.Dowm, uUsagePageID = 0x01, DelayTime = 5 });
+
+            CMainDefine.TMain_ParameterItem item = MacroRecordOper.MacroRecord(macro, RepeatType.Count, 3);
+
+            // key down, 30 ms, key up, 5 ms, mouse button down
+            Assert.Equal(5, item.dataCnt);
+            Assert.Equal(new ushort[] { 0x0004, 0xC01E, 0x4004, 0xC005, 0x2001 }, item.data.Take(5).ToArray());
+            // one key block of the device is the 254-byte item and its 2-byte checksum
+            Assert.Equal(254, Marshal.SizeOf<CMainDefine.TMain_ParameterItem>());
+            Assert.Equal(RepeatType.Count, MacroRecordOper.GetRepeat(item, out int count));
+            Assert.Equal(3, count);
+            MacroRecordOper.GetMacroType(item, out string steps);
+            JArray read = (JArray)JObject.Parse(steps)["macros_list"];
+            Assert.Equal(new[] { 0x04, 0x04, 0x01 }, read.Select(s => (int)s["uUsagePageID"]));
+            Assert.Equal(30, (int)read[1]["DelayTime"]);
+        }
+    }
+}
