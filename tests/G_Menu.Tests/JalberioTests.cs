@@ -53,6 +53,20 @@ namespace G_Menu.Tests
         }
 
         [Fact]
+        public async Task TheAZ2MouseReadsBackTheHotKeyOfAButton()
+        {
+            await Select("MOUSE_AZ2");
+
+            await host.Call("/GtoolHub", "HotKeyOK", "key", "2", "k", "{\"WinKey\":4,\"HotKeyList\":[224,226]}");
+            JObject hotKey = await host.Call("/GtoolHub", "GetHotKeyList", "HotKey", "2");
+            JObject plain = await host.Call("/GtoolHub", "GetHotKeyList", "HotKey", "0");
+
+            Assert.Equal(4, (int)hotKey["Tag"]["WinKey"]);
+            Assert.Equal(new[] { 224, 226 }, hotKey["Tag"]["HotKeyList"].Values<int>());
+            Assert.Empty(plain["Tag"]["HotKeyList"]);
+        }
+
+        [Fact]
         public void ARecordedMacroIsEncodedAsDelayAndKeyWordsAndReadsBack()
         {
             MacroList macro = new MacroList();

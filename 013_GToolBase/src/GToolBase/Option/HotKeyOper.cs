@@ -50,7 +50,8 @@ namespace GToolBase.Option
         public static HotKeyInfo GetHotKey(CMainDefine.TMain_ParameterItem tMain_ParameterItem)
         {
             HotKeyInfo hotKeyInfo = new HotKeyInfo();
-            if (tMain_ParameterItem.data == null || tMain_ParameterItem.dataCnt == 0)
+            // 只有快捷键类型的按键 (同 ButtonTable_hotKey 的 type) 才带有热键数据
+            if (tMain_ParameterItem.type != CButtonTable.getcButtonTable().ButtonTable_hotKey.type || tMain_ParameterItem.dataCnt == 0)
             {
                 return hotKeyInfo;
             }
