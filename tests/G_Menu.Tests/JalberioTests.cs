@@ -22,7 +22,16 @@ namespace G_Menu.Tests
 
         private async Task Select(string device)
         {
-            await host.Call("/GtoolHub", "Start", "receive");
+            // the host detects the devices in the background after it starts; wait until this one is connected
+            for (int i = 0; i < 120; i++)
+            {
+                JObject connected = await host.Call("/GtoolHub", "Start", "receive");
+                if (connected["Tag"] is JArray list && list.Any(d => (string)d["DeviceName"] == device))
+                {
+                    break;
+                }
+                await Task.Delay(500);
+            }
             JObject changed = await host.Call("/GtoolHub", "DeviceChange", "DeviceChange", device);
             Assert.Equal(device, (string)changed["Tag"]);
         }
