@@ -1,42 +1,20 @@
 using GtoolBase.DevUSBEvent;
-#if FAMILY_LANRALIN
 using GToolBase.Option.LANRALIN;
-#endif
-#if FAMILY_JALBERIO
 using GToolBase.Option.AZ7;
-#endif
-#if FAMILY_BEIYING
 using GToolBase.Option.BeiYing;
-#endif
-#if FAMILY_CMEDIA
 using GToolBase.Option.Cmedia;
-#endif
 using GToolBase.Option.Common.Equment;
-#if FAMILY_VALLETO
 using GToolBase.Option.ValleTo;
-#endif
-#if FAMILY_JALBERIO
 using GToolBase.Option.KMB;
-#endif
-#if FAMILY_MNT
 using GToolBase.Option.MNT;
-#endif
-#if FAMILY_JALBERIO
 using GToolBase.Option.Mouse;
-#endif
-#if FAMILY_JALBERIO
 using GToolBase.Option.MousePad;
-#endif
-#if FAMILY_MELVIBEX
 using GToolBase.Option.MelviBex;
-#endif
 using GToolBase.Option.Sync;
 using System.Collections.Generic;
 using Evrenor.ClassLib;
 using GTool.Core;
-#if FAMILY_OPENAGH600
 using EqumentOpenBase.Option;
-#endif
 
 namespace GToolBase.Option.Equment
 {

@@ -1,44 +1,20 @@
 using GtoolBase.DevUSBEvent;
-#if FAMILY_LANRALIN
 using GToolBase.Option.LANRALIN;
-#endif
-#if FAMILY_JALBERIO
 using GToolBase.Option.AZ7;
-#endif
 using GToolBase.Option.Common.Profile;
-#if FAMILY_MNT
 using GToolBase.Option.MNT;
-#endif
-#if FAMILY_JALBERIO
 using GToolBase.Option.Mouse;
-#endif
-#if FAMILY_JALBERIO
 using GToolBase.Option.MousePad;
-#endif
-#if FAMILY_MELVIBEX
 using GToolBase.Option.MelviBex;
-#endif
 using GToolBase.Option.Sync;
 using System.Collections.Concurrent;
 using Evrenor.ClassLib;
-#if FAMILY_BEIYING
 using BeiYing = GToolBase.Option.BeiYing;
-#endif
-#if FAMILY_CMEDIA
 using Cmedia = GToolBase.Option.Cmedia;
-#endif
-#if FAMILY_JALBERIO
 using GToolBase.Option.KMB;
-#endif
-#if FAMILY_JALBERIO
 using DraraNo.GTool.Dev;
-#endif
-#if FAMILY_VALLETO
 using GToolBase.Option.ValleTo;
-#endif
-#if FAMILY_OPENAGH600
 using EqumentOpenBase.Option;
-#endif
 
 namespace GToolBase.Option.Equment
 {
@@ -96,45 +72,27 @@ namespace GToolBase.Option.Equment
         { 
             switch (device)
             {
-#if FAMILY_JALBERIO
                 case Device_E.MOUSE_AZ2: return MouseAZ2Oper.Equipment;//AZ2鼠标 接口的默认类型
                 case Device_E.AZ7: return MouseAZ7Oper.Equipment;//AZ7鼠标
                 case Device_E.HEADSET_Groins:
                 case Device_E.HEADSET_Nahanni:
                 case Device_E.HEADSET_Pegasus: return KMBOper.Equipment(device);//AX140 耳麦
-#endif
-#if FAMILY_LANRALIN
                 case Device_E.LANRALIN: return LANRALINOper.Equipment;//LANRALIN 显示器
-#endif
-#if FAMILY_JALBERIO
                 case Device_E.KEYBOARD_GARNET:
                 case Device_E.KEYBOARD_DIAMOND: return KMDOper.Equipment(device);//Gemstone 键盘
                 case Device_E.MOUSEPAD: return MousePadOper.Equipment;//鼠标垫器
-#endif
-#if FAMILY_MNT
                 case Device_E.MOSART: return ENE6K7750Oper.Equipment;//调音同步器 
-#endif
-#if FAMILY_BEIYING
                 case Device_E.HEADSET_RUGER:
                 case Device_E.HEADSET_MK808:
                 case Device_E.HEADSET_GLOCK:
                 case Device_E.HEADSET_COLT: return BeiYing.GMBYOper.Equipment(device);//北鹰耳机
                 case Device_E.HEADSET_SROG:
                 case Device_E.HEADSET_QSROG: return BeiYing.GK530Oper.Equipment(device);//500系列
-#endif
-#if FAMILY_CMEDIA
                 case Device_E.HEADSET_MAGNIL:              
                 case Device_E.HEADSET_YQKS: return Cmedia.GH300Oper.Equipment(device);//永乾 磁动 耳机
-#endif
-#if FAMILY_MELVIBEX
                 case Device_E.SPEAKER_CHESPIN: return GM210Oper.Equipment;//华星
-#endif
-#if FAMILY_VALLETO
                 case Device_E.HEADSET_TEAMC: return AGH600Oper.Equipment;
-#endif
-#if FAMILY_OPENAGH600
                 case Device_E.HEADSET_DAVIDA: return OpenAGH600Oper.Equipment;
-#endif
                 default://XTR_Bee等其他设备
                     return SyncOper.Equipment;
             }

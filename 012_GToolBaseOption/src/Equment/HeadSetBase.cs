@@ -1,8 +1,6 @@
 using GTool.Core;
 using GtoolBase.DevUSBEvent;
-#if FAMILY_VALLETO
 using GToolBase.Option.ValleTo;
-#endif
 using Evrenor.ClassLib;
 
 namespace GToolBase.Option.Equment
