@@ -1,0 +1,76 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using GToolBase.Entity;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace G_Menu.Tests
+{
+    /// <summary>Device jobs through the host: buttons (J8), game mode (J11), input settings (J13).</summary>
+    [Collection("Host")]
+    public class DeviceJobTests
+    {
+        private readonly HostFixture host;
+
+        public DeviceJobTests(HostFixture host)
+        {
+            this.host = host;
+        }
+
+        private async Task Select(string device)
+        {
+            // the host detects the devices in the background after it starts; wait until this one is connected
+            for (int i = 0; i < 120; i++)
+            {
+                JObject connected = await host.Call("/GtoolHub", "Start", "receive");
+                if (connected["Tag"] is JArray list && list.Any(d => (string)d["DeviceName"] == device))
+                {
+                    break;
+                }
+                await Task.Delay(500);
+            }
+            JObject changed = await host.Call("/GtoolHub", "DeviceChange", "DeviceChange", device);
+            Assert.Equal(device, (string)changed["Tag"]);
+        }
+
+        [Fact]
+        public async Task TheAZ2MouseKeepsTheFunctionAssignedToAButton()
+        {
+            await Select("MOUSE_AZ2");
+
+            await host.Call("/GtoolHub", "KeyMacroSet", "key", "2", "k", "Media_Mute", "20");
+            JObject result = await host.Call("/GtoolHub", "GetKeyList", "key");
+
+            JToken button = result["Tag"]["ButtonList"].First(b => (int)b["key_id"] == 2);
+            Assert.Equal((int)MacroType.Media_Mute, (int)button["child_menu"]);
+        }
+
+        [Fact]
+        public async Task TheKMDKeyboardKeepsTheGameModeThatIsSet()
+        {
+            await Select("KEYBOARD_GARNET");
+
+            await host.Call("/GtoolHub", "SetGameMode", "receive", "NOALTF4", "1");
+            JObject on = await host.Call("/GtoolHub", "GetGameMode", "GameMode");
+            await host.Call("/GtoolHub", "SetGameMode", "receive", "NOALTF4", "0");
+            JObject off = await host.Call("/GtoolHub", "GetGameMode", "GameMode");
+
+            Assert.True((bool)on["Tag"].First(m => (int)m["gameMode"] == (int)GameMode.DisableAltF4Key)["is_checked"]);
+            Assert.False((bool)off["Tag"].First(m => (int)m["gameMode"] == (int)GameMode.DisableAltF4Key)["is_checked"]);
+        }
+
+        [Fact]
+        public async Task TheInputSettingsAreKeptInTheDeviceProfile()
+        {
+            await Select("MOUSE_AZ2");
+
+            await host.Call("/GtoolHub", "DelayTimeChanged", "Sensitive", "3");
+            await host.Call("/GtoolHub", "DoubleClickChange", "Sensitive", "420");
+            JObject result = await host.Call("/GtoolHub", "GetSensitiveData", "Sensitive");
+
+            Assert.Equal(3, (int)result["Tag"]["DelayTime"]);
+            Assert.Equal(420, (int)result["Tag"]["DoubleClick"]);
+        }
+    }
+}
