@@ -7,7 +7,7 @@ using Xunit;
 
 namespace G_Menu.Tests
 {
-    /// <summary>Device jobs through the host: buttons (J8), game mode (J11), input settings (J13).</summary>
+    /// <summary>Device jobs through the host: buttons (J8), game mode (J11), input settings (J13), sensor calibration (J14).</summary>
     [Collection("Host")]
     public class DeviceJobTests
     {
@@ -71,6 +71,19 @@ namespace G_Menu.Tests
 
             Assert.Equal(3, (int)result["Tag"]["DelayTime"]);
             Assert.Equal(420, (int)result["Tag"]["DoubleClick"]);
+        }
+
+        [Fact]
+        public async Task TheAZ2MouseStartsAndEndsASensorCalibration()
+        {
+            await Select("MOUSE_AZ2");
+
+            JObject started = await host.Call("/GtoolHub", "Calibration", "Calibration");
+            JObject reset = await host.Call("/GtoolHub", "CheckReset", "Calibration");
+
+            // the first step is shown at once; the later steps come from the sensor itself
+            Assert.Equal("A1_Step1", (string)started["Tag"]);
+            Assert.Equal(0, (int)reset["err_code"]);
         }
     }
 }
