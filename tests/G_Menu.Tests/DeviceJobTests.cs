@@ -7,7 +7,7 @@ using Xunit;
 
 namespace G_Menu.Tests
 {
-    /// <summary>Device jobs through the host: buttons (J8), game mode (J11), input settings (J13), sensor calibration (J14).</summary>
+    /// <summary>Device jobs through the host: buttons (J8), game mode (J11), input settings (J13), sensor calibration (J14), live key colours (J16).</summary>
     [Collection("Host")]
     public class DeviceJobTests
     {
@@ -84,6 +84,18 @@ namespace G_Menu.Tests
             // the first step is shown at once; the later steps come from the sensor itself
             Assert.Equal("A1_Step1", (string)started["Tag"]);
             Assert.Equal(0, (int)reset["err_code"]);
+        }
+
+        [Fact]
+        public async Task TheKMDKeyboardReadsBackItsUnlitStateLedsAsOff()
+        {
+            await Select("KEYBOARD_GARNET");
+
+            // the colour thread's send (GetButtonColor stream); the keyboard's LED buffers are all zero
+            JObject result = await host.Call("/GtoolHub", "ButtonColorSend", "GetButtonColor");
+
+            Assert.Equal(0, (int)result["err_code"]);
+            Assert.All(result["Tag"].Where(k => ((string)k["Name"]).StartsWith("STATE_LED")), k => Assert.Equal("0, 0, 0", (string)k["LedColor"]));
         }
     }
 }

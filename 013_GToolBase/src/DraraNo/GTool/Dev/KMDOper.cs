@@ -54,7 +54,7 @@ namespace DraraNo.GTool.Dev
 
         public override Color FormatStateLedColor(Color color)
         {
-            if (!color.Equals(Color.Black))
+            if (color.ToArgb() != Color.Black.ToArgb())
             {
                 return Color.Red;
             }
