@@ -95,6 +95,7 @@ namespace GtoolBase.DevUSBEvent
         AGM600,
         [UnbindEnumExtended]
         AGM700,
+        [Description("Mouse")]
         AZ7,
         [UnbindEnumExtended]
         B550M_1,
@@ -172,22 +173,38 @@ namespace GtoolBase.DevUSBEvent
         GM_AIR1X_WhiteRed,
         [UnbindEnumExtended]
         GMenu,
+        [Description("Mouse")]
         HEADSET_COLT,
+        [Description("Headset")]
         HEADSET_DAVIDA,
+        [Description("Mouse")]
         HEADSET_GLOCK,
+        [Description("Keyboard")]
         HEADSET_Groins,
+        [Description("Headset")]
         HEADSET_MAGNIL,
+        [Description("Mouse")]
         HEADSET_MK808,
+        [Description("Keyboard")]
         HEADSET_Nahanni,
+        [Description("Keyboard")]
         HEADSET_Pegasus,
+        [Description("Keyboard")]
         HEADSET_QSROG,
+        [Description("Mouse")]
         HEADSET_RUGER,
+        [Description("Keyboard")]
         HEADSET_SROG,
+        [Description("Headset")]
         HEADSET_TEAMC,
+        [Description("Headset")]
         HEADSET_YQKS,
         Hub2,
+        [Description("Keyboard")]
         KEYBOARD_DIAMOND,
+        [Description("Keyboard")]
         KEYBOARD_GARNET,
+        [Description("Monitor")]
         LANRALIN,
         [UnbindEnumExtended]
         LANRALIN_CallMonitor,
@@ -213,7 +230,9 @@ namespace GtoolBase.DevUSBEvent
         MK530,
         [UnbindEnumExtended]
         MNT,
+        [Description("MouseMat")]
         MOUSEPAD,
+        [Description("Mouse")]
         MOUSE_AZ2,
         [UnbindEnumExtended]
         MPG430DI_1,
@@ -241,6 +260,7 @@ namespace GtoolBase.DevUSBEvent
         SOUNDCARD_2,
         [UnbindEnumExtended]
         SOUNDCARD_3,
+        [Description("Mouse")]
         SPEAKER_CHESPIN,
         [UnbindEnumExtended]
         System,
