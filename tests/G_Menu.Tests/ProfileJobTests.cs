@@ -1,0 +1,119 @@
+using System.Linq;
+using System.Threading.Tasks;
+using GToolBase.Entity;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace G_Menu.Tests
+{
+    /// <summary>Profiles (J3), apply/cancel (J4), device modes (J5), per-application profiles (J6) and settings packages (J7) on the AZ2 mouse.</summary>
+    [Collection("Host")]
+    public class ProfileJobTests
+    {
+        private readonly HostFixture host;
+
+        public ProfileJobTests(HostFixture host)
+        {
+            this.host = host;
+        }
+
+        private async Task Select(string device = "MOUSE_AZ2")
+        {
+            // the host detects the devices in the background after it starts; wait until the device is connected
+            for (int i = 0; i < 120; i++)
+            {
+                JObject connected = await host.Call("/GtoolHub", "Start", "receive");
+                if (connected["Tag"] is JArray list && list.Any(d => (string)d["DeviceName"] == device))
+                {
+                    break;
+                }
+                await Task.Delay(500);
+            }
+            await host.Call("/GtoolHub", "DeviceChange", "DeviceChange", device);
+        }
+
+        private async Task<string[]> Profiles()
+        {
+            JObject list = await host.Call("/GtoolHub", "GetProlist", "GetProlist");
+            return list["Tag"].Values<string>().ToArray();
+        }
+
+        [Fact]
+        public async Task AnAddedProfileIsListedAndCanBeRenamed()
+        {
+            await Select();
+
+            await host.Call("/GtoolHub", "ProfileAdd", "revice", "Work");
+            Assert.Contains("Work", await Profiles());
+            JObject slot = await host.Call("/GtoolHub", "GetProfile", "Profile");
+            Assert.Equal("Work", (string)slot["Tag"]["_ProfileName"]);
+
+            await host.Call("/GtoolHub", "ProfileRename", "revice", "Work", "Play");
+            string[] renamed = await Profiles();
+            Assert.Contains("Play", renamed);
+            Assert.DoesNotContain("Work", renamed);
+        }
+
+        [Fact]
+        public async Task CancelRevertsToTheAppliedSetting()
+        {
+            await Select();
+
+            await host.Call("/GtoolHub", "DPIChange", "Sensitive", "DPI3", "2400");
+            await host.Call("/GtoolHub", "Apply", "receive", "");
+            await host.Call("/GtoolHub", "DPIChange", "Sensitive", "DPI3", "3200");
+            await host.Call("/GtoolHub", "Cancel", "receive", "");
+            JObject result = await host.Call("/GtoolHub", "GetSensitiveData", "Sensitive");
+
+            Assert.Equal(2400, (int)result["Tag"]["DPIList"][(int)DPIType.DPI3]["DpiValue"]);
+        }
+
+        [Fact]
+        public async Task TheChosenModeIsTheCurrentMode()
+        {
+            await Select();
+
+            JObject modes = await host.Call("/GtoolHub", "GetModelFile", "GetModelList");
+            JObject changed = await host.Call("/GtoolHub", "ModelFileChange", "Model", "2");
+            JObject current = await host.Call("/GtoolHub", "GetModelFile", "Model");
+            await host.Call("/GtoolHub", "ModelFileChange", "Model", "0");
+
+            Assert.Equal(3, modes["Tag"].Count());
+            Assert.Equal(2, (int)changed["Tag"]);
+            Assert.Equal(2, (int)current["Tag"]);
+        }
+
+        [Fact]
+        public async Task AnApplicationKeepsItsProfileUntilRemoved()
+        {
+            await Select();
+            JObject slot = await host.Call("/GtoolHub", "GetProfile", "Profile");
+            string profile = (string)slot["Tag"]["_ProfileName"];
+
+            await host.Call("/GtoolHub", "SetSoftProfile", "SoftProfile", "game.exe", "MOUSE_AZ2", profile, "1");
+            JObject set = await host.Call("/GtoolHub", "GetSoftProfileList", "SoftProfile");
+            await host.Call("/GtoolHub", "RemoveSoftProfile", "SoftProfile", "game.exe", "MOUSE_AZ2");
+            JObject removed = await host.Call("/GtoolHub", "GetSoftProfileList", "SoftProfile");
+
+            Assert.Contains(set["Tag"]["file_list"], a => (string)a["SoftwareName"] == "game.exe" && (string)a["ProfileName"] == profile && (int)a["Model"] == 1);
+            Assert.DoesNotContain(removed["Tag"]["file_list"], a => (string)a["SoftwareName"] == "game.exe");
+        }
+
+        [Fact]
+        public async Task APackagedProfileUnpacksAndIsTakenIn()
+        {
+            await Select("KEYBOARD_GARNET");
+            JObject slot = await host.Call("/GtoolHub", "GetProfile", "Profile");
+            string profile = (string)slot["Tag"]["_ProfileName"];
+            string entry = $"Keyboard,JALBERIO,KEYBOARD_GARNET,{profile}";
+
+            JObject package = await host.Call("/GtoolHub", "DiscoverPackage", "DiscoverPackage", new JArray(entry).ToString(), "share");
+            JObject unpacked = await host.Call("/GtoolHub", "DiscoverUnpack", "DiscoverUnpack", (string)package["Tag"]);
+            JToken file = unpacked["Tag"].First(d => (string)d["DeviceName"] == "KEYBOARD_GARNET");
+            JObject taken = await host.Call("/GtoolHub", "DiscoverFile", "receive", new JArray($"{file["EquipmentName"]},{file["FacturerName"]},KEYBOARD_GARNET,{file["file_name"]},Shared").ToString());
+
+            Assert.Equal("Shared", (string)taken["Tag"]["KEYBOARD_GARNET"]);
+            Assert.Contains("Shared", await Profiles());
+        }
+    }
+}
