@@ -6,7 +6,7 @@ using Xunit;
 
 namespace G_Menu.Tests
 {
-    /// <summary>Profiles (J3), apply/cancel (J4), device modes (J5), per-application profiles (J6) and settings packages (J7) on the AZ2 mouse.</summary>
+    /// <summary>Profiles (J3), apply/cancel (J4), device modes (J5), per-application profiles (J6) and settings packages (J7).</summary>
     [Collection("Host")]
     public class ProfileJobTests
     {
@@ -39,19 +39,21 @@ namespace G_Menu.Tests
         }
 
         [Fact]
-        public async Task AnAddedProfileIsListedAndCanBeRenamed()
+        public async Task ProfilesAreAddedRenamedAndGivenToOnboardSlots()
         {
-            await Select();
+            await Select("HEADSET_RUGER");
 
             await host.Call("/GtoolHub", "ProfileAdd", "revice", "Work");
             Assert.Contains("Work", await Profiles());
-            JObject slot = await host.Call("/GtoolHub", "GetProfile", "Profile");
-            Assert.Equal("Work", (string)slot["Tag"]["_ProfileName"]);
-
             await host.Call("/GtoolHub", "ProfileRename", "revice", "Work", "Play");
             string[] renamed = await Profiles();
             Assert.Contains("Play", renamed);
             Assert.DoesNotContain("Work", renamed);
+
+            // the mouse has two onboard slots; giving the other slot a new profile leaves the current one as it is
+            await host.Call("/GtoolHub", "ProfileUpdate", "revice", "1", "Spare");
+            JObject slots = await host.Call("/GtoolHub", "GetProfileDicList", "GetProfileDicList");
+            Assert.Equal(new[] { "Play", "Spare" }, slots["Tag"].Values<string>());
         }
 
         [Fact]
@@ -106,14 +108,15 @@ namespace G_Menu.Tests
             JObject slot = await host.Call("/GtoolHub", "GetProfile", "Profile");
             string profile = (string)slot["Tag"]["_ProfileName"];
             string entry = $"Keyboard,JALBERIO,KEYBOARD_GARNET,{profile}";
+            string shared = "Shared" + System.Guid.NewGuid().ToString("N");
 
             JObject package = await host.Call("/GtoolHub", "DiscoverPackage", "DiscoverPackage", new JArray(entry).ToString(), "share");
             JObject unpacked = await host.Call("/GtoolHub", "DiscoverUnpack", "DiscoverUnpack", (string)package["Tag"]);
             JToken file = unpacked["Tag"].First(d => (string)d["DeviceName"] == "KEYBOARD_GARNET");
-            JObject taken = await host.Call("/GtoolHub", "DiscoverFile", "receive", new JArray($"{file["EquipmentName"]},{file["FacturerName"]},KEYBOARD_GARNET,{file["file_name"]},Shared").ToString());
+            JObject taken = await host.Call("/GtoolHub", "DiscoverFile", "receive", new JArray($"{file["EquipmentName"]},{file["FacturerName"]},KEYBOARD_GARNET,{file["file_name"]},{shared}").ToString());
 
-            Assert.Equal("Shared", (string)taken["Tag"]["KEYBOARD_GARNET"]);
-            Assert.Contains("Shared", await Profiles());
+            Assert.Equal(shared, (string)taken["Tag"]["KEYBOARD_GARNET"]);
+            Assert.Contains(shared, await Profiles());
         }
     }
 }

@@ -215,7 +215,7 @@ namespace GtoolBase.GTool.Dev
             {
                 profile = GetProfile(pid);
                 profile.file_name = FilePathConfig.DefaultFile(Device,ProfileDic.GetProfile(pid));
-                ProfileSave(profile, -1, false);
+                ProfileSave(profile, pid, false);
             }
             return profile;
         }
