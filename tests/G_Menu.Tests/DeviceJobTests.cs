@@ -18,26 +18,10 @@ namespace G_Menu.Tests
             this.host = host;
         }
 
-        private async Task Select(string device)
-        {
-            // the host detects the devices in the background after it starts; wait until this one is connected
-            for (int i = 0; i < 120; i++)
-            {
-                JObject connected = await host.Call("/GtoolHub", "Start", "receive");
-                if (connected["Tag"] is JArray list && list.Any(d => (string)d["DeviceName"] == device))
-                {
-                    break;
-                }
-                await Task.Delay(500);
-            }
-            JObject changed = await host.Call("/GtoolHub", "DeviceChange", "DeviceChange", device);
-            Assert.Equal(device, (string)changed["Tag"]);
-        }
-
         [Fact]
         public async Task TheAZ2MouseKeepsTheFunctionAssignedToAButton()
         {
-            await Select("MOUSE_AZ2");
+            await host.Select(d => (string)d["DeviceName"] == "MOUSE_AZ2");
 
             await host.Call("/GtoolHub", "KeyMacroSet", "key", "2", "k", "Media_Mute", "20");
             JObject result = await host.Call("/GtoolHub", "GetKeyList", "key");
@@ -49,7 +33,7 @@ namespace G_Menu.Tests
         [Fact]
         public async Task TheKMDKeyboardKeepsTheGameModeThatIsSet()
         {
-            await Select("KEYBOARD_GARNET");
+            await host.Select(d => (string)d["DeviceName"] == "KEYBOARD_GARNET");
 
             await host.Call("/GtoolHub", "SetGameMode", "receive", "NOALTF4", "1");
             JObject on = await host.Call("/GtoolHub", "GetGameMode", "GameMode");
@@ -63,7 +47,7 @@ namespace G_Menu.Tests
         [Fact]
         public async Task TheInputSettingsAreKeptInTheDeviceProfile()
         {
-            await Select("MOUSE_AZ2");
+            await host.Select(d => (string)d["DeviceName"] == "MOUSE_AZ2");
 
             await host.Call("/GtoolHub", "DelayTimeChanged", "Sensitive", "3");
             await host.Call("/GtoolHub", "DoubleClickChange", "Sensitive", "420");
@@ -76,7 +60,7 @@ namespace G_Menu.Tests
         [Fact]
         public async Task TheAZ2MouseStartsAndEndsASensorCalibration()
         {
-            await Select("MOUSE_AZ2");
+            await host.Select(d => (string)d["DeviceName"] == "MOUSE_AZ2");
 
             JObject started = await host.Call("/GtoolHub", "Calibration", "Calibration");
             JObject reset = await host.Call("/GtoolHub", "CheckReset", "Calibration");
@@ -89,7 +73,7 @@ namespace G_Menu.Tests
         [Fact]
         public async Task TheKMDKeyboardReadsBackItsUnlitStateLedsAsOff()
         {
-            await Select("KEYBOARD_GARNET");
+            await host.Select(d => (string)d["DeviceName"] == "KEYBOARD_GARNET");
 
             // the colour thread's send (GetButtonColor stream); the keyboard's LED buffers are all zero
             JObject result = await host.Call("/GtoolHub", "ButtonColorSend", "GetButtonColor");

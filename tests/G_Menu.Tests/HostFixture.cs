@@ -58,11 +58,20 @@ namespace G_Menu.Tests
             }
         }
 
-        /// <summary>Selects the first connected device that matches (J1, J2) and answers its connection info.</summary>
+        /// <summary>Selects the first connected device that matches (J1, J2) and answers its connection info; the host
+        /// detects the devices in the background after it starts, so the list is asked again until the device is in it.</summary>
         public async Task<JToken> Select(Func<JToken, bool> match)
         {
-            JObject start = await Call("/GtoolHub", "Start", "receive");
-            JToken device = start["Tag"].First(match);
+            JToken device = null;
+            for (int i = 0; device == null && i < 60; i++)
+            {
+                device = (await Call("/GtoolHub", "Start", "receive"))["Tag"].FirstOrDefault(match);
+                if (device == null)
+                {
+                    await Task.Delay(500);
+                }
+            }
+            Assert.NotNull(device);
             await Call("/GtoolHub", "DeviceChange", "DeviceChange", (string)device["DeviceName"]);
             return device;
         }

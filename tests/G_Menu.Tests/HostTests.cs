@@ -18,6 +18,7 @@ namespace G_Menu.Tests
         [Fact]
         public async Task StartAnswersWithTheConnectedDevices()
         {
+            await host.Select(d => (string)d["HardwareInformation"]["Model"] == "GM210");
             JObject result = await host.Call("/GtoolHub", "Start", "receive");
 
             Assert.Equal(2, (int)result["err_code"]);

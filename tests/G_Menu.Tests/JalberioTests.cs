@@ -20,26 +20,10 @@ namespace G_Menu.Tests
             this.host = host;
         }
 
-        private async Task Select(string device)
-        {
-            // the host detects the devices in the background after it starts; wait until this one is connected
-            for (int i = 0; i < 120; i++)
-            {
-                JObject connected = await host.Call("/GtoolHub", "Start", "receive");
-                if (connected["Tag"] is JArray list && list.Any(d => (string)d["DeviceName"] == device))
-                {
-                    break;
-                }
-                await Task.Delay(500);
-            }
-            JObject changed = await host.Call("/GtoolHub", "DeviceChange", "DeviceChange", device);
-            Assert.Equal(device, (string)changed["Tag"]);
-        }
-
         [Fact]
         public async Task TheAZ2MouseKeepsTheDpiThatIsSet()
         {
-            await Select("MOUSE_AZ2");
+            await host.Select(d => (string)d["DeviceName"] == "MOUSE_AZ2");
 
             await host.Call("/GtoolHub", "DPIChange", "Sensitive", "DPI2", "1650");
             JObject result = await host.Call("/GtoolHub", "GetSensitiveData", "Sensitive");
@@ -52,7 +36,7 @@ namespace G_Menu.Tests
         [Fact]
         public async Task TheAZ2MouseKeepsTheLightingEffectThatIsSet()
         {
-            await Select("MOUSE_AZ2");
+            await host.Select(d => (string)d["DeviceName"] == "MOUSE_AZ2");
 
             JObject breath = await host.Call("/GtoolHub", "EffectChanged", "Light", ((int)SYNC_EFFECT.LIGHT_EFFECT_BreathCycle).ToString(), "");
             JObject blink = await host.Call("/GtoolHub", "EffectChanged", "Light", ((int)SYNC_EFFECT.LIGHT_EFFECT_Blink).ToString(), "");
@@ -64,7 +48,7 @@ namespace G_Menu.Tests
         [Fact]
         public async Task TheAZ2MouseReadsBackTheHotKeyOfAButton()
         {
-            await Select("MOUSE_AZ2");
+            await host.Select(d => (string)d["DeviceName"] == "MOUSE_AZ2");
 
             await host.Call("/GtoolHub", "HotKeyOK", "key", "2", "k", "{\"WinKey\":4,\"HotKeyList\":[224,226]}");
             JObject hotKey = await host.Call("/GtoolHub", "GetHotKeyList", "HotKey", "2");

@@ -15,12 +15,6 @@ namespace G_Menu.Tests
     {
         private const string Display = @"\\.\DISPLAY1";
 
-        public MonitorTests()
-        {
-            // the monitor profile folder goes under the application-data folder: a temporary one
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "G_Menu.Tests.Monitor"));
-        }
-
         [Fact]
         public void TheMonitorIsFoundAndAVcpValueSetIsReadBack()
         {

@@ -17,21 +17,6 @@ namespace G_Menu.Tests
             this.host = host;
         }
 
-        private async Task Select(string device = "MOUSE_AZ2")
-        {
-            // the host detects the devices in the background after it starts; wait until the device is connected
-            for (int i = 0; i < 120; i++)
-            {
-                JObject connected = await host.Call("/GtoolHub", "Start", "receive");
-                if (connected["Tag"] is JArray list && list.Any(d => (string)d["DeviceName"] == device))
-                {
-                    break;
-                }
-                await Task.Delay(500);
-            }
-            await host.Call("/GtoolHub", "DeviceChange", "DeviceChange", device);
-        }
-
         private async Task<string[]> Profiles()
         {
             JObject list = await host.Call("/GtoolHub", "GetProlist", "GetProlist");
@@ -41,7 +26,7 @@ namespace G_Menu.Tests
         [Fact]
         public async Task ProfilesAreAddedRenamedAndGivenToOnboardSlots()
         {
-            await Select("HEADSET_RUGER");
+            await host.Select(d => (string)d["DeviceName"] == "HEADSET_RUGER");
 
             await host.Call("/GtoolHub", "ProfileAdd", "revice", "Work");
             Assert.Contains("Work", await Profiles());
@@ -59,7 +44,7 @@ namespace G_Menu.Tests
         [Fact]
         public async Task CancelRevertsToTheAppliedSetting()
         {
-            await Select();
+            await host.Select(d => (string)d["DeviceName"] == "MOUSE_AZ2");
 
             await host.Call("/GtoolHub", "DPIChange", "Sensitive", "DPI3", "2400");
             await host.Call("/GtoolHub", "Apply", "receive", "");
@@ -73,7 +58,7 @@ namespace G_Menu.Tests
         [Fact]
         public async Task TheChosenModeIsTheCurrentMode()
         {
-            await Select();
+            await host.Select(d => (string)d["DeviceName"] == "MOUSE_AZ2");
 
             JObject modes = await host.Call("/GtoolHub", "GetModelFile", "GetModelList");
             JObject changed = await host.Call("/GtoolHub", "ModelFileChange", "Model", "2");
@@ -88,7 +73,7 @@ namespace G_Menu.Tests
         [Fact]
         public async Task AnApplicationKeepsItsProfileUntilRemoved()
         {
-            await Select();
+            await host.Select(d => (string)d["DeviceName"] == "MOUSE_AZ2");
             JObject slot = await host.Call("/GtoolHub", "GetProfile", "Profile");
             string profile = (string)slot["Tag"]["_ProfileName"];
 
@@ -104,7 +89,7 @@ namespace G_Menu.Tests
         [Fact]
         public async Task APackagedProfileUnpacksAndIsTakenIn()
         {
-            await Select("KEYBOARD_GARNET");
+            await host.Select(d => (string)d["DeviceName"] == "KEYBOARD_GARNET");
             JObject slot = await host.Call("/GtoolHub", "GetProfile", "Profile");
             string profile = (string)slot["Tag"]["_ProfileName"];
             string entry = $"Keyboard,JALBERIO,KEYBOARD_GARNET,{profile}";
