@@ -68,7 +68,7 @@ namespace Game.Core.Option
             {
                 if (_Brightness == -1)
                 {
-                    var syncfile = (SyncDevFile)EquimentBase.EqumentDic[Device_E.System].ProfileData();
+                    var syncfile = (SyncDevFile)EquimentBase.GetEqument(Device_E.System).ProfileData();
                     _Brightness = syncfile.Brightness;
                 }
                 return _Brightness;
@@ -200,7 +200,7 @@ namespace Game.Core.Option
 
         public GToolBase.Entity.SyncDevFile GetLightFile()
         {
-            var lightFile = (SyncDevFile)EquimentBase.EqumentDic[Device_E.System].ProfileData();
+            var lightFile = (SyncDevFile)EquimentBase.GetEqument(Device_E.System).ProfileData();
             lightFile.DataChecked();
             lightFile.Brightness = Brightness;
             lightFile.LedEffect = LedEffect.Profile;

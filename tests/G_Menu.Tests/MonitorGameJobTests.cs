@@ -1,0 +1,115 @@
+using System.Diagnostics;
+using System.Linq;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace G_Menu.Tests
+{
+    /// <summary>The monitor jobs J24–J28 through /GMenuHub on the DDC/CI stand-in's monitor, and game-event lighting (J29) through /GameHub.</summary>
+    [Collection("Host")]
+    public class MonitorGameJobTests
+    {
+        private readonly HostFixture host;
+
+        public MonitorGameJobTests(HostFixture host)
+        {
+            this.host = host;
+        }
+
+        /// <summary>Detecting again reloads the monitor's values over DDC/CI, so what is read after it comes from the monitor.</summary>
+        private Task Redetect() => host.Call("/GMenuHub", "GMenuDetection", "GMenuDetection");
+
+        [Fact]
+        public async Task InputSourceVolumeAndResolutionAreReadBackFromTheMonitor()
+        {
+            await Redetect();
+            await host.Call("/GMenuHub", "SetSource", "GetDisPlay", "17");
+            await host.Call("/GMenuHub", "SetVolume", "GetDisPlay", "23");
+            await host.Call("/GMenuHub", "SetScreenDisplaySetting", "GetDisPlay", "1920x1080@60Hz");
+
+            await Redetect();
+            JToken display = (await host.Call("/GMenuHub", "GetDisPlay", "GetDisPlay"))["Tag"]["DisPlay"];
+            Assert.Equal(17, (int)display["OP_60_InputSource"]["Value"]);
+            Assert.Equal(23, (int)display["OP_62_AudioSpeakerVolume"]["Value"]);
+            Assert.Equal("1920x1080@60Hz", (string)display["curResolutionDisplayFrequency"]["Value"]);
+        }
+
+        [Fact]
+        public async Task TheModeSetForTheForegroundApplicationReachesTheMonitor()
+        {
+            string me = Process.GetCurrentProcess().ProcessName; // the stand-in's foreground window belongs to this process
+            await Redetect();
+            await host.Call("/GMenuHub", "GetGameSync", "GameSync");
+            await host.Call("/GMenuHub", "GameModeStart", "GameSync", me);
+            JObject sync = await host.Call("/GMenuHub", "GameModeSet", "GameSync", me, "3");
+            JToken app = sync["Tag"]["GameSyncList"]["Value"].Single(x => (string)x["ProccessName"] == me);
+            Assert.True((bool)app["bOpen"]);
+            Assert.Equal("3", (string)app["sApplicationUseMode"]);
+
+            await Task.Delay(5000); // the game-sync timer looks at the foreground process every 3 s
+            await Redetect();
+            int mode = (int)(await host.Call("/GMenuHub", "GameMode", "GameMode"))["Value"];
+            await host.Call("/GMenuHub", "GameModeStart", "GameSync", me);
+            Assert.Equal(3, mode);
+        }
+
+        [Fact]
+        public async Task LowBlueLevelAndStandbyTimerAreReadBack()
+        {
+            await Redetect();
+            await host.Call("/GMenuHub", "SetStandbyTimer", "GetECOModeData", "15");
+            Assert.Equal(15, (int)(await host.Call("/GMenuHub", "GetECOModeData", "GetECOModeData"))["Tag"]["StandbyTimer"]["Value"]);
+
+            await host.Call("/GMenuHub", "SetLowBlueModel", "LowBlueModel", "3");
+            await Redetect();
+            Assert.Equal(3, (int)(await host.Call("/GMenuHub", "LowBlueModel", "LowBlueModel"))["Value"]);
+        }
+
+        [Fact]
+        public async Task LightModeAndPatternAreReadBackFromTheMonitor()
+        {
+            await Redetect();
+            await host.Call("/GMenuHub", "SetLightFXMode", "GetLightFX", "5");
+            await host.Call("/GMenuHub", "SetSetPattern", "GetLightFX", "2");
+
+            await Redetect();
+            JToken light = (await host.Call("/GMenuHub", "GetLightFX", "GetLightFX"))["Tag"];
+            Assert.Equal(5, (int)light["LightFXMode"]["Value"]);
+            Assert.Equal(2, (int)light["Pattern"]["Value"]);
+        }
+
+        [Fact]
+        public async Task AHotKeySetIsReadBackAndLowersTheLuminanceWhenRun()
+        {
+            await Redetect();
+            int before = (int)(await host.Call("/GMenuHub", "GetGameModeData", "GameModeData"))["Tag"]["OP_10_Luminance"]["Value"];
+            await host.Call("/GMenuHub", "SetHotKey", "GetHotKey", "LuminanceUp", "F7");
+            JToken keys = (await host.Call("/GMenuHub", "HotKeyEnable", "GetHotKey", "1"))["Tag"];
+            Assert.Equal("F7", (string)keys["LuminanceUp"]["Value"]["HotKeyValue"]);
+
+            await host.Call("/GMenuHub", "HotKeyRun", "Refresh", "F7");
+            await Redetect();
+            int after = (int)(await host.Call("/GMenuHub", "GetGameModeData", "GameModeData"))["Tag"]["OP_10_Luminance"]["Value"];
+            Assert.Equal(before - 1, after);
+        }
+
+        [Fact]
+        public async Task AGameEventLightsTheDeviceOfItsPlan()
+        {
+            await host.Call("/GameHub", "GetBrightness", "GetBrightness"); // first read: the light-sync profile's brightness
+            await host.Call("/GameHub", "SetBrightness", "GetBrightness", "3");
+            string plan = "[{EventName:'Kill',LightPlanList:[{LightDetailList:[{Device:'A3_CDeviceMNTENE6K7750',StopTime:10,"
+                + "GameLight:{Effect:0,ColorList:[{R:40,G:50,B:60}]}}]}]}]";
+            await host.Call("/GameHub", "GameChange", "GameChange", "UNLL");
+            await host.Call("/GameHub", "LightDataRefush", "LightDataRefush", plan);
+            await host.Call("/GameHub", "EventTest", "revice", "UNLL", "Kill", "1");
+            await Task.Delay(1000);
+
+            await host.Select(d => (string)d["DeviceName"] == "A3_CDeviceMNTENE6K7750");
+            JToken light = (await host.Call("/GtoolHub", "LightData", "Light"))["Tag"];
+            JToken colour = light["ColorList"][0];
+            Assert.Equal(new[] { 40, 50, 60, 3 }, new[] { (int)colour["R"], (int)colour["G"], (int)colour["B"], (int)light["Brightness"] });
+        }
+    }
+}
