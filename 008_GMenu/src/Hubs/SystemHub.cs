@@ -39,7 +39,7 @@ namespace G_Menu.Hubs
 
         public static bool interFunflg = true;
 
-        public static readonly ReaderWriterLockSlim LogWriteLock = new ReaderWriterLockSlim();
+        public static readonly HubWriteLock LogWriteLock = new HubWriteLock();
         public string HubName;
         #region 传输方法集
         public SystemHub(ILogger<SystemHub> logger)
@@ -71,5 +71,17 @@ namespace G_Menu.Hubs
      
         }
         #endregion
+    }
+
+    /// <summary>
+    /// 集线器方法之间的写锁; 不绑定线程, 在 await 之后可由另一个线程释放
+    /// </summary>
+    public class HubWriteLock
+    {
+        private readonly SemaphoreSlim semaphore = new SemaphoreSlim(1, 1);
+
+        public void EnterWriteLock() => semaphore.Wait();
+
+        public void ExitWriteLock() => semaphore.Release();
     }
 }
