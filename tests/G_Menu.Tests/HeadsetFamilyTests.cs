@@ -43,5 +43,20 @@ namespace G_Menu.Tests
 
             Assert.Equal(-12.5f, (float)render["LeftVolume"]);
         }
+
+        [Fact]
+        public async Task TheAGH600SetsItsGameAndChatVolumesAndSideTone()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "HEADSET_TEAMC");
+
+            await host.Call("/GtoolHub", "GamingVolumeScalarChanged", "GamingVolumeScalarChanged", 40, "Master");
+            await host.Call("/GtoolHub", "VolumeScalarChanged", "GetRenderData", "30", "Right");
+            await host.Call("/GtoolHub", "SetSideTone", "SetSideTone", "2");
+            JToken render = (await host.Call("/GtoolHub", "GetRenderData", "GetRenderData"))["Tag"];
+
+            Assert.Equal(Enumerable.Repeat(40, 8), render["GameChannelVolumeScalar"].Select(v => (int)v));
+            Assert.Equal(new[] { 100, 30 }, render["ChatChannelVolumeScalar"].Select(v => (int)v));
+            Assert.Equal(2, (int)render["SideTone"]);
+        }
     }
 }
