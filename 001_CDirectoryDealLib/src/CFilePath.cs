@@ -27,6 +27,17 @@ namespace CDirectoryDealLib
 namespace IWshRuntimeLibrary
 {
     [System.Runtime.InteropServices.TypeIdentifier()]
+    [System.Runtime.InteropServices.Guid("41904400-BE18-11D3-A28B-00104BD35090")]
+    [System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
+    [System.Runtime.InteropServices.ComImport()]
+    public interface WshShell
+    {
+        [System.Runtime.InteropServices.DispId(1002)]
+        [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.IDispatch)]
+        object CreateShortcut([System.Runtime.InteropServices.In()][System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string PathLink);
+    }
+
+    [System.Runtime.InteropServices.TypeIdentifier()]
     [System.Runtime.InteropServices.Guid("F935DC23-1CF0-11D0-ADB9-00C04FD58A0B")]
     [System.Reflection.DefaultMember("FullName")]
     [System.Runtime.InteropServices.ComImport()]

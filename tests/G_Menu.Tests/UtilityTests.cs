@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using CDirectoryDealLib;
 using CStorageLib.XMLConfig;
 using GtoolBase.DevUSBEvent;
 using GToolBase.Entity;
@@ -59,6 +60,12 @@ namespace G_Menu.Tests
             CXMLConfigManage.LoadTXTConfig(ref loaded, file);
 
             Assert.Equal(saved.JsonSerialize(), loaded.JsonSerialize());
+        }
+
+        [Fact]
+        public void AShortcutThatDoesNotExistHasAnEmptyTarget()
+        {
+            Assert.Equal(string.Empty, CFilePath.getShortCutTargetPath(Path.Combine(Path.GetTempPath(), "no-such-shortcut.lnk")));
         }
     }
 }
