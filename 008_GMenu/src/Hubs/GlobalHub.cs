@@ -84,9 +84,9 @@ namespace G_Menu.Hubs
             {
                 GetColor = false;
 
-                if (EquimentBase.Device != Device_E.Device_Un)
+                if (EquimentBase.Device != Device_E.ZZ_CDeviceSync)
                 {
-                    SystemOper.DeviceChange(Device_E.Device_Un.ToString());
+                    SystemOper.DeviceChange(Device_E.ZZ_CDeviceSync.ToString());
                 }
 
                 int R;
@@ -116,7 +116,7 @@ namespace G_Menu.Hubs
 						break;
 				}
 
-                var file = (SyncDevFile)EquimentBase.EqumentDic[Device_E.Device_Un].ProfileData();
+                var file = (SyncDevFile)EquimentBase.EqumentDic[Device_E.ZZ_CDeviceSync].ProfileData();
                 file.ColorList = new List<ColorInfo>() {
                     new ColorInfo(R, G, B, LightType.Logo),
                     new ColorInfo(R, G, B, LightType.Logo)

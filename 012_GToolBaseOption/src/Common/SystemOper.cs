@@ -54,7 +54,7 @@ namespace GToolBase.Option.Common
                     }));
                 }
                 Task.WaitAll(tasks.ToArray());
-                if (EquimentBase.Device == Device_E.Unknown)
+                if (EquimentBase.Device == Device_E.ZZ_CDeviceSync)
                 {
                     if ((EquimentBase.EqumentDic.Count == 1 && !EquimentBase.EqumentDic.ContainsKey(EquimentBase.Device)) || EquimentBase.EqumentDic.Count > 1)
                     {
@@ -124,7 +124,7 @@ namespace GToolBase.Option.Common
         public static JsonResult DeviceChange(string device)
         {
             var flag = false;
-            if (EquimentBase.Device == Device_E.Unknown)
+            if (EquimentBase.Device == Device_E.ZZ_CDeviceSync)
             {
                 flag = true;
                 flag = true;
@@ -142,7 +142,7 @@ namespace GToolBase.Option.Common
                     return new JsonResult() { err_code = 9, err_msg = "Device does not exist" };
                 }
             }
-            if (EquimentBase.Device == Device_E.Unknown)
+            if (EquimentBase.Device == Device_E.ZZ_CDeviceSync)
             {
                 flag = true;
             }
@@ -185,7 +185,7 @@ namespace GToolBase.Option.Common
             List<Task> tasks = new List<Task>();
             foreach (var stateInfo in list)
             {
-                if (stateInfo.Device.Belongs(Device_E.Unknown, Device_E.unknown))
+                if (stateInfo.Device.Belongs(Device_E.ZZ_CDeviceSync, Device_E.unknown))
                     continue;
                 tasks.Add(Task.Run(() =>
                 {
@@ -278,7 +278,7 @@ namespace GToolBase.Option.Common
                 }
             }
             //没有连接设备时默认返回数组
-            if (device_list.Count == 1 && device_list[0].Device == Device_E.Unknown) device_list = new List<ConnectStateInfo>();
+            if (device_list.Count == 1 && device_list[0].Device == Device_E.ZZ_CDeviceSync) device_list = new List<ConnectStateInfo>();
             return device_list;
         }
 
@@ -753,7 +753,7 @@ namespace GToolBase.Option.Common
         }
         public static void SysTickCountToDevice()
         {
-            EquimentBase.GetEqument(Device_E.Unknown).SysTickCountToDevice();
+            EquimentBase.GetEqument(Device_E.ZZ_CDeviceSync).SysTickCountToDevice();
         }
         /// <summary>
         /// 将操作的设备加入到主界面

@@ -19,7 +19,7 @@ namespace GToolBase.Option.Sync
 
         public readonly object objectLockUSBDevice = new object();
 
-        public CDeviceSync() : base(Device_E.UKN, USB_VID, USB_PID, USB_USAGE_PAGE, USB_USAGE, true, WindowsUSBAPI.CreateDeviceFileMode_E.FILE_FLAG_OVERLAPPED, WindowsUSBAPI.DeviceFileFinishCheckFState_E.OverLapped)
+        public CDeviceSync() : base(Device_E.ZZ_CDeviceSync, USB_VID, USB_PID, USB_USAGE_PAGE, USB_USAGE, true, WindowsUSBAPI.CreateDeviceFileMode_E.FILE_FLAG_OVERLAPPED, WindowsUSBAPI.DeviceFileFinishCheckFState_E.OverLapped)
         {
         }
         public override HardwareInformationInfo HardwareInformation()
@@ -199,7 +199,7 @@ namespace GToolBase.Option.Sync
             Task.WaitAll(tasks.ToArray());
             return GetLightData();
         }
-        public override void SysTickCountToDevice(Device_E dev = Device_E.UKN)
+        public override void SysTickCountToDevice(Device_E dev = Device_E.ZZ_CDeviceSync)
         {
             foreach (var item in SetupData.deviceList)
             {
@@ -211,7 +211,7 @@ namespace GToolBase.Option.Sync
                     {
                         if (device == Device_E.WIN32_1 && GToolBase.Option.Equment.EquimentBase.Device == Device_E.SOUNDCARD_1)
                             continue;
-                        if (!device.Belongs(Device_E.UKN, dev))
+                        if (!device.Belongs(Device_E.ZZ_CDeviceSync, dev))
                         {
                             try
                             {

@@ -130,8 +130,6 @@ namespace GtoolBase.DevUSBEvent
         [UnbindEnumExtended]
         Default,
         [UnbindEnumExtended]
-        Device_Un,
-        [UnbindEnumExtended]
         Device_YUSB,
         [UnbindEnumExtended]
         EDD_USB_KM_B,
@@ -263,12 +261,7 @@ namespace GtoolBase.DevUSBEvent
         [Description("Mouse")]
         SPEAKER_CHESPIN,
         [UnbindEnumExtended]
-        System,
-        [UnbindEnumExtended]
         TAG,
-        [UnbindEnumExtended]
-        UKN,
-        Unknown,
         [UnbindEnumExtended]
         VALLETO,
         [UnbindEnumExtended]

@@ -68,7 +68,7 @@ namespace Game.Core.Option
             {
                 if (_Brightness == -1)
                 {
-                    var syncfile = (SyncDevFile)EquimentBase.GetEqument(Device_E.System).ProfileData();
+                    var syncfile = (SyncDevFile)EquimentBase.GetEqument(Device_E.ZZ_CDeviceSync).ProfileData();
                     _Brightness = syncfile.Brightness;
                 }
                 return _Brightness;
@@ -89,7 +89,7 @@ namespace Game.Core.Option
             foreach (var item in typeof(Device_E).GetDatas())
             {
                 var device = item.Name.Parse<Device_E>();
-                if (device != Device_E.System)
+                if (device != Device_E.ZZ_CDeviceSync)
                 {
                     if (EquimentBase.ConnectionState(device))
                         Task.Run(() => EquimentBase.EqumentDic[device].BrightnessChanged(Brightness));
@@ -200,7 +200,7 @@ namespace Game.Core.Option
 
         public GToolBase.Entity.SyncDevFile GetLightFile()
         {
-            var lightFile = (SyncDevFile)EquimentBase.GetEqument(Device_E.System).ProfileData();
+            var lightFile = (SyncDevFile)EquimentBase.GetEqument(Device_E.ZZ_CDeviceSync).ProfileData();
             lightFile.DataChecked();
             lightFile.Brightness = Brightness;
             lightFile.LedEffect = LedEffect.Profile;
@@ -236,8 +236,8 @@ namespace Game.Core.Option
                 if (EquimentBase.ConnectionState(device))
                     Task.Run(() => EquimentBase.EqumentDic[device].Cancel());
             }
-            if (EquimentBase.Device == Device_E.System)
-                EquimentBase.EqumentDic[Device_E.System].SysTickCountToDevice();
+            if (EquimentBase.Device == Device_E.ZZ_CDeviceSync)
+                EquimentBase.EqumentDic[Device_E.ZZ_CDeviceSync].SysTickCountToDevice();
         }
 
         public JsonResult EqumentCancel()
