@@ -17,6 +17,22 @@ namespace G_Menu.Tests
         }
 
         [Fact]
+        public async Task TheSyncDeviceIsListedAndItsAppliedEffectIsReadBackAndRestoredByCancelAll()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "ZZ_CDeviceSync");
+
+            await host.Call("/GtoolHub", "EffectChanged", "Light", "2", "");
+            await host.Call("/GtoolHub", "Apply", "receive", "");
+            JObject applied = await host.Call("/GtoolHub", "LightData", "Light");
+            await host.Call("/GtoolHub", "EffectChanged", "Light", "1", "");
+            await host.Send("/GtoolHub", "CancelAll");
+            JObject restored = await host.Call("/GtoolHub", "LightData", "Light");
+
+            Assert.Equal(2, (int)applied["Tag"]["Effect"]);
+            Assert.Equal(2, (int)restored["Tag"]["Effect"]);
+        }
+
+        [Fact]
         public async Task ChoosingADeviceWhileTheSyncDeviceIsActivePushesItsProfile()
         {
             await host.Select(d => (string)d["DeviceName"] == "MOUSE_AZ2");

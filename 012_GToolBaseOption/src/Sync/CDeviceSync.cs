@@ -21,6 +21,7 @@ namespace GToolBase.Option.Sync
 
         public CDeviceSync() : base(Device_E.ZZ_CDeviceSync, USB_VID, USB_PID, USB_USAGE_PAGE, USB_USAGE, true, WindowsUSBAPI.CreateDeviceFileMode_E.FILE_FLAG_OVERLAPPED, WindowsUSBAPI.DeviceFileFinishCheckFState_E.OverLapped)
         {
+            ConnectionState = true;//虚拟设备, 无HID路径, 始终连接
         }
         public override HardwareInformationInfo HardwareInformation()
         {
