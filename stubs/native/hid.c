@@ -7,6 +7,8 @@
  * that ID returns, and output reports follow the vendor memory layout [id][cmd][addrL][addrH][len][data]:
  * a write command (0x04, 0x05) stores data at the address and is acknowledged, a read command (0x03) is
  * answered with an input report that holds the stored bytes; an answer goes to the handle that asked.
+ * A device file opens as Windows opens it: not when it asks for access that an open handle of the device doesn't
+ * share, or shares no access that an open handle has.
  */
 #define _GNU_SOURCE
 #include <dlfcn.h>
@@ -25,12 +27,15 @@
 #define MEMORY_SIZE 0x10000
 #define HANDLE_BASE 0x48440000
 #define INVALID_HANDLE ((intptr_t)-1)
+#define GENERIC_READ 0x80000000u
+#define GENERIC_WRITE 0x40000000u
+#define FILE_SHARE_READ 1u
+#define FILE_SHARE_WRITE 2u
 
 typedef struct {
     uint16_t vid, pid, usage_page, usage, version;
     uint16_t input_len, output_len, feature_len;
     char path[160];
-    int open_count;
     uint8_t features[256][MAX_FEATURE];
     uint16_t feature_lens[256];
     uint8_t memory[MEMORY_SIZE];
@@ -38,6 +43,7 @@ typedef struct {
 
 typedef struct {
     int device; /* the device index + 1, 0 when the handle is closed */
+    uint32_t access, share;
     uint8_t queue[MAX_QUEUE][256];
     int queue_head, queue_count;
 } handle_t;
@@ -238,25 +244,37 @@ int HidD_GetFeature(intptr_t handle, uint8_t *buffer, int length)
 
 /* ---- kernel32 ---- */
 
+/* whether an open for access collides with an open handle that shares only share */
+static int collides(uint32_t access, uint32_t share)
+{
+    return ((access & GENERIC_READ) && !(share & FILE_SHARE_READ)) || ((access & GENERIC_WRITE) && !(share & FILE_SHARE_WRITE));
+}
+
 intptr_t CreateFile(const char *name, uint32_t access, uint32_t share, void *security, uint32_t creation, uint32_t flags, void *template_file)
 {
     pthread_mutex_lock(&lock);
     load_devices();
     for (int i = 0; name && i < device_count; i++) {
-        device_t *d = &devices[i];
-        if (strcmp(d->path, name) == 0) {
-            if (d->open_count > 0 && share == 0) break;
-            for (int slot = 0; slot < MAX_HANDLES; slot++) {
-                if (handles[slot].device == 0) {
-                    handles[slot].device = i + 1;
-                    handles[slot].queue_count = 0;
-                    d->open_count++;
-                    pthread_mutex_unlock(&lock);
-                    return HANDLE_BASE + slot;
-                }
+        if (strcmp(devices[i].path, name) != 0) continue;
+        int free_slot = -1;
+        for (int slot = 0; slot < MAX_HANDLES; slot++) {
+            handle_t *h = &handles[slot];
+            if (h->device == 0 && free_slot < 0) free_slot = slot;
+            if (h->device == i + 1 && (collides(access, h->share) || collides(h->access, share))) {
+                free_slot = -1;
+                break;
             }
-            break;
         }
+        if (free_slot >= 0) {
+            handle_t *h = &handles[free_slot];
+            h->device = i + 1;
+            h->access = access;
+            h->share = share;
+            h->queue_count = 0;
+            pthread_mutex_unlock(&lock);
+            return HANDLE_BASE + free_slot;
+        }
+        break;
     }
     pthread_mutex_unlock(&lock);
     return INVALID_HANDLE;
@@ -276,7 +294,6 @@ int CloseHandle(intptr_t handle)
         return 0;
     }
     handles[handle - HANDLE_BASE].device = 0;
-    d->open_count--;
     pthread_cond_broadcast(&arrived);
     pthread_mutex_unlock(&lock);
     return 1;

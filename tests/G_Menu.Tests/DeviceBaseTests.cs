@@ -46,6 +46,20 @@ namespace G_Menu.Tests
         }
 
         [Fact]
+        public void TwoChecksOfOnePathBothOpenIt()
+        {
+            // detection checks every family at once; each opens the path with the file mode of its own (here the default)
+            string path = UsbOper.GetUsbList().Find(p => p.Contains("pid_1161"));
+            ProfileDevice<SyncDevFile> first = new ProfileDevice<SyncDevFile>(Device_E.MOUSE_AZ2, 0x3938, 0x1161, 0xFF32, 0xFF32, false);
+            ProfileDevice<SyncDevFile> second = new ProfileDevice<SyncDevFile>(Device_E.MOUSE_AZ2, 0x3938, 0x1161, 0xFF32, 0xFF32, false);
+
+            Assert.True(first.ConnectionCkecked(path));
+            Assert.True(second.ConnectionCkecked(path));
+            first.CloseDevice();
+            second.CloseDevice();
+        }
+
+        [Fact]
         public void InputReportsArriveThroughDataReceivedAfterUSBIni()
         {
             ProfileDevice<SyncDevFile> mouse = new ProfileDevice<SyncDevFile>(Device_E.MOUSE_AZ2, 0x3938, 0x1161, 0xFF32, 0xFF32, true, WindowsUSBAPI.CreateDeviceFileMode_E.FILE_SHARE_READWRITE__FILE_FLAG_OVERLAPPED);
