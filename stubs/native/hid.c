@@ -3,6 +3,8 @@
  * hid (attributes, capabilities, feature reports) and kernel32 (device file open/read/write/close, tick count).
  * The plugged-in devices are the lines of devices.txt beside this library (copied from stubs/devices.txt):
  *   VID PID USAGEPAGE USAGE [VERSION [INPUTLEN [OUTPUTLEN [FEATURELEN]]]]   (hexadecimal; '#' starts a comment)
+ * The file is read again at each enumeration: a device whose line is gone is unplugged (it is no longer listed and
+ * its open handles fail), and a line that comes back plugs the same device in again, with the reports it kept.
  * Each device keeps its state in memory: the last feature report written under each report ID is what a read of
  * that ID returns, and output reports follow the vendor memory layout [id][cmd][addrL][addrH][len][data]:
  * a write command (0x04, 0x05) stores data at the address and is acknowledged, a read command (0x03) is
@@ -36,13 +38,14 @@ typedef struct {
     uint16_t vid, pid, usage_page, usage, version;
     uint16_t input_len, output_len, feature_len;
     char path[160];
+    int plugged;
     uint8_t features[256][MAX_FEATURE];
     uint16_t feature_lens[256];
     uint8_t memory[MEMORY_SIZE];
 } device_t;
 
 typedef struct {
-    int device; /* the device index + 1, 0 when the handle is closed */
+    int device; /* the device index + 1, 0 when the handle is closed, negative once its device is unplugged */
     uint32_t access, share;
     uint8_t queue[MAX_QUEUE][256];
     int queue_head, queue_count;
@@ -92,41 +95,59 @@ state_t *hidstub_state(void)
 #define lock (hidstub_state()->lock)
 #define arrived (hidstub_state()->arrived)
 
+/* reads devices.txt (again): the devices of its lines are plugged in, the others unplugged */
 static void load_devices(void)
 {
     Dl_info info;
     char folder[1024], file[1100], line[256];
-    if (device_count >= 0) return;
-    device_count = 0;
+    int plugged[MAX_DEVICES] = {0};
+    if (device_count < 0) device_count = 0;
     if (!dladdr((void *)load_devices, &info)) return;
     strncpy(folder, info.dli_fname, sizeof folder - 1);
     folder[sizeof folder - 1] = 0;
     snprintf(file, sizeof file, "%s/devices.txt", dirname(folder));
     FILE *f = fopen(file, "r");
-    if (!f) return;
-    while (device_count < MAX_DEVICES && fgets(line, sizeof line, f)) {
+    while (f && fgets(line, sizeof line, f)) {
         unsigned v[8] = {0, 0, 0, 0, 0x0100, 65, 65, 65};
         char *hash = strchr(line, '#');
         if (hash) *hash = 0;
         if (sscanf(line, "%x %x %x %x %x %x %x %x", &v[0], &v[1], &v[2], &v[3], &v[4], &v[5], &v[6], &v[7]) < 4) continue;
-        device_t *d = &devices[device_count];
-        memset(d, 0, sizeof *d);
-        d->vid = v[0]; d->pid = v[1]; d->usage_page = v[2]; d->usage = v[3]; d->version = v[4];
-        d->input_len = v[5] > 256 ? 256 : v[5];
-        d->output_len = v[6] > 256 ? 256 : v[6];
-        d->feature_len = v[7] > MAX_FEATURE ? MAX_FEATURE : v[7];
-        snprintf(d->path, sizeof d->path, "\\\\?\\hid#vid_%04x&pid_%04x&col%02d#stub&%d#{4d1e55b2-f16f-11cf-88cb-001111000030}",
-                 d->vid, d->pid, device_count + 1, device_count);
-        device_count++;
+        int i = 0;
+        while (i < device_count && (plugged[i] || devices[i].vid != v[0] || devices[i].pid != v[1] || devices[i].usage_page != v[2] || devices[i].usage != v[3]))
+            i++;
+        if (i == MAX_DEVICES) continue;
+        if (i == device_count) {
+            device_t *d = &devices[device_count++];
+            memset(d, 0, sizeof *d);
+            d->vid = v[0]; d->pid = v[1]; d->usage_page = v[2]; d->usage = v[3]; d->version = v[4];
+            d->input_len = v[5] > 256 ? 256 : v[5];
+            d->output_len = v[6] > 256 ? 256 : v[6];
+            d->feature_len = v[7] > MAX_FEATURE ? MAX_FEATURE : v[7];
+            snprintf(d->path, sizeof d->path, "\\\\?\\hid#vid_%04x&pid_%04x&col%02d#stub&%d#{4d1e55b2-f16f-11cf-88cb-001111000030}",
+                     d->vid, d->pid, i + 1, i);
+        }
+        plugged[i] = 1;
     }
-    fclose(f);
+    if (f) fclose(f);
+    for (int i = 0; i < device_count; i++) devices[i].plugged = plugged[i];
+    for (int slot = 0; slot < MAX_HANDLES; slot++)
+        if (handles[slot].device > 0 && !plugged[handles[slot].device - 1]) handles[slot].device = -handles[slot].device;
+    pthread_cond_broadcast(&arrived);
+}
+
+/* the index of the device listed at an enumeration index (the plugged-in devices in order), -1 past the last */
+static int listed(uint32_t index)
+{
+    for (int i = 0; i < device_count; i++)
+        if (devices[i].plugged && index-- == 0) return i;
+    return -1;
 }
 
 /* the device of an open handle (the preparsed data of a handle is the handle itself) */
 static device_t *device_of(intptr_t handle)
 {
     intptr_t slot = handle - HANDLE_BASE;
-    if (slot < 0 || slot >= MAX_HANDLES || handles[slot].device == 0) return NULL;
+    if (slot < 0 || slot >= MAX_HANDLES || handles[slot].device <= 0) return NULL;
     return &devices[handles[slot].device - 1];
 }
 
@@ -153,8 +174,9 @@ void *SetupDiGetClassDevs(void *guid, void *enumerator, void *hwnd, uint32_t fla
 
 int SetupDiEnumDeviceInterfaces(void *set, void *info, void *guid, uint32_t index, interface_data_t *data)
 {
-    if (set == NULL || (int)index >= device_count) return 0;
-    data->reserved = index;
+    int i = set ? listed(index) : -1;
+    if (i < 0) return 0;
+    data->reserved = i;
     return 1;
 }
 
@@ -253,11 +275,11 @@ static int collides(uint32_t access, uint32_t share)
 intptr_t CreateFile(const char *name, uint32_t access, uint32_t share, void *security, uint32_t creation, uint32_t flags, void *template_file)
 {
     pthread_mutex_lock(&lock);
-    load_devices();
+    if (device_count < 0) load_devices();
     for (int i = 0; name && i < device_count; i++) {
         if (strcmp(devices[i].path, name) != 0) continue;
         int free_slot = -1;
-        for (int slot = 0; slot < MAX_HANDLES; slot++) {
+        for (int slot = 0; devices[i].plugged && slot < MAX_HANDLES; slot++) {
             handle_t *h = &handles[slot];
             if (h->device == 0 && free_slot < 0) free_slot = slot;
             if (h->device == i + 1 && (collides(access, h->share) || collides(h->access, share))) {
@@ -287,16 +309,13 @@ intptr_t CreateFileW(const char *name, uint32_t access, uint32_t share, void *se
 
 int CloseHandle(intptr_t handle)
 {
+    intptr_t slot = handle - HANDLE_BASE;
     pthread_mutex_lock(&lock);
-    device_t *d = device_of(handle);
-    if (!d) {
-        pthread_mutex_unlock(&lock);
-        return 0;
-    }
-    handles[handle - HANDLE_BASE].device = 0;
+    int open = slot >= 0 && slot < MAX_HANDLES && handles[slot].device != 0;
+    if (open) handles[slot].device = 0;
     pthread_cond_broadcast(&arrived);
     pthread_mutex_unlock(&lock);
-    return 1;
+    return open;
 }
 
 int WriteFile(intptr_t handle, const uint8_t *buffer, int length, int *written, void *overlapped)

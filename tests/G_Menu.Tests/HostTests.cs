@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
@@ -24,6 +26,30 @@ namespace G_Menu.Tests
             Assert.Equal(2, (int)result["err_code"]);
             Assert.Contains(result["Tag"], d => (string)d["DeviceName"] == "LANRALIN" && (bool)d["ConnectState"]);
             Assert.Contains(result["Tag"], d => (string)d["HardwareInformation"]["Model"] == "GM210");
+        }
+
+        [Fact]
+        public async Task ADeviceWhoseLineIsTakenOutOfDevicesTxtIsNotListedUntilItIsPutBack()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "HEADSET_Groins");
+            string file = Path.Combine(AppContext.BaseDirectory, "devices.txt");
+            string[] lines = File.ReadAllLines(file);
+            // the file is replaced whole, so that no enumeration reads it half written
+            Action<string[]> write = content => { File.WriteAllLines(file + ".new", content); File.Move(file + ".new", file, true); };
+            JObject unplugged;
+            try
+            {
+                write(lines.Where(l => !l.StartsWith("3938 1160")).ToArray());
+                unplugged = await host.Call("/GtoolHub", "GtoolDetection", "GtoolDetection");
+            }
+            finally
+            {
+                write(lines);
+            }
+            JObject plugged = await host.Call("/GtoolHub", "GtoolDetection", "GtoolDetection");
+
+            Assert.DoesNotContain(unplugged["Tag"], d => (string)d["DeviceName"] == "HEADSET_Groins");
+            Assert.Contains(plugged["Tag"], d => (string)d["DeviceName"] == "HEADSET_Groins");
         }
 
         [Fact]
