@@ -5,6 +5,9 @@
  *   VID PID USAGEPAGE USAGE [VERSION [INPUTLEN [OUTPUTLEN [FEATURELEN]]]]   (hexadecimal; '#' starts a comment)
  * The file is read again at each enumeration: a device whose line is gone is unplugged (it is no longer listed and
  * its open handles fail), and a line that comes back plugs the same device in again, with the reports it kept.
+ * A device starts with the feature reports that keyboards.txt beside this library (copied from stubs/keyboards.txt)
+ * holds for its VID and PID (the key tables of the KMB and KMD keyboards):
+ *   VID PID REPORTID OFFSET BYTE...   (hexadecimal; OFFSET 0 is the byte after the report ID)
  * Each device keeps its state in memory: the last feature report written under each report ID is what a read of
  * that ID returns, and output reports follow the vendor memory layout [id][cmd][addrL][addrH][len][data]:
  * a write command (0x04, 0x05) stores data at the address and is acknowledged, a read command (0x03) is
@@ -95,17 +98,38 @@ state_t *hidstub_state(void)
 #define lock (hidstub_state()->lock)
 #define arrived (hidstub_state()->arrived)
 
+/* the feature reports that a device starts with: the lines of keyboards.txt for its VID and PID */
+static void load_reports(device_t *d, const char *folder)
+{
+    char file[1100], line[1024], *p, *end;
+    snprintf(file, sizeof file, "%s/keyboards.txt", folder);
+    FILE *f = fopen(file, "r");
+    while (f && fgets(line, sizeof line, f)) {
+        unsigned long v[4];
+        int n = 0;
+        if ((p = strchr(line, '#'))) *p = 0;
+        for (p = line; n < 4 && (v[n] = strtoul(p, &end, 16), end != p); n++) p = end;
+        if (n < 4 || v[0] != d->vid || v[1] != d->pid || v[2] > 255) continue;
+        int at = 1 + (int)v[3];
+        for (unsigned long b; at < MAX_FEATURE && (b = strtoul(p, &end, 16), end != p); p = end) d->features[v[2]][at++] = b;
+        d->features[v[2]][0] = v[2];
+        if (at > d->feature_lens[v[2]]) d->feature_lens[v[2]] = at;
+    }
+    if (f) fclose(f);
+}
+
 /* reads devices.txt (again): the devices of its lines are plugged in, the others unplugged */
 static void load_devices(void)
 {
     Dl_info info;
-    char folder[1024], file[1100], line[256];
+    char path[1024], *folder, file[1100], line[256];
     int plugged[MAX_DEVICES] = {0};
     if (device_count < 0) device_count = 0;
     if (!dladdr((void *)load_devices, &info)) return;
-    strncpy(folder, info.dli_fname, sizeof folder - 1);
-    folder[sizeof folder - 1] = 0;
-    snprintf(file, sizeof file, "%s/devices.txt", dirname(folder));
+    strncpy(path, info.dli_fname, sizeof path - 1);
+    path[sizeof path - 1] = 0;
+    folder = dirname(path);
+    snprintf(file, sizeof file, "%s/devices.txt", folder);
     FILE *f = fopen(file, "r");
     while (f && fgets(line, sizeof line, f)) {
         unsigned v[8] = {0, 0, 0, 0, 0x0100, 65, 65, 65};
@@ -125,6 +149,7 @@ static void load_devices(void)
             d->feature_len = v[7] > MAX_FEATURE ? MAX_FEATURE : v[7];
             snprintf(d->path, sizeof d->path, "\\\\?\\hid#vid_%04x&pid_%04x&col%02d#stub&%d#{4d1e55b2-f16f-11cf-88cb-001111000030}",
                      d->vid, d->pid, i + 1, i);
+            load_reports(d, folder);
         }
         plugged[i] = 1;
     }

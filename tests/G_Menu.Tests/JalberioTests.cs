@@ -1,8 +1,12 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
+using DraraNo.GTool.Dev;
 using DraraNo.GTool.Main.KeyBoard;
 using GToolBase.Entity;
+using GToolBase.Entity.KMD;
 using GToolBase.Option.Maco;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -57,6 +61,41 @@ namespace G_Menu.Tests
             Assert.Equal(4, (int)hotKey["Tag"]["WinKey"]);
             Assert.Equal(new[] { 224, 226 }, hotKey["Tag"]["HotKeyList"].Values<int>());
             Assert.Empty(plain["Tag"]["HotKeyList"]);
+        }
+
+        [Fact]
+        public async Task TheKMDKeyboardListsItsKeysAndReadsBackABoundMacro()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "KEYBOARD_GARNET");
+            string key = ((int)LedRgb_apLedIdxTable.KEY_A).ToString();
+
+            await host.Call("/GtoolHub", "MacroAdd", "Macro", "{\"Facturer\":\"ENE\",\"macro_name\":\"Burst\",\"macros_list\":[" +
+                "{\"MacroEquipment\":\"KeyBoard\",\"MacroAction\":\"Dowm\",\"uUsagePageID\":5},{\"MacroEquipment\":\"KeyBoard\",\"MacroAction\":\"Up\",\"uUsagePageID\":5,\"DelayTime\":40}]}");
+            await host.Call("/GtoolHub", "MacroSumbit", "key", key, "KEY_A", "Burst", "Count", "2");
+            JObject keys = await host.Call("/GtoolHub", "GetKeyList", "key");
+
+            Assert.Contains(keys["Tag"]["ButtonList"], b => (string)b["key_name"] == "KEY_ESC");
+            JToken a = keys["Tag"]["ButtonList"].First(b => (string)b["key_id"] == key);
+            Assert.Equal((int)MacroType.MACRO, (int)a["child_menu"]);
+            Assert.Equal("Burst", (string)a["macro_name"]);
+            Assert.Equal(2, (int)a["RepeatCount"]);
+        }
+
+        [Fact]
+        public async Task AKeyColourSetOnTheKMDKeyboardIsHeldByItsProfile()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "KEYBOARD_GARNET");
+            string profile = (string)(await host.Call("/GtoolHub", "GetProfile", "Profile"))["Tag"]["_ProfileName"];
+            string export = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+
+            await host.Call("/GtoolHub", "SetKeyColors", "revice", ((int)LedRgb_apLedIdxTable.KEY_W).ToString(), "KEY_W", "10", "20", "30");
+            await host.Call("/GtoolHub", "Apply", "receive", "");
+            await host.Call("/GtoolHub", "ProfileExport", "revice", profile, export);
+
+            // the user-mode bitmap holds one plane of LEDs (COM x SEG) for each of R, G and B
+            byte[] bitmap = Convert.FromBase64String((string)JObject.Parse(File.ReadAllText(export))["device"]["parameterUserMode"]["mode"]["colorBmp"]);
+            int plane = CDevice10KMDInfo.MAIN_PIN_LED_RGB_COM_NUM * CDevice10KMDInfo.MAIN_PIN_LED_RGB_SEG_NUM;
+            Assert.Contains(Enumerable.Range(0, plane), i => bitmap[i] == 10 && bitmap[i + plane] == 20 && bitmap[i + 2 * plane] == 30);
         }
 
         [Fact]
