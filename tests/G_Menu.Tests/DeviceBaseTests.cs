@@ -11,6 +11,7 @@ using Xunit;
 
 namespace G_Menu.Tests
 {
+    [Collection("Host")]
     public class DeviceBaseTests
     {
         [Fact]
