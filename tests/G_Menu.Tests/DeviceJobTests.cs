@@ -7,7 +7,7 @@ using Xunit;
 
 namespace G_Menu.Tests
 {
-    /// <summary>Device jobs through the host: buttons (J8), game mode (J11), input settings (J13), sensor calibration (J14), live key colours (J16).</summary>
+    /// <summary>Device jobs through the host: buttons (J8, the AZ7 left-hand list, the GK530's media keys), game mode (J11), input settings (J13), sensor calibration (J14), live key colours (J16).</summary>
     [Collection("Host")]
     public class DeviceJobTests
     {
@@ -28,6 +28,29 @@ namespace G_Menu.Tests
 
             JToken button = result["Tag"]["ButtonList"].First(b => (int)b["key_id"] == 2);
             Assert.Equal((int)MacroType.Media_Mute, (int)button["child_menu"]);
+        }
+
+        [Fact]
+        public async Task TheAZ7MouseInLeftHandModeListsEachButtonOnce()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "AZ7");
+
+            JObject left = await host.Call("/GtoolHub", "LeftHandModeChange", "key", "Left");
+            await host.Call("/GtoolHub", "LeftHandModeChange", "key", "Right");
+
+            int[] ids = left["Tag"]["ButtonList"].Select(b => (int)b["key_id"]).ToArray();
+            Assert.Equal(ids.Distinct(), ids);
+        }
+
+        [Fact]
+        public async Task TheGK530KeyboardKeepsTheMediaFunctionAssignedToAKey()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "HEADSET_SROG");
+
+            JObject result = await host.Call("/GtoolHub", "KeyMacroSet", "key", "1", "k", "Mute", "20");
+
+            JToken key = result["Tag"]["ButtonList"].First(b => (int)b["key_id"] == 1);
+            Assert.Equal((int)MacroType.Mute, (int)key["child_menu"]);
         }
 
         [Fact]

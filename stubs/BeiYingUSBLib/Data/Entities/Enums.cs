@@ -1,6 +1,8 @@
 // Stand-in for the BeiYing vendor library BeiYingUSBLib (the enums of BeiYingUSBLib.Data.Entities).
 // A key value (int) is laid out as the callers read it: byte 1 the type, bytes 2-4 its data
 // (COMBINE: modifier keys, key code; MACRO: macro number + 1, LoopType, repeat count; media: usage code).
+// The key functions carry MacroType's names, since BeiYingDataConverter.GetMacroType reads a key back by its name;
+// the names the converter writes keys with are static aliases of them (BeiYingButtonDataTypeNames).
 using System;
 using System.ComponentModel;
 
@@ -13,48 +15,93 @@ namespace BeiYingUSBLib.Data.Entities
         FIRE = 0x50,
         MACRO = 0x70,
 
-        MouseLeftClick = 0x0110,
-        MouseRightClick = 0x0210,
-        MouseWheelClick = 0x0410,
-        MouseBackClick = 0x0810,
-        MouseForwardClick = 0x1010,
-        MouseWheelUp = 0x0111,
-        MouseWheelDoen = 0xFF11,
+        LeftButton = 0x0110,
+        RightButton = 0x0210,
+        WheelButton = 0x0410,
+        Backward = 0x0810,
+        Forward = 0x1010,
+        WheelUp = 0x0111,
+        WheelDown = 0xFF11,
         DpiLoop = 0x0112,
-        DpiPlus = 0x0212,
-        DpiMinus = 0x0312,
+        DpiUp = 0x0212,
+        DpiDown = 0x0312,
         LedSwitch = 0x0113,
         RapidFire = 0x0114,
 
         WinKey = 0x0820,
-        CtrlA = 0x040120,
-        CtrlC = 0x060120,
-        CtrlF = 0x090120,
-        CtrlN = 0x110120,
-        CtrlO = 0x120120,
-        CtrlS = 0x160120,
-        CtrlV = 0x190120,
-        CtrlX = 0x1B0120,
-        CtrlZ = 0x1D0120,
+        SelectAll = 0x040120,
+        Copy = 0x060120,
+        Find = 0x090120,
+        New = 0x110120,
+        Open = 0x120120,
+        Save = 0x160120,
+        Paste = 0x190120,
+        Cut = 0x1B0120,
+        Undo = 0x1D0120,
 
-        MediaPlayPause = 0xCD30,
-        MediaNextTrack = 0xB530,
-        MediaPreviousTrack = 0xB630,
-        MediaStop = 0xB730,
-        MediaMute = 0xE230,
-        MediaVolumeUp = 0xE930,
-        MediaVolumeDown = 0xEA30,
+        PlayPause = 0xCD30,
+        NextTrack = 0xB530,
+        PreviousTrack = 0xB630,
+        Stop = 0xB730,
+        Mute = 0xE230,
+        VolumeUp = 0xE930,
+        VolumeDown = 0xEA30,
         MediaPlayer = 0x018330,
-        LaunchEmail = 0x018A30,
-        LaunchCalculator = 0x019230,
-        LaunchMyComputer = 0x019430,
-        LaunchBrowserSearch = 0x022130,
-        LaunchBrowserHome = 0x022330,
-        LaunchBrowserBack = 0x022430,
-        LaunchBrowserForward = 0x022530,
-        LaunchBrowserStop = 0x022630,
-        LaunchBrowserRefresh = 0x022730,
-        LaunchBrowserFavorites = 0x022A30,
+        Email = 0x018A30,
+        Calculator = 0x019230,
+        MyComputer = 0x019430,
+        BrowserSearch = 0x022130,
+        BrowserHome = 0x022330,
+        BrowserBack = 0x022430,
+        BrowserForward = 0x022530,
+        BrowserStop = 0x022630,
+        BrowserRefresh = 0x022730,
+        BrowserFavorites = 0x022A30,
+    }
+
+    /// <summary>
+    /// 键值的库中另名（BeiYingDataConverter 写键值时用）；枚举成员本身取 MacroType 的名，键值按名读回
+    /// </summary>
+    public static class BeiYingButtonDataTypeNames
+    {
+        extension(BeiYingButtonDataType)
+        {
+            public static BeiYingButtonDataType MouseLeftClick => BeiYingButtonDataType.LeftButton;
+            public static BeiYingButtonDataType MouseRightClick => BeiYingButtonDataType.RightButton;
+            public static BeiYingButtonDataType MouseWheelClick => BeiYingButtonDataType.WheelButton;
+            public static BeiYingButtonDataType MouseBackClick => BeiYingButtonDataType.Backward;
+            public static BeiYingButtonDataType MouseForwardClick => BeiYingButtonDataType.Forward;
+            public static BeiYingButtonDataType MouseWheelUp => BeiYingButtonDataType.WheelUp;
+            public static BeiYingButtonDataType MouseWheelDoen => BeiYingButtonDataType.WheelDown;
+            public static BeiYingButtonDataType DpiPlus => BeiYingButtonDataType.DpiUp;
+            public static BeiYingButtonDataType DpiMinus => BeiYingButtonDataType.DpiDown;
+            public static BeiYingButtonDataType CtrlA => BeiYingButtonDataType.SelectAll;
+            public static BeiYingButtonDataType CtrlC => BeiYingButtonDataType.Copy;
+            public static BeiYingButtonDataType CtrlF => BeiYingButtonDataType.Find;
+            public static BeiYingButtonDataType CtrlN => BeiYingButtonDataType.New;
+            public static BeiYingButtonDataType CtrlO => BeiYingButtonDataType.Open;
+            public static BeiYingButtonDataType CtrlS => BeiYingButtonDataType.Save;
+            public static BeiYingButtonDataType CtrlV => BeiYingButtonDataType.Paste;
+            public static BeiYingButtonDataType CtrlX => BeiYingButtonDataType.Cut;
+            public static BeiYingButtonDataType CtrlZ => BeiYingButtonDataType.Undo;
+            public static BeiYingButtonDataType MediaPlayPause => BeiYingButtonDataType.PlayPause;
+            public static BeiYingButtonDataType MediaNextTrack => BeiYingButtonDataType.NextTrack;
+            public static BeiYingButtonDataType MediaPreviousTrack => BeiYingButtonDataType.PreviousTrack;
+            public static BeiYingButtonDataType MediaStop => BeiYingButtonDataType.Stop;
+            public static BeiYingButtonDataType MediaMute => BeiYingButtonDataType.Mute;
+            public static BeiYingButtonDataType MediaVolumeUp => BeiYingButtonDataType.VolumeUp;
+            public static BeiYingButtonDataType MediaVolumeDown => BeiYingButtonDataType.VolumeDown;
+            public static BeiYingButtonDataType LaunchEmail => BeiYingButtonDataType.Email;
+            public static BeiYingButtonDataType LaunchCalculator => BeiYingButtonDataType.Calculator;
+            public static BeiYingButtonDataType LaunchMyComputer => BeiYingButtonDataType.MyComputer;
+            public static BeiYingButtonDataType LaunchBrowserSearch => BeiYingButtonDataType.BrowserSearch;
+            public static BeiYingButtonDataType LaunchBrowserHome => BeiYingButtonDataType.BrowserHome;
+            public static BeiYingButtonDataType LaunchBrowserBack => BeiYingButtonDataType.BrowserBack;
+            public static BeiYingButtonDataType LaunchBrowserForward => BeiYingButtonDataType.BrowserForward;
+            public static BeiYingButtonDataType LaunchBrowserStop => BeiYingButtonDataType.BrowserStop;
+            public static BeiYingButtonDataType LaunchBrowserRefresh => BeiYingButtonDataType.BrowserRefresh;
+            public static BeiYingButtonDataType LaunchBrowserFavorites => BeiYingButtonDataType.BrowserFavorites;
+        }
     }
 
     /// <summary>

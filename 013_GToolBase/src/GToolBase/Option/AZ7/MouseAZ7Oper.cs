@@ -85,7 +85,7 @@ namespace GToolBase.Option.AZ7
                     case 6: return 3;
 
                     case 4: return 7;
-                    case 7: return 2;
+                    case 7: return 4;
                 }
             }
             return key_id;
