@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Threading.Tasks;
+using GToolBase.Entity;
 using IxleRel;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -52,6 +53,29 @@ namespace G_Menu.Tests
 
             Assert.Equal(1, (int)result["Tag"]["Effect"]);
             Assert.Equal(2, (int)result["Tag"]["Speed"]);
+        }
+
+        [Fact]
+        public async Task ABeiYingMouseReadsBackEachModifierOfAHotKeyOnce()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "HEADSET_RUGER");
+
+            await host.Call("/GtoolHub", "HotKeyOK", "key", "2", "k", "{\"WinKey\":4,\"HotKeyList\":[224,226]}");
+            JObject hotKey = await host.Call("/GtoolHub", "GetHotKeyList", "HotKey", "2");
+
+            Assert.Equal(4, (int)hotKey["Tag"]["WinKey"]);
+            Assert.Equal(new[] { 224, 226 }, hotKey["Tag"]["HotKeyList"].Values<int>().Where(k => k != 0));
+        }
+
+        [Fact]
+        public async Task TheGM210MouseKeepsThePollingRateSetThroughTheHub()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "SPEAKER_CHESPIN");
+
+            await host.Call("/GtoolHub", "PollingTypeChange", "Sensitive", "Polling125");
+            JObject result = await host.Call("/GtoolHub", "PollingTypeChange", "Sensitive", "Polling500");
+
+            Assert.Equal((int)PollingType.Polling500, (int)result["Tag"]["PollingType"]);
         }
 
         [Fact]

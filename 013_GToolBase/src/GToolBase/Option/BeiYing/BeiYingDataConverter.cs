@@ -336,7 +336,7 @@ namespace GToolBase.Option.BeiYing
             if (buttonData.GetFirstBytePair() == (int)BeiYingButtonDataType.COMBINE)
             {
                 ModifyKey modify = (ModifyKey)buttonData.GetSecondBytePair();
-                foreach (HotKeyType hotKeyType in Enum.GetValues(typeof(HotKeyType)))
+                foreach (HotKeyType hotKeyType in Enum.GetValues(typeof(HotKeyType)).Cast<HotKeyType>().Distinct())
                 {
                     if (modify.HasFlag(GetModifyKey(hotKeyType)))
                     {

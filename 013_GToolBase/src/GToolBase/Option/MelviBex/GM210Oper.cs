@@ -380,7 +380,7 @@ namespace GToolBase.Option.MelviBex
         public override JsonResult PollingTypeChange(string pollingType)
         {
             PollingType newPollingType = pollingType.Parse<PollingType>();
-            if (newPollingType != DeviceData.pollingType)
+            if (newPollingType != SetupData.PollingType)
             {
                 SetupData.PollingType = newPollingType;
                 JsonResult result = ParameterToDevice(DeviceData);
@@ -595,7 +595,7 @@ namespace GToolBase.Option.MelviBex
             if (buttonData.buttonValueType == MacroType.组合键)
             {
                 ModifyKey modifyKeys = (ModifyKey)buttonData.data1;
-                foreach (HotKeyType type in typeof(HotKeyType).GetEnumValues())
+                foreach (HotKeyType type in typeof(HotKeyType).GetEnumValues().Cast<HotKeyType>().Distinct())
                 {
                     if (modifyKeys.HasFlag(GetModifyKey(type)))
                     {
