@@ -73,6 +73,9 @@ namespace G_Menu.Tests
         [Fact]
         public async Task AnApplicationKeepsItsProfileUntilRemoved()
         {
+            await host.Select(d => (string)d["DeviceName"] == "KEYBOARD_GARNET");
+            string other = (string)(await host.Call("/GtoolHub", "GetProfile", "Profile"))["Tag"]["_ProfileName"];
+            await host.Call("/GtoolHub", "SetSoftProfile", "SoftProfile", "game.exe", "KEYBOARD_GARNET", other, "1");
             await host.Select(d => (string)d["DeviceName"] == "MOUSE_AZ2");
             JObject slot = await host.Call("/GtoolHub", "GetProfile", "Profile");
             string profile = (string)slot["Tag"]["_ProfileName"];
@@ -81,9 +84,14 @@ namespace G_Menu.Tests
             JObject set = await host.Call("/GtoolHub", "GetSoftProfileList", "SoftProfile");
             await host.Call("/GtoolHub", "RemoveSoftProfile", "SoftProfile", "game.exe", "MOUSE_AZ2");
             JObject removed = await host.Call("/GtoolHub", "GetSoftProfileList", "SoftProfile");
+            await host.Select(d => (string)d["DeviceName"] == "KEYBOARD_GARNET");
+            JObject kept = await host.Call("/GtoolHub", "GetSoftProfileList", "SoftProfile");
+            await host.Call("/GtoolHub", "RemoveSoftProfile", "SoftProfile", "game.exe", "KEYBOARD_GARNET");
 
             Assert.Contains(set["Tag"]["file_list"], a => (string)a["SoftwareName"] == "game.exe" && (string)a["ProfileName"] == profile && (int)a["Model"] == 1);
             Assert.DoesNotContain(removed["Tag"]["file_list"], a => (string)a["SoftwareName"] == "game.exe");
+            // the other device's association is kept through both saves
+            Assert.Contains(kept["Tag"]["file_list"], a => (string)a["SoftwareName"] == "game.exe" && (string)a["ProfileName"] == other);
         }
 
         [Fact]

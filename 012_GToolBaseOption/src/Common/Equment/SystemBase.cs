@@ -447,7 +447,7 @@ namespace GToolBase.Option.Common.Equment
         /// 当前软件的配置关系
         /// </summary>
         /// <returns></returns>
-        private static SoftProfileAssList SoftProfileList()
+        private static SoftProfileAssList SoftProfileList(bool allDevices = false)
         {
             SoftProfileAssList softProfiles = new SoftProfileAssList();
             CXMLConfigManage.LoadTXTConfig(ref softProfiles, FilePathConfig.SoftProfileAssFile);
@@ -456,7 +456,7 @@ namespace GToolBase.Option.Common.Equment
             {
                 softProfiles = new SoftProfileAssList();
             }
-            else
+            else if (!allDevices)
             {
                 softProfiles.file_list = softProfiles.file_list.FindAll(x => x.Device == EquimentBase.Device) ?? new List<SoftProfileAssInfo>();
             }
@@ -478,7 +478,7 @@ namespace GToolBase.Option.Common.Equment
                 return new JsonResult() { err_code = 9, Tag = "Not an executable application", err_msg = "不是可执行应用程序!" };
             }
             //读取
-            SoftProfileAssList config = SoftProfileList();
+            SoftProfileAssList config = SoftProfileList(true);
             config.SetSoftProfile(new SoftProfileAssInfo()
             {
                 SoftwareName = softwareName,
@@ -488,7 +488,7 @@ namespace GToolBase.Option.Common.Equment
                 Model = model.ToInt32(),
             });
             CXMLConfigManage.SaveTXTConfig(config, FilePathConfig.SoftProfileAssFile);
-            return new JsonResult() { Tag = config };
+            return new JsonResult() { Tag = SoftProfileList() };
         }
 
         /// <summary>
@@ -499,10 +499,10 @@ namespace GToolBase.Option.Common.Equment
         /// <param name="profile"></param>
         public static JsonResult RemoveSoftProfile(string softwareName, string device, string profile)
         {
-            SoftProfileAssList config = SoftProfileList();
+            SoftProfileAssList config = SoftProfileList(true);
             config.RemoveSoftProfile(softwareName, device.GetDevice(), profile);
             CXMLConfigManage.SaveTXTConfig(config, FilePathConfig.SoftProfileAssFile);
-            return new JsonResult() { Tag = config };
+            return new JsonResult() { Tag = SoftProfileList() };
 
         }
 
