@@ -393,7 +393,7 @@ namespace GToolBase.Option.LANRALIN
         /// </summary>
         public override JsonResult SetColorTemplate(string colorTemplate)
         {
-            DDCHelperAttrOper.SetValue(DDCHelAPIOper.DeviceLANRALIN_T.GameModeInfo.OP_14_SelectColorPreset, colorTemplate.Parse<FrameCounter>());
+            DDCHelperAttrOper.SetValue(DDCHelAPIOper.DeviceLANRALIN_T.GameModeInfo.OP_14_SelectColorPreset, colorTemplate.Parse<StandardLANRALINColorTemplate_E>());
 
             GameChange = false;
             return GetGameModeData();

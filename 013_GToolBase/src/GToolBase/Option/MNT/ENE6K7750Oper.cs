@@ -95,7 +95,7 @@ namespace GToolBase.Option.MNT
             var range = Enumerable.Range(0, 3);
             if (iValue != DeviceData.parameterSet.fnGet_speed() && range.Contains(iValue))
             {
-                DeviceData.parameterSet.speed = (byte)iValue;
+                DeviceData.parameterSet.fnSet_speed(iValue);
                 var jr = ParameterNvrToDeviceTemp();
                 if (jr.err_code == 9)
                     return jr;
