@@ -36,22 +36,35 @@ namespace G_Menu.Tests
         }
 
         [Fact]
-        public async Task TheModeSetForTheForegroundApplicationReachesTheMonitor()
+        public async Task TheModeSetForTheForegroundApplicationReachesTheMonitorOnlyWhileGameSyncIsOn()
         {
             string me = Process.GetCurrentProcess().ProcessName; // the stand-in's foreground window belongs to this process
+            async Task<JToken> Associate() // the detection drops the application list, so it is set again after one
+            {
+                await host.Call("/GMenuHub", "GetGameSync", "GameSync");
+                await host.Call("/GMenuHub", "GameModeStart", "GameSync", me);
+                JObject sync = await host.Call("/GMenuHub", "GameModeSet", "GameSync", me, "3");
+                return sync["Tag"]["GameSyncList"]["Value"].Single(x => (string)x["ProccessName"] == me);
+            }
+            async Task<int> ModeAfterTheTimer()
+            {
+                await Task.Delay(5000); // the game-sync timer looks at the foreground process every 3 s
+                await Redetect();
+                return (int)(await host.Call("/GMenuHub", "GameMode", "GameMode"))["Value"];
+            }
             await Redetect();
-            await host.Call("/GMenuHub", "GetGameSync", "GameSync");
-            await host.Call("/GMenuHub", "GameModeStart", "GameSync", me);
-            JObject sync = await host.Call("/GMenuHub", "GameModeSet", "GameSync", me, "3");
-            JToken app = sync["Tag"]["GameSyncList"]["Value"].Single(x => (string)x["ProccessName"] == me);
+            await host.Call("/GMenuHub", "GameSyncStart", "GameSync", "0");
+            await Associate();
+            int off = await ModeAfterTheTimer();
+            await host.Call("/GMenuHub", "GameSyncStart", "GameSync", "1");
+            JToken app = await Associate();
+            int on = await ModeAfterTheTimer();
+            await host.Call("/GMenuHub", "GameSyncStart", "GameSync", "0");
+
             Assert.True((bool)app["bOpen"]);
             Assert.Equal("3", (string)app["sApplicationUseMode"]);
-
-            await Task.Delay(5000); // the game-sync timer looks at the foreground process every 3 s
-            await Redetect();
-            int mode = (int)(await host.Call("/GMenuHub", "GameMode", "GameMode"))["Value"];
-            await host.Call("/GMenuHub", "GameModeStart", "GameSync", me);
-            Assert.Equal(3, mode);
+            Assert.NotEqual(3, off);
+            Assert.Equal(3, on);
         }
 
         [Fact]
@@ -110,6 +123,26 @@ namespace G_Menu.Tests
             JToken light = (await host.Call("/GtoolHub", "LightData", "Light"))["Tag"];
             JToken colour = light["ColorList"][0];
             Assert.Equal(new[] { 40, 50, 60, 3 }, new[] { (int)colour["R"], (int)colour["G"], (int)colour["B"], (int)light["Brightness"] });
+        }
+
+        [Fact]
+        public async Task TheGameSwitchLightsTheDefaultOfTheLolPlanAfterABrightnessChange()
+        {
+            string plan = "[{EventName:'DefaultLight',LightPlanList:[{LightDetailList:[{Device:'A3_CDeviceMNTENE6K7750',StopTime:10,"
+                + "GameLight:{Effect:0,ColorList:[{R:70,G:80,B:90}]}}]}]}]";
+            await host.Call("/GameHub", "GameChange", "GameChange", "LOL");
+            await host.Call("/GameHub", "LightDataRefush", "LightDataRefush", plan);
+            await host.Call("/GameHub", "SetBrightness", "GetBrightness", "3");
+            JObject defaults = await host.Call("/GameHub", "GetDefaultLight", "GetDefaultLight");
+            await host.Call("/GameHub", "GameSwitchSet", "GameStatus", "1");
+            await Task.Delay(1000);
+
+            await host.Select(d => (string)d["DeviceName"] == "A3_CDeviceMNTENE6K7750");
+            JToken colour = (await host.Call("/GtoolHub", "LightData", "Light"))["Tag"]["ColorList"][0];
+            await host.Call("/GameHub", "GameSwitchSet", "GameStatus", "0");
+            await host.Call("/GameHub", "GameChange", "GameChange", "UNLL");
+            Assert.Equal("DefaultLight", (string)Assert.Single(defaults["Tag"])["EventName"]);
+            Assert.Equal(new[] { 70, 80, 90 }, new[] { (int)colour["R"], (int)colour["G"], (int)colour["B"] });
         }
     }
 }

@@ -19,7 +19,7 @@ namespace G_Menu.Hubs
             {
                 try
                 {
-                    if (SystemOper.IsStart)
+                    if (SystemOper.IsStart && DisPlayBase.GameSyncStart())
                     {
                         JsonResult result = DisPlayBase.TimerGameSync(SystemBase.GetForegroundProcess());
                         if (result != null)

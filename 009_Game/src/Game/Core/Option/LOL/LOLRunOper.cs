@@ -1,3 +1,4 @@
+using Game.Core.Entity;
 using Game.Core.Entity.LOL;
 using Newtonsoft.Json.Linq;
 using System;
@@ -35,6 +36,22 @@ namespace Game.Core.Option.LOL
         /// 已读到当前对局
         /// </summary>
         private bool InGame;
+
+        /// <summary>
+        /// 默认灯效: 前端送来的灯效方案
+        /// </summary>
+        public override List<LightInfo> DefaultLights()
+        {
+            return LightData;
+        }
+
+        /// <summary>
+        /// 方案中的默认灯效(非玩家事件也映射到它)
+        /// </summary>
+        public override LightInfo DefaultLight(bool bInit = false)
+        {
+            return LightData.Find(x => x.EventName == LOLEvent.DefaultLight.ToString()) ?? new LightInfo();
+        }
 
         public override void GameStart()
         {
