@@ -21,8 +21,8 @@ enum { OK = 0, NOT_SUPPORT = -1, GENERAL = 1, NOT_FOUND = 2, INVALID_PARAMETER =
 enum { RENDER = 0, CAPTURE = 1, FLOWS = 2 };
 #define BUF_SIZE 1024
 #define MAX_VALUES 128
-#define MIN_DB (-45.0)
-#define MAX_DB 0.0
+/* dB range per flow: playback -45..0, recording 0..30 (GH300Oper.GetValidRenderVolumeValue / GetValidCaptureVolumeValue) */
+static const double MIN_DB[FLOWS] = { -45.0, 0.0 }, MAX_DB[FLOWS] = { 0.0, 30.0 };
 
 static int inited, listed;
 
@@ -112,7 +112,7 @@ static int volume_control(int flow, int family, int is_db, void *buf, void **ext
     if (c < -1 || c > 1) return INVALID_PARAMETER;
     if (write) {
         double v = *(float *)buf;
-        if (is_db) v = (v - MIN_DB) / (MAX_DB - MIN_DB);
+        if (is_db) v = (v - MIN_DB[flow]) / (MAX_DB[flow] - MIN_DB[flow]);
         if (v < 0) v = 0;
         if (v > 1) v = 1;
         if (c >= 0) ch[c] = v;
@@ -125,7 +125,7 @@ static int volume_control(int flow, int family, int is_db, void *buf, void **ext
         return OK;
     }
     double v = c >= 0 ? ch[c] : (ch[0] > ch[1] ? ch[0] : ch[1]);
-    if (is_db) v = MIN_DB + v * (MAX_DB - MIN_DB);
+    if (is_db) v = MIN_DB[flow] + v * (MAX_DB[flow] - MIN_DB[flow]);
     char text[32];
     snprintf(text, sizeof text, "%g", v);
     put_text(buf, text);
@@ -197,7 +197,7 @@ int PropertyControl(DEVICEINFO dev, const char *name, void **buffer, void **extr
         if (write) return NOT_SUPPORT;
         char text[128];
         if (in_list(name, range_names))
-            snprintf(text, sizeof text, "%g", strstr(name, "Max") ? MAX_DB : strstr(name, "Min") ? MIN_DB : 0.5);
+            snprintf(text, sizeof text, "%g", strstr(name, "Max") ? MAX_DB[flow] : strstr(name, "Min") ? MIN_DB[flow] : 0.5);
         else
             text_value(flow, name, text, sizeof text);
         put_text(buf, text);

@@ -18,7 +18,7 @@ namespace G_Menu.Tests
         }
 
         [Fact]
-        public async Task TheGH300VolumeMuteAndVirtualBassSetAreReadBack()
+        public async Task TheGH300VolumesMuteAndVirtualBassSetAreReadBack()
         {
             await host.Select(d => (string)d["HardwareInformation"]["Model"] == "GH300");
 
@@ -26,8 +26,11 @@ namespace G_Menu.Tests
             await host.Call("/GtoolHub", "MuteChanged", "GetRenderData", "1");
             await host.Call("/GtoolHub", "VirtualBassChanged", "GetRenderData", "1");
             JToken render = (await host.Call("/GtoolHub", "GetRenderData", "GetRenderData"))["Tag"];
+            await host.Call("/GtoolHub", "MonitorVolumeChanged", "GetCaptureData", "15", "Left"); // capture: 0..30 dB
+            JToken capture = (await host.Call("/GtoolHub", "GetCaptureData", "GetCaptureData"))["Tag"];
 
             Assert.Equal(37, (int)render["LeftVolumeScalar"]);
+            Assert.Equal(50, (int)capture["LeftVolumeScalar"]);
             Assert.True((bool)render["Mute"]);
             Assert.True((bool)render["VirtualBass"]);
         }
