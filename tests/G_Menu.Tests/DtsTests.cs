@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -19,6 +21,18 @@ namespace G_Menu.Tests
             this.host = host;
             string script = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/dts/dts_service.py"));
             service = Process.Start(new ProcessStartInfo("python3", $"\"{script}\"") { UseShellExecute = false });
+            for (int i = 0; i < 50; i++) // the service listens a moment after it starts
+            {
+                try
+                {
+                    new TcpClient("127.0.0.1", 3000).Dispose();
+                    break;
+                }
+                catch (SocketException)
+                {
+                    Thread.Sleep(100);
+                }
+            }
         }
 
         [Fact]
@@ -30,6 +44,7 @@ namespace G_Menu.Tests
             JObject result = await host.Call("/GtoolHub", "GetDtsData", "GetDtsData");
 
             Assert.Equal(1, (int)result["Tag"]["Spatial"]);
+            Assert.True((bool)result["Tag"]["IsConnection"]);
         }
 
         [Fact]

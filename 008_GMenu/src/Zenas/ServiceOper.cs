@@ -35,6 +35,8 @@ namespace Zenas.ClassLib.Service
 
         public int Port { get; }
 
+        /// <summary>Sends the request and returns once RequestEvent has had the service's answer, or after as many
+        /// milliseconds as the number the service was created with (DTSDevice: 3000, 3 s), whichever comes first.</summary>
         public void Request(MethodResult request)
         {
             Task.Run(() =>
@@ -62,7 +64,7 @@ namespace Zenas.ClassLib.Service
                 result.Protocol ??= request.Protocol;
                 result.RequestStr ??= request.RequestStr;
                 RequestEvent?.Invoke(result);
-            });
+            }).Wait(Port);
         }
     }
 }
