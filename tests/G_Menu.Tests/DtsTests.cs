@@ -62,6 +62,7 @@ namespace G_Menu.Tests
         public void Dispose()
         {
             service.Kill();
+            service.WaitForExit(); // gone before the next test's service starts listening
             service.Dispose();
         }
     }
