@@ -1,7 +1,10 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using DraraNo.GTool.Dev;
 using GToolBase.Entity;
+using GToolBase.Option.Mouse;
+using USBHIDControl;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -28,6 +31,22 @@ namespace G_Menu.Tests
 
             JToken button = result["Tag"]["ButtonList"].First(b => (int)b["key_id"] == 2);
             Assert.Equal((int)MacroType.Media_Mute, (int)button["child_menu"]);
+        }
+
+        [Fact]
+        public async Task ADpiStageReportedByTheAZ2MouseReachesTheFrontEnd()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "MOUSE_AZ2");
+            MouseAZ2Oper mouse = MouseAZ2Oper.Equipment;
+            byte profile = mouse.DeviceData.golbal.bParamterGroupIdx;
+            CDevice10AZ2Info.TMain_ParameterSet set = mouse.DeviceData.parameterNvr[profile].set;
+            byte stage = (byte)(set.mouseCpi == 1 ? 2 : 1);
+
+            // the mouse's state report: report rate, CPI stage, lift-off level, light mode, profile
+            byte[] report = { CDevice10AZ2Info.USB_VENDOR_CMD_STATE, set.reportRateTime, stage, set.liftCutLevel, set.tlight.mode, 0, 0, 0, profile };
+            JObject dpi = await host.Receive("/GtoolHub", "dpi", () => mouse.usbHID_DataReceived(mouse, new WindowsUSBAPI.Report(0, report)));
+
+            Assert.Equal(stage, (int)dpi["Tag"]);
         }
 
         [Fact]

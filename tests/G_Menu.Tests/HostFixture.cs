@@ -30,13 +30,7 @@ namespace G_Menu.Tests
         /// <summary>Calls a hub method and returns the first answer on the given client event that names the method.</summary>
         public async Task<JObject> Call(string hub, string method, string answer, params object[] args)
         {
-            HubConnection connection = new HubConnectionBuilder()
-                .WithUrl(new Uri(factory.Server.BaseAddress, hub), options =>
-                {
-                    options.HttpMessageHandlerFactory = _ => factory.Server.CreateHandler();
-                    options.Transports = HttpTransportType.LongPolling;
-                })
-                .Build();
+            HubConnection connection = Connect(hub);
             TaskCompletionSource<JObject> answered = new TaskCompletionSource<JObject>(TaskCreationOptions.RunContinuationsAsynchronously);
             connection.On<string>(answer, json =>
             {
@@ -56,6 +50,35 @@ namespace G_Menu.Tests
             {
                 await connection.DisposeAsync();
             }
+        }
+
+        /// <summary>Runs cause (a device's own report) and returns the next answer that the host sends on the given client event.</summary>
+        public async Task<JObject> Receive(string hub, string answer, Action cause)
+        {
+            HubConnection connection = Connect(hub);
+            TaskCompletionSource<JObject> answered = new TaskCompletionSource<JObject>(TaskCreationOptions.RunContinuationsAsynchronously);
+            connection.On<string>(answer, json => answered.TrySetResult(JObject.Parse(json)));
+            await connection.StartAsync();
+            try
+            {
+                cause();
+                return await answered.Task.WaitAsync(TimeSpan.FromSeconds(60));
+            }
+            finally
+            {
+                await connection.DisposeAsync();
+            }
+        }
+
+        private HubConnection Connect(string hub)
+        {
+            return new HubConnectionBuilder()
+                .WithUrl(new Uri(factory.Server.BaseAddress, hub), options =>
+                {
+                    options.HttpMessageHandlerFactory = _ => factory.Server.CreateHandler();
+                    options.Transports = HttpTransportType.LongPolling;
+                })
+                .Build();
         }
 
         /// <summary>Selects the first connected device that matches (J1, J2) and answers its connection info; the host

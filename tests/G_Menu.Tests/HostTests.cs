@@ -18,12 +18,12 @@ namespace G_Menu.Tests
         [Fact]
         public async Task StartAnswersWithTheConnectedDevices()
         {
-            await host.Select(d => (string)d["HardwareInformation"]["Model"] == "GM210");
+            await host.Select(d => (string)d["DeviceName"] == "SPEAKER_CHESPIN");
             JObject result = await host.Call("/GtoolHub", "Start", "receive");
 
             Assert.Equal(2, (int)result["err_code"]);
             Assert.Contains(result["Tag"], d => (string)d["DeviceName"] == "LANRALIN" && (bool)d["ConnectState"]);
-            Assert.Contains(result["Tag"], d => (string)d["HardwareInformation"]["Model"] == "GM210");
+            Assert.Contains(result["Tag"], d => (string)d["DeviceName"] == "SPEAKER_CHESPIN");
         }
 
         [Fact]

@@ -32,6 +32,17 @@ namespace G_Menu.Tests
         }
 
         [Fact]
+        public async Task RescanKeepsTheMonitor()
+        {
+            await host.Call("/GMenuHub", "SetLuminance", "GameModeData", "37");
+            JObject rescanned = await host.Call("/GtoolHub", "Rescan", "GMenuDetection");
+            JObject names = await host.Call("/GMenuHub", "GetMonitorName", "MonitorName");
+
+            Assert.Equal(0, (int)rescanned["err_code"]);
+            Assert.Equal("LANRALIN 27G2 GamingOSD", (string)Assert.Single(names["Tag"])["MonitorName"]);
+        }
+
+        [Fact]
         public async Task AColourSetOnTheLightSyncHubIsReadBack()
         {
             await host.Call("/GtoolHub", "Start", "receive");

@@ -24,7 +24,7 @@ namespace EqumentOpenBase.Option
         public const string sUSBDeviceNameWithUITmp = "";
 
         public CDeviceOpenAGH600()
-            : base(Device_E.VALLETO_CDeviceOpenAGH600, USB_VID, USB_PID, USB_USAGE_PAGE, USB_USAGE, true, default(CreateDeviceFileMode_E), default(DeviceFileFinishCheckFState_E))
+            : base(Device_E.HEADSET_DAVIDA, USB_VID, USB_PID, USB_USAGE_PAGE, USB_USAGE, true, default(CreateDeviceFileMode_E), default(DeviceFileFinishCheckFState_E))
         {
         }
 

@@ -235,7 +235,7 @@ namespace DraraNo.GTool.Dev
         /// </summary>
         public CDevice10AZ2Info()
             : base(
-                GtoolBase.DevUSBEvent.Device_E._10AZ2,
+                GtoolBase.DevUSBEvent.Device_E.MOUSE_AZ2,
                 USB_VID,
                 USB_PID,
                 USB_USAGE_PAGE,

@@ -737,7 +737,7 @@ namespace DraraNo.GTool.Dev
         /// <summary>
         /// Passes this device's USB identity to the base class.
         /// </summary>
-        public CDevice10AZ7Info() : base(GtoolBase.DevUSBEvent.Device_E.Device_YUSB, USB_VID, USB_PID, USB_USAGE_PAGE, USB_USAGE, true) { }
+        public CDevice10AZ7Info() : base(GtoolBase.DevUSBEvent.Device_E.AZ7, USB_VID, USB_PID, USB_USAGE_PAGE, USB_USAGE, true) { }
         /// <summary>
         /// Holds the five profiles plus the index bytes. parameterNvrDevice is the same array, not
         /// a copy, so the profile updates in usbHID_DataReceived are what WriteParameter sends from

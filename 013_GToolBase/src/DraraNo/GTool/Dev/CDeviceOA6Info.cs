@@ -21,7 +21,7 @@ namespace DraraNo.GTool.Dev
 {
     public class CDeviceOA6Info : SensitiveDevice<CDeviceOA6Info.DeviceOA6_T>
     {
-        public CDeviceOA6Info() : base(Device_E.DEVICE_FMPad_FMPAD_OA6, USB_VID, USB_PID, 65305, 65305, true, CreateDeviceFileMode_E.NvrHid, DeviceFileFinishCheckFState_E.None)
+        public CDeviceOA6Info() : base(Device_E.MOUSEPAD, USB_VID, USB_PID, 65305, 65305, true, CreateDeviceFileMode_E.NvrHid, DeviceFileFinishCheckFState_E.None)
         {
         }
         /// <summary>

@@ -27,7 +27,7 @@ namespace GToolBase.Option.LANRALIN
         /// </summary>
         private const ushort USB_USAGE = 0x0000;
 
-        public CDeviceLANRALINInfo() :base(Device_E.LANRALIN_CallMonitor, USB_VID, USB_PID, USB_USAGE_PAGE, USB_USAGE, true) { }
+        public CDeviceLANRALINInfo() :base(Device_E.LANRALIN, USB_VID, USB_PID, USB_USAGE_PAGE, USB_USAGE, true) { }
 
         /// <summary>
         /// 检测获取设备连接状态

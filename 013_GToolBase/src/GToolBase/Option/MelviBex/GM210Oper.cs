@@ -43,7 +43,7 @@ namespace GToolBase.Option.MelviBex
             {
                 if (_Equipment is null)
                 {
-                    _Equipment = new GM210Oper(Device_E.MELVIBEX_CDeviceGM210);
+                    _Equipment = new GM210Oper(Device_E.SPEAKER_CHESPIN);
                 }
                 return _Equipment;
             }

@@ -22,7 +22,7 @@ namespace GToolBase.Option.ValleTo
         public const string sUSBDeviceNameWithUITmp = "";
 
         protected VelneRex.AGH600Controller _controller = AGH600Controller.Instance;
-        public CDeviceAGH600() : base(Device_E.VALLETO_CDeviceAGH600, USB_VID, USB_PID, USB_USAGE_PAGE, USB_USAGE, true)
+        public CDeviceAGH600() : base(Device_E.HEADSET_TEAMC, USB_VID, USB_PID, USB_USAGE_PAGE, USB_USAGE, true)
         {
         }
 
