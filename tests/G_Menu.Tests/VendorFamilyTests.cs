@@ -55,6 +55,15 @@ namespace G_Menu.Tests
         }
 
         [Fact]
+        public async Task ABeiYingMouseListsItsButtons()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "HEADSET_COLT");
+            JObject result = await host.Call("/GtoolHub", "GetKeyList", "key");
+
+            Assert.NotEmpty(result["Tag"]["ButtonList"]);
+        }
+
+        [Fact]
         public async Task TheGM210MouseKeepsTheDPISetThroughTheHubAndTheMCUHasItsGear()
         {
             JToken dpi = await SetDPIAndReadBack("SPEAKER_CHESPIN", "DPI4", 1850);

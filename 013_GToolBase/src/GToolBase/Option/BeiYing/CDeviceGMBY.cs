@@ -19,11 +19,15 @@ namespace GToolBase.Option.BeiYing {
         public List<EnumItem> GetButtons() {
             switch (Device) {
                 case DevUSBEvent.Device_E.BEIYING_CDeviceGM510:
+                case DevUSBEvent.Device_E.HEADSET_RUGER:
                     return EnumExtender.GetDatas(typeof(GM510Button));
                 case DevUSBEvent.Device_E.BEIYING_CDeviceAG520Tiger:
                 case DevUSBEvent.Device_E.BEIYING_CDeviceAG520Unicorn:
+                case DevUSBEvent.Device_E.HEADSET_MK808:
+                case DevUSBEvent.Device_E.HEADSET_GLOCK:
                     return EnumExtender.GetDatas(typeof(GM530Button));
                 case DevUSBEvent.Device_E.BEIYING_CDeviceKM710:
+                case DevUSBEvent.Device_E.HEADSET_COLT:
                     return EnumExtender.GetDatas(typeof(AGM600Button));
                 default:
                     return new List<EnumItem>();
