@@ -27,6 +27,17 @@ namespace G_Menu.Tests
         }
 
         [Fact]
+        public async Task GetFirmwareAnswersTheRowOfAConnectedDevice()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "MOUSE_AZ2");
+            JObject result = await host.Call("/GtoolHub", "GetFirmware", "GetFirmware", "MOUSE_AZ2");
+
+            Assert.Equal(0, (int)result["err_code"]);
+            Assert.Equal(new[] { 0x3938, 0x1161 }, new[] { (int)result["Tag"]["Usb"]["VID"], (int)result["Tag"]["Usb"]["PID"] });
+            Assert.Equal("AGM700", (string)result["Tag"]["Usb"]["Hardware"]["Model"]);
+        }
+
+        [Fact]
         public async Task GMenuDetectionAnswers()
         {
             JObject result = await host.Call("/GMenuHub", "GMenuDetection", "GMenuDetection");

@@ -87,6 +87,25 @@ namespace G_Menu.Tests
         }
 
         [Fact]
+        public async Task TheDiscoverListHasTheConnectedDevicesAndAnAZ2ProfileIsPacked()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "MOUSE_AZ2");
+            string profile = (string)(await host.Call("/GtoolHub", "GetProfile", "Profile"))["Tag"]["_ProfileName"];
+            JObject list = await host.Call("/GtoolHub", "GetDiscoverList", "DiscoverList");
+            JToken equipment = list["Tag"].First(e => e["FacturerList"].Any(f => f["DeviceList"].Any(d => (string)d["DeviceName"] == "MOUSE_AZ2")));
+            string facturer = (string)equipment["FacturerList"].First(f => f["DeviceList"].Any(d => (string)d["DeviceName"] == "MOUSE_AZ2"))["FacturerName"];
+            string entry = $"{equipment["EquipmentName"]},{facturer},MOUSE_AZ2,{profile}";
+
+            JObject package = await host.Call("/GtoolHub", "DiscoverPackage", "DiscoverPackage", new JArray(entry).ToString(), "mouse");
+            JObject unpacked = await host.Call("/GtoolHub", "DiscoverUnpack", "DiscoverUnpack", (string)package["Tag"]);
+
+            string[] listed = list["Tag"].SelectMany(e => e["FacturerList"]).SelectMany(f => f["DeviceList"]).Select(d => (string)d["DeviceName"]).ToArray();
+            Assert.Contains("LANRALIN", listed);
+            Assert.Contains("HEADSET_RUGER", listed);
+            Assert.Contains(unpacked["Tag"], d => (string)d["DeviceName"] == "MOUSE_AZ2" && (string)d["file_name"] == profile + ".AZ2");
+        }
+
+        [Fact]
         public async Task APackagedProfileUnpacksAndIsTakenIn()
         {
             await host.Select(d => (string)d["DeviceName"] == "KEYBOARD_GARNET");

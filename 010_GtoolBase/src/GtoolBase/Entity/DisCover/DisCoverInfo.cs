@@ -154,7 +154,7 @@ namespace GToolBase.Entity.DisCover
                 case Device_E.XH885:
                     return "AG273Q1S4R4+";
                 default:
-                    return device.ToString().Split('_')[1].Replace("CDevice", "");
+                    return device.GetSuffix();
             }
         }
 
