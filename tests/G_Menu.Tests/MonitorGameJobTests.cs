@@ -99,14 +99,14 @@ namespace G_Menu.Tests
         {
             await host.Call("/GameHub", "GetBrightness", "GetBrightness"); // first read: the light-sync profile's brightness
             await host.Call("/GameHub", "SetBrightness", "GetBrightness", "3");
-            string plan = "[{EventName:'Kill',LightPlanList:[{LightDetailList:[{Device:'A3_CDeviceMNTENE6K7750',StopTime:10,"
+            string plan = "[{EventName:'Kill',LightPlanList:[{LightDetailList:[{Device:'MOUSE_AZ2',StopTime:10,"
                 + "GameLight:{Effect:0,ColorList:[{R:40,G:50,B:60}]}}]}]}]";
             await host.Call("/GameHub", "GameChange", "GameChange", "UNLL");
             await host.Call("/GameHub", "LightDataRefush", "LightDataRefush", plan);
             await host.Call("/GameHub", "EventTest", "revice", "UNLL", "Kill", "1");
             await Task.Delay(1000);
 
-            await host.Select(d => (string)d["DeviceName"] == "A3_CDeviceMNTENE6K7750");
+            await host.Select(d => (string)d["DeviceName"] == "MOUSE_AZ2");
             JToken light = (await host.Call("/GtoolHub", "LightData", "Light"))["Tag"];
             JToken colour = light["ColorList"][0];
             Assert.Equal(new[] { 40, 50, 60, 3 }, new[] { (int)colour["R"], (int)colour["G"], (int)colour["B"], (int)light["Brightness"] });

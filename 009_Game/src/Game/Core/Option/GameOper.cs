@@ -94,9 +94,9 @@ namespace Game.Core.Option
 
         public static JsonResult GameDispaly()
         {
-            if (EquimentBase.ConnectionState(Device_E.MNT) && EquimentBase.ConnectionState(Device_E.DIP))
+            if (EquimentBase.ConnectionState(Device_E.MOSART) && EquimentBase.ConnectionState(Device_E.LANRALIN))
             {
-                var curDisplayName = (EquimentBase.EqumentDic[Device_E.DIP] as GTool.Core.IDisPlay).GetCurDisplayName().Tag.ToString();
+                var curDisplayName = (EquimentBase.EqumentDic[Device_E.LANRALIN] as GTool.Core.IDisPlay).GetCurDisplayName().Tag.ToString();
                 if (curDisplayName.Contains("AG275QX"))
                 {
                     return new JsonResult() { Tag = true };

@@ -178,7 +178,7 @@ namespace Game.Core.Option
                 {
                     if (light.Brightness != Brightness)
                         light.Brightness = Brightness;
-                    if (device == Device_E.MNT)
+                    if (device == Device_E.MOSART)
                     {
                         light.SysTick = false;
                         EquimentBase.EqumentDic[device].ParameterToDevLightColor(light);
