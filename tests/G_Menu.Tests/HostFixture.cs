@@ -67,6 +67,24 @@ namespace G_Menu.Tests
             }
         }
 
+        /// <summary>Runs cause (a device's own report) and returns the next answer that the host sends on the given client event.</summary>
+        public async Task<JObject> Receive(string hub, string answer, Action cause)
+        {
+            HubConnection connection = Connect(hub);
+            TaskCompletionSource<JObject> answered = new TaskCompletionSource<JObject>(TaskCreationOptions.RunContinuationsAsynchronously);
+            connection.On<string>(answer, json => answered.TrySetResult(JObject.Parse(json)));
+            await connection.StartAsync();
+            try
+            {
+                cause();
+                return await answered.Task.WaitAsync(TimeSpan.FromSeconds(60));
+            }
+            finally
+            {
+                await connection.DisposeAsync();
+            }
+        }
+
         private HubConnection Connect(string hub)
         {
             return new HubConnectionBuilder()

@@ -20,12 +20,25 @@ namespace G_Menu.Tests
         [Fact]
         public async Task StartAnswersWithTheConnectedDevices()
         {
-            await host.Select(d => (string)d["HardwareInformation"]["Model"] == "GM210");
+            await host.Select(d => (string)d["DeviceName"] == "SPEAKER_CHESPIN");
             JObject result = await host.Call("/GtoolHub", "Start", "receive");
 
             Assert.Equal(2, (int)result["err_code"]);
             Assert.Contains(result["Tag"], d => (string)d["DeviceName"] == "LANRALIN" && (bool)d["ConnectState"]);
-            Assert.Contains(result["Tag"], d => (string)d["HardwareInformation"]["Model"] == "GM210");
+            Assert.Contains(result["Tag"], d => (string)d["DeviceName"] == "SPEAKER_CHESPIN");
+            // names with no device class of their own are not the sync device's
+            Assert.DoesNotContain(result["Tag"], d => ((string)d["DeviceName"]).StartsWith("JALBERIO_") || (string)d["DeviceName"] == "Hub2");
+        }
+
+        [Fact]
+        public async Task GetFirmwareAnswersTheRowOfAConnectedDevice()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "MOUSE_AZ2");
+            JObject result = await host.Call("/GtoolHub", "GetFirmware", "GetFirmware", "MOUSE_AZ2");
+
+            Assert.Equal(0, (int)result["err_code"]);
+            Assert.Equal(new[] { 0x3938, 0x1161 }, new[] { (int)result["Tag"]["Usb"]["VID"], (int)result["Tag"]["Usb"]["PID"] });
+            Assert.Equal("AGM700", (string)result["Tag"]["Usb"]["Hardware"]["Model"]);
         }
 
         [Fact]

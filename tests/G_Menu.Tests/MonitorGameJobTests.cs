@@ -112,14 +112,14 @@ namespace G_Menu.Tests
         {
             await host.Call("/GameHub", "GetBrightness", "GetBrightness"); // first read: the light-sync profile's brightness
             await host.Call("/GameHub", "SetBrightness", "GetBrightness", "3");
-            string plan = "[{EventName:'Kill',LightPlanList:[{LightDetailList:[{Device:'A3_CDeviceMNTENE6K7750',StopTime:10,"
+            string plan = "[{EventName:'Kill',LightPlanList:[{LightDetailList:[{Device:'MOUSE_AZ2',StopTime:10,"
                 + "GameLight:{Effect:0,ColorList:[{R:40,G:50,B:60}]}}]}]}]";
             await host.Call("/GameHub", "GameChange", "GameChange", "UNLL");
             await host.Call("/GameHub", "LightDataRefush", "LightDataRefush", plan);
             await host.Call("/GameHub", "EventTest", "revice", "UNLL", "Kill", "1");
             await Task.Delay(1000);
 
-            await host.Select(d => (string)d["DeviceName"] == "A3_CDeviceMNTENE6K7750");
+            await host.Select(d => (string)d["DeviceName"] == "MOUSE_AZ2");
             JToken light = (await host.Call("/GtoolHub", "LightData", "Light"))["Tag"];
             JToken colour = light["ColorList"][0];
             Assert.Equal(new[] { 40, 50, 60, 3 }, new[] { (int)colour["R"], (int)colour["G"], (int)colour["B"], (int)light["Brightness"] });
@@ -128,7 +128,7 @@ namespace G_Menu.Tests
         [Fact]
         public async Task TheGameSwitchLightsTheDefaultOfTheLolPlanAfterABrightnessChange()
         {
-            string plan = "[{EventName:'DefaultLight',LightPlanList:[{LightDetailList:[{Device:'A3_CDeviceMNTENE6K7750',StopTime:10,"
+            string plan = "[{EventName:'DefaultLight',LightPlanList:[{LightDetailList:[{Device:'MOUSE_AZ2',StopTime:10,"
                 + "GameLight:{Effect:0,ColorList:[{R:70,G:80,B:90}]}}]}]}]";
             await host.Call("/GameHub", "GameChange", "GameChange", "LOL");
             await host.Call("/GameHub", "LightDataRefush", "LightDataRefush", plan);
@@ -137,7 +137,7 @@ namespace G_Menu.Tests
             await host.Call("/GameHub", "GameSwitchSet", "GameStatus", "1");
             await Task.Delay(1000);
 
-            await host.Select(d => (string)d["DeviceName"] == "A3_CDeviceMNTENE6K7750");
+            await host.Select(d => (string)d["DeviceName"] == "MOUSE_AZ2");
             JToken colour = (await host.Call("/GtoolHub", "LightData", "Light"))["Tag"]["ColorList"][0];
             await host.Call("/GameHub", "GameSwitchSet", "GameStatus", "0");
             await host.Call("/GameHub", "GameChange", "GameChange", "UNLL");

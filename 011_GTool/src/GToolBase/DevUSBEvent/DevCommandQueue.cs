@@ -16,60 +16,77 @@ namespace GtoolBase.DevUSBEvent
         ZENAS_CDeviceDemo = 0,
 
         [Description("Mouse")]
+        [UnbindEnumExtended]
         JALBERIO_CDeviceAZ2,
 
         [Description("Keyboard")]
+        [UnbindEnumExtended]
         JALBERIO_CDeviceKMB,
 
         [Description("MouseMat")]
+        [UnbindEnumExtended]
         JALBERIO_CDeviceOA6,
 
         [Description("LightSyncHub")]
         A3_CDeviceMNTENE6K7750,
 
         [Description("Mouse")]
+        [UnbindEnumExtended]
         JALBERIO_CDeviceAZ7,
 
         [Description("Keyboard")]
+        [UnbindEnumExtended]
         JALBERIO_CDeviceKMD,
 
         [Description("Monitor")]
+        [UnbindEnumExtended]
         LANRALIN_CDeviceAG273QS4R4,
 
         [Description("Keyboard")]
+        [UnbindEnumExtended]
         JALBERIO_CDeviceKME,
 
         /// <summary>
         /// 贝盈
         /// </summary>
         [Description("Mouse")]
+        [UnbindEnumExtended]
         BEIYING_CDeviceGM510,
 
         [Description("Headset")]
+        [UnbindEnumExtended]
         CMEDIA_CDeviceGH300,
 
         [Description("Mouse")]
+        [UnbindEnumExtended]
         BEIYING_CDeviceGM530,
 
         [Description("Mouse")]
+        [UnbindEnumExtended]
         BEIYING_CDeviceGM300,
 
         [Description("Keyboard")]
+        [UnbindEnumExtended]
         BEIYING_CDeviceGK530,
 
         [Description("Headset")]
+        [UnbindEnumExtended]
         CMEDIA_CDeviceGH300UI,
 
         [Description("Keyboard")]
+        [UnbindEnumExtended]
         JALBERIO_CDeviceKMB1,
 
         [Description("Mouse")]
+        [UnbindEnumExtended]
         MELVIBEX_CDeviceGM210,
 
         [Description("Mouse")]
+        [UnbindEnumExtended]
         BEIYING_CDeviceAGM600,
 
         [Description("Headset")]
+        [UnbindEnumExtended]
         VALLETO_CDeviceAGH600,
 
         [Description("Keyboard")]
@@ -81,6 +98,7 @@ namespace GtoolBase.DevUSBEvent
         VALLETO_CDeviceOpenAGH600,
 
         [Description("Keyboard")]
+        [UnbindEnumExtended]
         JALBERIO_CDeviceKMB2,
 
         [UnbindEnumExtended]
@@ -197,6 +215,7 @@ namespace GtoolBase.DevUSBEvent
         HEADSET_TEAMC,
         [Description("Headset")]
         HEADSET_YQKS,
+        [UnbindEnumExtended]
         Hub2,
         [Description("Keyboard")]
         KEYBOARD_DIAMOND,

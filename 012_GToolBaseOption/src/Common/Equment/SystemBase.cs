@@ -133,7 +133,7 @@ namespace GToolBase.Option.Common.Equment
             foreach (var info in SystemOper.DeviceConnectList())
             {
                 UsbInfo usbdata;
-                if (info.Device.Belongs(Device_E.None, Device_E.Camera)) continue;
+                if (info.Device.Belongs(Device_E.None, Device_E.Camera, Device_E.ZZ_CDeviceSync)) continue;
                 usbdata = usbinfo.Find(x => x.Device == info.Device);
                 var equmentinfo = discoverlist.Find(x => x.Equipment == usbdata.Equipment);
                 //装备不存在
