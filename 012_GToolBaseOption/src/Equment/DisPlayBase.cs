@@ -543,9 +543,9 @@ namespace GToolBase.Option.Equment
         /// </summary>
         public static void LeavingMosart()
         {
-            if (EquimentBase.ConnectionState(Device_E.MOSART))
+            if (EquimentBase.ConnectionState(Device_E.A3_CDeviceMNTENE6K7750))
             {
-                (EquimentBase.EqumentDic[Device_E.MOSART] as IDisPlay).LeavingMosart();
+                (EquimentBase.EqumentDic[Device_E.A3_CDeviceMNTENE6K7750] as IDisPlay).LeavingMosart();
             }
          }
         /// <summary>

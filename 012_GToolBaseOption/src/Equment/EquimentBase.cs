@@ -81,7 +81,7 @@ namespace GToolBase.Option.Equment
                 case Device_E.KEYBOARD_GARNET:
                 case Device_E.KEYBOARD_DIAMOND: return KMDOper.Equipment(device);//Gemstone 键盘
                 case Device_E.MOUSEPAD: return MousePadOper.Equipment;//鼠标垫器
-                case Device_E.MOSART: return ENE6K7750Oper.Equipment;//调音同步器 
+                case Device_E.A3_CDeviceMNTENE6K7750: return ENE6K7750Oper.Equipment;//调音同步器 
                 case Device_E.HEADSET_RUGER:
                 case Device_E.HEADSET_MK808:
                 case Device_E.HEADSET_GLOCK:

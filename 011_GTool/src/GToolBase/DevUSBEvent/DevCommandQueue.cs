@@ -104,13 +104,9 @@ namespace GtoolBase.DevUSBEvent
         [UnbindEnumExtended]
         AE_9,
         [UnbindEnumExtended]
-        AGH600,
-        [UnbindEnumExtended]
         AGK600,
         [UnbindEnumExtended]
         AGK700,
-        [UnbindEnumExtended]
-        AGM600,
         [UnbindEnumExtended]
         AGM700,
         [Description("Mouse")]
@@ -138,17 +134,11 @@ namespace GtoolBase.DevUSBEvent
         [UnbindEnumExtended]
         DEV2,
         [UnbindEnumExtended]
-        DEVICE_FMPad_FMPAD_OA6,
-        [UnbindEnumExtended]
-        DIP,
-        [UnbindEnumExtended]
         D_AB13X_INT_V10,
         [UnbindEnumExtended]
         D_GH300_GG_V10,
         [UnbindEnumExtended]
         Default,
-        [UnbindEnumExtended]
-        Device_YUSB,
         [UnbindEnumExtended]
         EDD_USB_KM_B,
         [UnbindEnumExtended]
@@ -160,31 +150,9 @@ namespace GtoolBase.DevUSBEvent
         [UnbindEnumExtended]
         EDD_USB_KM_D1,
         [UnbindEnumExtended]
-        EQUMENT_OPEN,
-        [UnbindEnumExtended]
-        FURY_S_MINI,
-        [UnbindEnumExtended]
-        GK330,
-        [UnbindEnumExtended]
-        GK510,
-        [UnbindEnumExtended]
-        GK530,
-        [UnbindEnumExtended]
         GM211,
         [UnbindEnumExtended]
-        GM211_SHARKOON,
-        [UnbindEnumExtended]
-        GM300,
-        [UnbindEnumExtended]
-        GM330,
-        [UnbindEnumExtended]
         GM500,
-        [UnbindEnumExtended]
-        GM510,
-        [UnbindEnumExtended]
-        GM530,
-        [UnbindEnumExtended]
-        GMF211,
         [UnbindEnumExtended]
         GM_AIR1X_WhiteRed,
         [UnbindEnumExtended]
@@ -224,29 +192,11 @@ namespace GtoolBase.DevUSBEvent
         [Description("Monitor")]
         LANRALIN,
         [UnbindEnumExtended]
-        LANRALIN_CallMonitor,
-        [UnbindEnumExtended]
         MB3871_1,
-        [UnbindEnumExtended]
-        MELVIBEX_MCU,
         [UnbindEnumExtended]
         MIC_1,
         [UnbindEnumExtended]
         MISC_1,
-        [UnbindEnumExtended]
-        MK321,
-        [UnbindEnumExtended]
-        MK321_GK530,
-        [UnbindEnumExtended]
-        MK322_GK530,
-        [UnbindEnumExtended]
-        MK330,
-        [UnbindEnumExtended]
-        MK500,
-        [UnbindEnumExtended]
-        MK530,
-        [UnbindEnumExtended]
-        MNT,
         [Description("MouseMat")]
         MOUSEPAD,
         [Description("Mouse")]
@@ -282,8 +232,6 @@ namespace GtoolBase.DevUSBEvent
         [UnbindEnumExtended]
         TAG,
         [UnbindEnumExtended]
-        VALLETO,
-        [UnbindEnumExtended]
         VP_3,
         [UnbindEnumExtended]
         WIN32_1,
@@ -298,8 +246,6 @@ namespace GtoolBase.DevUSBEvent
         [UnbindEnumExtended]
         Z790I_1,
         [UnbindEnumExtended]
-        _10AZ2,
-        [UnbindEnumExtended]
         _8_A_1R1,
         [UnbindEnumExtended]
         _8_A_1R1_1,
@@ -311,18 +257,6 @@ namespace GtoolBase.DevUSBEvent
         _8_A_RGB_MACRO,
         [UnbindEnumExtended]
         unknown = ZENAS_CDeviceDemo,
-        /// <summary>
-        /// 显示器: EqumentIni 以 Monitor 初始化, DefaultEqument/DisPlayBase 以 LANRALIN 取同一个显示器接口
-        /// </summary>
-        [UnbindEnumExtended]
-        Monitor = LANRALIN,
-        /// <summary>
-        /// 灯效同步器 6K7750: DefaultEqument/DisPlayBase 以 MOSART 取, 设备类以 ENE6K7750 建; 与 A3_CDeviceMNTENE6K7750 同一设备
-        /// </summary>
-        [UnbindEnumExtended]
-        MOSART = A3_CDeviceMNTENE6K7750,
-        [UnbindEnumExtended]
-        ENE6K7750 = A3_CDeviceMNTENE6K7750,
     }
 
     

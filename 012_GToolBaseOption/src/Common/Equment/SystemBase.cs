@@ -50,7 +50,7 @@ namespace GToolBase.Option.Common.Equment
                 bool connectState = false;
                 var equment = GetEqument(device);
                 connectState = equment.GetConnectionState().ToCloning<bool>();
-                if (device == Device_E.Monitor)
+                if (device == Device_E.LANRALIN)
                 {
                     //显示设备的特殊处理
                     ((IDisPlay)equment).DisPlayIni();
@@ -234,7 +234,7 @@ namespace GToolBase.Option.Common.Equment
             //设备锁定中特殊处理
             if (info.Device == Device_E.Manual)
             {
-                info.Device = Device_E.Monitor;
+                info.Device = Device_E.LANRALIN;
                 info.DeviceName = name;
                 info.DeviceTxt = "Monitor";
                 info.Model = name;
@@ -320,7 +320,7 @@ namespace GToolBase.Option.Common.Equment
                         //获取设备信息
                         discoverinfo.Device = device.Name.Parse<Device_E>();
                         discoverinfo = GetDirectory(discoverinfo, device.Name);
-                        if (EquimentBase.ConnectionState(discoverinfo.Device) && (discoverinfo.Equipment != Equipment_E.None || discoverinfo.Device.Belongs(Device_E.Monitor)))
+                        if (EquimentBase.ConnectionState(discoverinfo.Device) && (discoverinfo.Equipment != Equipment_E.None || discoverinfo.Device.Belongs(Device_E.LANRALIN)))
                         {
                             var files = CDirDeal.GetFiles(device.FullName);
                             //遍历文件
@@ -363,7 +363,7 @@ namespace GToolBase.Option.Common.Equment
             {
                 string source = FilePathConfig.DiscoverFile(info.Equipment, info.Facturer, info.DeviceName, info.file_name);
                 //多媒体显示器处理
-                if (info.Device == Device_E.Monitor)
+                if (info.Device == Device_E.LANRALIN)
                 {
                     source = FilePathConfig.DiscoverFile(info.Equipment, info.Facturer, info.file_name.GetExtension().Trim('.'), info.file_name);
                 }

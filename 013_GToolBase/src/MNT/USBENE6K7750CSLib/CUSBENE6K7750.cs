@@ -100,7 +100,7 @@ namespace MNT.USBENE6K7750CSLib
             }
             return 1;
         }
-        public CUSBENE6K7750() : base(DevUSBEvent.Device_E.ENE6K7750, USB_VID, USB_PID, USB_USAGE_PAGE, USB_USAGE, false,
+        public CUSBENE6K7750() : base(DevUSBEvent.Device_E.A3_CDeviceMNTENE6K7750, USB_VID, USB_PID, USB_USAGE_PAGE, USB_USAGE, false,
                                          WindowsUSBAPI.CreateDeviceFileMode_E.FILE_FLAG_OVERLAPPED, WindowsUSBAPI.DeviceFileFinishCheckFState_E.CheckDat)
         {
         }

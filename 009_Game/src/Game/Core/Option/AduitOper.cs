@@ -44,7 +44,7 @@ namespace Game.Core.Option
         {
             if (devEnum == null)
                 return;
-            if (device == Device_E.MOSART && light.EffectName.Parse<Gtool.Entity.LightEffect.MNTLightEffect>() == Gtool.Entity.LightEffect.MNTLightEffect.瞬_波浪)
+            if (device == Device_E.A3_CDeviceMNTENE6K7750 && light.EffectName.Parse<Gtool.Entity.LightEffect.MNTLightEffect>() == Gtool.Entity.LightEffect.MNTLightEffect.瞬_波浪)
             {
                 try
                 {

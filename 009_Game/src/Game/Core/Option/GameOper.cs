@@ -94,7 +94,7 @@ namespace Game.Core.Option
 
         public static JsonResult GameDispaly()
         {
-            if (EquimentBase.ConnectionState(Device_E.MOSART) && EquimentBase.ConnectionState(Device_E.LANRALIN))
+            if (EquimentBase.ConnectionState(Device_E.A3_CDeviceMNTENE6K7750) && EquimentBase.ConnectionState(Device_E.LANRALIN))
             {
                 var curDisplayName = (EquimentBase.EqumentDic[Device_E.LANRALIN] as GTool.Core.IDisPlay).GetCurDisplayName().Tag.ToString();
                 if (curDisplayName.Contains("AG275QX"))

@@ -178,7 +178,7 @@ namespace Game.Core.Option
                 {
                     if (light.Brightness != Brightness)
                         light.Brightness = Brightness;
-                    if (device == Device_E.MOSART)
+                    if (device == Device_E.A3_CDeviceMNTENE6K7750)
                     {
                         light.SysTick = false;
                         EquimentBase.EqumentDic[device].ParameterToDevLightColor(light);
