@@ -123,5 +123,20 @@ namespace G_Menu.Tests
             Assert.Equal(0, (int)result["err_code"]);
             Assert.All(result["Tag"].Where(k => ((string)k["Name"]).StartsWith("STATE_LED")), k => Assert.Equal("0, 0, 0", (string)k["LedColor"]));
         }
+
+        [Fact]
+        public async Task ACalibrationReportOfTheAZ2MouseWhileTheKeyboardIsActiveIsLeftAlone()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "MOUSE_AZ2");
+            await host.Call("/GtoolHub", "Calibration", "Calibration");
+            MouseAZ2Oper mouse = MouseAZ2Oper.Equipment;
+            await host.Select(d => (string)d["DeviceName"] == "KEYBOARD_GARNET");
+
+            // the sensor's report that it waits to start, as the mouse's read thread hands it on
+            mouse.usbHID_DataReceived(mouse, new WindowsUSBAPI.Report(0, new byte[] { CDevice10AZ2Info.USB_VENDOR_CMD_LIFT_CUT_CAL_STATE, 1, 0, 0, 0 }));
+            JObject profile = await host.Call("/GtoolHub", "GetProfile", "Profile");
+
+            Assert.Equal(0, (int)profile["err_code"]);
+        }
     }
 }

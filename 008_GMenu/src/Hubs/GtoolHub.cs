@@ -1181,10 +1181,10 @@ namespace G_Menu.Hubs
         {
             try
             {
+                SystemHub.LogWriteLock.EnterWriteLock();
+                ConsoleExtend.WriteLine("CDeviceAZ2Handle_ECalibrationEvent Lock");
                 if (EquimentBase.Device == device)
                 {
-                    SystemHub.LogWriteLock.EnterWriteLock();
-                    ConsoleExtend.WriteLine("CDeviceAZ2Handle_ECalibrationEvent Lock");
                     JsonResult result = new JsonResult(EquimentBase.Device.ToString())
                     {
                         Tag = eCalibrationEventTmp
