@@ -64,7 +64,7 @@ namespace G_Menu.Tests
             JObject hotKey = await host.Call("/GtoolHub", "GetHotKeyList", "HotKey", "2");
 
             Assert.Equal(4, (int)hotKey["Tag"]["WinKey"]);
-            Assert.Equal(new[] { 224, 226 }, hotKey["Tag"]["HotKeyList"].Values<int>().Where(k => k != 0));
+            Assert.Equal(new[] { 224, 226 }, hotKey["Tag"]["HotKeyList"].Values<int>());
         }
 
         [Fact]
@@ -96,6 +96,18 @@ namespace G_Menu.Tests
             Assert.True((bool)dpi["isChecked"]);
             Assert.True(Utils.ResultHandle(DllWrapper.Device_Get_Current_CPI_Gear(out uint gear)));
             Assert.Equal(4u, gear);
+        }
+
+        [Fact]
+        public async Task TheGM210MouseReadsBackTheHotKeyOfAButton()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "SPEAKER_CHESPIN");
+
+            await host.Call("/GtoolHub", "HotKeyOK", "key", "2", "k", "{\"WinKey\":25,\"HotKeyList\":[224]}");
+            JObject hotKey = await host.Call("/GtoolHub", "GetHotKeyList", "HotKey", "2");
+
+            Assert.Equal(25, (int)hotKey["Tag"]["WinKey"]);
+            Assert.Equal(new[] { 224 }, hotKey["Tag"]["HotKeyList"].Values<int>());
         }
     }
 }

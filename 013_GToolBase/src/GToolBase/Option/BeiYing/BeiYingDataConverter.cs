@@ -338,7 +338,7 @@ namespace GToolBase.Option.BeiYing
                 ModifyKey modify = (ModifyKey)buttonData.GetSecondBytePair();
                 foreach (HotKeyType hotKeyType in Enum.GetValues(typeof(HotKeyType)).Cast<HotKeyType>().Distinct())
                 {
-                    if (modify.HasFlag(GetModifyKey(hotKeyType)))
+                    if (hotKeyType != HotKeyType.None && modify.HasFlag(GetModifyKey(hotKeyType)))
                     {
                         hotKeyInfo.HotKeyList.Add(hotKeyType);
                     }

@@ -597,11 +597,12 @@ namespace GToolBase.Option.MelviBex
                 ModifyKey modifyKeys = (ModifyKey)buttonData.data1;
                 foreach (HotKeyType type in typeof(HotKeyType).GetEnumValues().Cast<HotKeyType>().Distinct())
                 {
-                    if (modifyKeys.HasFlag(GetModifyKey(type)))
+                    if (type != HotKeyType.None && modifyKeys.HasFlag(GetModifyKey(type)))
                     {
                         hotKeyInfo.HotKeyList.Add(type);
                     }
                 }
+                hotKeyInfo.WinKey = buttonData.data2;
             }
             return hotKeyInfo;
         }
