@@ -138,5 +138,18 @@ namespace G_Menu.Tests
 
             Assert.Equal(0, (int)profile["err_code"]);
         }
+
+        [Fact]
+        public async Task TheGK530KeyboardSetsTheListedGameMode()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "HEADSET_SROG");
+            string altF4 = ((int)GameMode.DisableAltF4Key).ToString();
+
+            JObject on = await host.Call("/GtoolHub", "SetGameMode", "receive", altF4, "1");
+            JObject off = await host.Call("/GtoolHub", "SetGameMode", "receive", altF4, "0");
+
+            Assert.True((bool)on["Tag"].First(m => (int)m["gameMode"] == (int)GameMode.DisableAltF4Key)["is_checked"]);
+            Assert.False((bool)off["Tag"].First(m => (int)m["gameMode"] == (int)GameMode.DisableAltF4Key)["is_checked"]);
+        }
     }
 }
