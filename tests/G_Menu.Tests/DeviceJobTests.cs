@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using DraraNo.GTool.Dev;
 using GToolBase.Entity;
@@ -150,6 +151,23 @@ namespace G_Menu.Tests
 
             Assert.True((bool)on["Tag"].First(m => (int)m["gameMode"] == (int)GameMode.DisableAltF4Key)["is_checked"]);
             Assert.False((bool)off["Tag"].First(m => (int)m["gameMode"] == (int)GameMode.DisableAltF4Key)["is_checked"]);
+        }
+
+        [DllImport("user32.dll", EntryPoint = "SystemParametersInfoW")]
+        private static extern bool SystemParametersInfo(uint uiAction, uint uiParam, out uint pvParam, uint fWinIni);
+
+        [Fact]
+        public async Task TheKeyboardRepeatDelayReachesTheOSAndANewProfileSetsItsOwn()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "KEYBOARD_GARNET");
+
+            await host.Call("/GtoolHub", "DelayTimeChanged", "Sensitive", ((int)DelayTime.Delay2).ToString());
+            SystemParametersInfo(0x0016, 0, out uint changed, 0);
+            await host.Call("/GtoolHub", "ProfileAdd", "revice", "Typing");
+            SystemParametersInfo(0x0016, 0, out uint added, 0);
+
+            Assert.Equal(2u, changed);
+            Assert.Equal(1u, added); // a new profile's delay is Delay1
         }
     }
 }

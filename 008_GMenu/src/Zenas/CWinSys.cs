@@ -30,8 +30,8 @@ namespace CToolClassLib.Sys
 
         private static uint WinIni(bool update) => update ? SPIF_UPDATEINIFILE | SPIF_SENDCHANGE : 0;
 
-        /// <summary>键盘重复延迟 0~3</summary>
-        public static bool setOsKeyboardRepeatDelay(uint delay, bool update) => SystemParametersInfo(SPI_SETKEYBOARDDELAY, delay, IntPtr.Zero, WinIni(update));
+        /// <summary>键盘重复延迟 DelayTime 0/3/6/9, 系统取 0~3</summary>
+        public static bool setOsKeyboardRepeatDelay(uint delay, bool update) => SystemParametersInfo(SPI_SETKEYBOARDDELAY, delay / 3, IntPtr.Zero, WinIni(update));
 
         /// <summary>键盘重复速度 0~31</summary>
         public static bool setOsKeyboardRepeatSpeed(uint speed, bool update) => SystemParametersInfo(SPI_SETKEYBOARDSPEED, speed, IntPtr.Zero, WinIni(update));

@@ -445,6 +445,7 @@ namespace GtoolBase.GTool.Dev
             Profile = DefaultProfile(CurDevInFile);
             Profile.file_name = new_file;
             ProfileSave();
+            SetupDataRun();
             ParameterToDevice(Profile.device);
             return GetProlist();
         }
