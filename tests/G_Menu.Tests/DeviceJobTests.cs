@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using DraraNo.GTool.Dev;
 using GToolBase.Entity;
@@ -122,6 +123,51 @@ namespace G_Menu.Tests
 
             Assert.Equal(0, (int)result["err_code"]);
             Assert.All(result["Tag"].Where(k => ((string)k["Name"]).StartsWith("STATE_LED")), k => Assert.Equal("0, 0, 0", (string)k["LedColor"]));
+        }
+
+        [Fact]
+        public async Task ACalibrationReportOfTheAZ2MouseWhileTheKeyboardIsActiveIsLeftAlone()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "MOUSE_AZ2");
+            await host.Call("/GtoolHub", "Calibration", "Calibration");
+            MouseAZ2Oper mouse = MouseAZ2Oper.Equipment;
+            await host.Select(d => (string)d["DeviceName"] == "KEYBOARD_GARNET");
+
+            // the sensor's report that it waits to start, as the mouse's read thread hands it on
+            mouse.usbHID_DataReceived(mouse, new WindowsUSBAPI.Report(0, new byte[] { CDevice10AZ2Info.USB_VENDOR_CMD_LIFT_CUT_CAL_STATE, 1, 0, 0, 0 }));
+            JObject profile = await host.Call("/GtoolHub", "GetProfile", "Profile");
+
+            Assert.Equal(0, (int)profile["err_code"]);
+        }
+
+        [Fact]
+        public async Task TheGK530KeyboardSetsTheListedGameMode()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "HEADSET_SROG");
+            string altF4 = ((int)GameMode.DisableAltF4Key).ToString();
+
+            JObject on = await host.Call("/GtoolHub", "SetGameMode", "receive", altF4, "1");
+            JObject off = await host.Call("/GtoolHub", "SetGameMode", "receive", altF4, "0");
+
+            Assert.True((bool)on["Tag"].First(m => (int)m["gameMode"] == (int)GameMode.DisableAltF4Key)["is_checked"]);
+            Assert.False((bool)off["Tag"].First(m => (int)m["gameMode"] == (int)GameMode.DisableAltF4Key)["is_checked"]);
+        }
+
+        [DllImport("user32.dll", EntryPoint = "SystemParametersInfoW")]
+        private static extern bool SystemParametersInfo(uint uiAction, uint uiParam, out uint pvParam, uint fWinIni);
+
+        [Fact]
+        public async Task TheKeyboardRepeatDelayReachesTheOSAndANewProfileSetsItsOwn()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "KEYBOARD_GARNET");
+
+            await host.Call("/GtoolHub", "DelayTimeChanged", "Sensitive", ((int)DelayTime.Delay2).ToString());
+            SystemParametersInfo(0x0016, 0, out uint changed, 0);
+            await host.Call("/GtoolHub", "ProfileAdd", "revice", "Typing");
+            SystemParametersInfo(0x0016, 0, out uint added, 0);
+
+            Assert.Equal(2u, changed);
+            Assert.Equal(1u, added); // a new profile's delay is Delay1
         }
     }
 }
