@@ -1,9 +1,10 @@
 /*
  * Stand-in for DDCHelperLib.dll, the monitor DDC/CI driver that 003_CSDDCHelperLib's DDCHelperAPI calls.
- * Written from the C# declarations and callers (DDCHelperAPI.cs, DDCHelperAPIStruct.cs): one monitor on
- * \\.\DISPLAY1, its VCP values kept in memory (a value set is what the next get returns), the MCCS
- * capabilities string built from the codes it keeps, EDID text, factory SN and the driver log buffer.
- * Extended commands (VCP F8, E1, ext code) reach a second table; ext code 0x00 reports the supported
+ * Written from the C# declarations and callers (DDCHelperAPI.cs, DDCHelperAPIStruct.cs): two monitors, on
+ * \\.\DISPLAY1 (27G2, with LightFX) and \\.\DISPLAY2 (AG275QX, with LED colour and intensity), each with its
+ * VCP values kept in memory (a value set is what the next get returns), the MCCS capabilities string built
+ * from the codes it keeps, EDID text, factory SN; and the driver log buffer.
+ * Extended commands (VCP F8, E1, ext code) reach the monitor's second table; ext code 0x00 reports its
  * extended functions as the bit map of StandardGMenuSupportFun_E.
  * The structs are CharSet.Ansi, sequential, natural alignment.
  */
@@ -68,6 +69,7 @@ static const unsigned char v86[] = {0x01, 0x02, 0x08};                /* scaling
 static const unsigned char v8D[] = {0x01, 0x02};                      /* mute on/off */
 static const unsigned char vD6[] = {0x01, 0x04, 0x05};                /* power */
 static const unsigned char vDC[] = {0x00, 0x01, 0x02, 0x03, 0x04, 0x05, 0x06}; /* game modes */
+static const unsigned char v53[] = {1, 2, 3, 4, 5, 6, 7};            /* LED colour: red ... white */
 
 #define V(a) a, (int)sizeof(a)
 static vcp_t std_vcp[] = {
@@ -114,20 +116,53 @@ static vcp_t ext_vcp[] = {
     {0x21, 0, 1, 0, NULL, 0}, {0x22, 0, 1, 0, NULL, 0}, {0x23, 0, 1, 0, NULL, 0},             /* DCB modes */
     {0x24, 0, 1, 0, NULL, 0}, {0x25, 0, 1, 0, NULL, 0},
 };
+
+/* the second monitor's controls: fewer standard ones; LED colour and intensity in place of LightFX */
+static vcp_t std_vcp2[] = {
+    {0x04, 0, 1, 0, NULL, 0},
+    {0x10, 80, 100, 80, NULL, 0},
+    {0x12, 50, 100, 50, NULL, 0},
+    {0x14, 0x05, 0x0B, 0x05, V(v14)},
+    {0x16, 50, 100, 50, NULL, 0}, {0x18, 50, 100, 50, NULL, 0}, {0x1A, 50, 100, 50, NULL, 0},
+    {0x60, 0x0F, 0x12, 0x0F, V(v60)},
+    {0x62, 30, 100, 30, NULL, 0},
+    {0x8D, 0x02, 0x02, 0x02, V(v8D)},
+    {0xD6, 0x01, 0x05, 0x01, V(vD6)},
+    {0xDC, 0x00, 0x06, 0x00, V(vDC)},
+    {0xDF, 0x0202, 0xFFFF, 0x0202, NULL, 0},
+};
+static vcp_t ext_vcp2[] = {
+    {0x11, 0, 6, 0, NULL, 0},   /* ECOMode */
+    {0x51, 1, 3, 1, NULL, 0},   /* OverDrive */
+    {0x53, 1, 7, 1, V(v53)},    /* LEDColor */
+    {0x54, 2, 3, 2, NULL, 0},   /* LEDIntensity */
+    {0x59, 0, 4, 0, NULL, 0},   /* LowBlueMode */
+};
 #define COUNT(a) ((int)(sizeof(a) / sizeof((a)[0])))
 
-/* StandardGMenuSupportFun_E bits of the extended functions this monitor has */
+/* StandardGMenuSupportFun_E bits of the extended functions the first monitor has */
 enum { ECOMode = 1 << 0, Gamma = 1 << 1, DCR = 1 << 2, OverDrive = 1 << 3, HDRMode = 1 << 4, USBCharging = 1 << 7,
        GameColor = 1 << 8, ShadowControl = 1 << 9, LowBlueMode = 1 << 10, DialPoint = 1 << 11, FrameCounter = 1 << 12,
        LightFX = 1 << 13, ColorBoost = 1 << 14, DCBModel = 1 << 15 };
 static const int support_fun = ECOMode | Gamma | DCR | OverDrive | HDRMode | USBCharging | GameColor | ShadowControl
                                | LowBlueMode | DialPoint | FrameCounter | LightFX | ColorBoost | DCBModel;
+enum { LEDColor = 1 << 5, LEDIntensity = 1 << 6 }; /* the second monitor's */
 
-#define MONITORS 1
-static const char *monitor_name = "LANRALIN 27G2";          /* EDID monitor name, also in the user32 stand-in */
-static const char *monitor_list_name = "LANRALIN 27G2 GamingOSD";
-static const char *monitor_device = "\\\\.\\DISPLAY1\\Monitor0";
-static const char *factory_sn = "AGLN27G2000123";
+typedef struct {
+    const char *name, *list_name, *device, *factory_sn, *edid_sn, *pnp, *timing;
+    vcp_t *std, *ext;
+    int nstd, next, support_fun;
+} monitor_t;
+
+static monitor_t monitors[] = {
+    /* EDID monitor name (the first also in the user32 stand-in), listed name, device, SNs, PnP id, timing */
+    {"LANRALIN 27G2", "LANRALIN 27G2 GamingOSD", "\\\\.\\DISPLAY1\\Monitor0", "AGLN27G2000123", "GLN27G2000123",
+     "LRN2702", "2560x1440@144Hz", std_vcp, ext_vcp, COUNT(std_vcp), COUNT(ext_vcp), support_fun},
+    {"LANRALIN AG275QX", "LANRALIN AG275QX GamingOSD", "\\\\.\\DISPLAY2\\Monitor0", "AGLNAG27500456", "GLNAG27500456",
+     "LRN2751", "2560x1440@170Hz", std_vcp2, ext_vcp2, COUNT(std_vcp2), COUNT(ext_vcp2),
+     ECOMode | OverDrive | LEDColor | LEDIntensity | LowBlueMode},
+};
+#define MONITORS COUNT(monitors)
 
 static char log_buf[8192];
 
@@ -149,7 +184,7 @@ static vcp_t *find(vcp_t *table, int n, int code)
     return NULL;
 }
 
-static int valid_display(int index) { return index >= 0 && index < MONITORS; }
+static monitor_t *display(int index) { return index >= 0 && index < MONITORS ? &monitors[index] : NULL; }
 
 int DDCCIHelperIni(void)
 {
@@ -161,8 +196,8 @@ int EnumDisplayIDIni(stDisplayPackage_T *p)
 {
     p->strName[0] = p->strDeviceName[0] = 0;
     for (int i = 0; i < MONITORS; i++) {
-        snprintf(p->strName + strlen(p->strName), sizeof(p->strName) - strlen(p->strName), "%s;", monitor_list_name);
-        snprintf(p->strDeviceName + strlen(p->strDeviceName), sizeof(p->strDeviceName) - strlen(p->strDeviceName), "%s;", monitor_device);
+        snprintf(p->strName + strlen(p->strName), sizeof(p->strName) - strlen(p->strName), "%s;", monitors[i].list_name);
+        snprintf(p->strDeviceName + strlen(p->strDeviceName), sizeof(p->strDeviceName) - strlen(p->strDeviceName), "%s;", monitors[i].device);
         p->DispIndexArray[i] = i;
     }
     p->curDispIndex = 0;
@@ -174,17 +209,18 @@ int EnumMonitorCapabilitesStr(stMonitorCapPackage_T *p)
 {
     char *s = p->strCapabilites;
     size_t n = sizeof(p->strCapabilites), len;
-    if (!valid_display(p->curDispIndex)) {
+    monitor_t *m = display(p->curDispIndex);
+    if (!m) {
         s[0] = 0;
         p->Length = 0;
         return -1;
     }
-    len = snprintf(s, n, "(prot(monitor)type(LCD)model(%s)cmds(01 02 03 07 0C E3 F3)vcp(", monitor_name + 9);
-    for (int i = 0; i < COUNT(std_vcp); i++) {
-        len += snprintf(s + len, n - len, i ? " %02X" : "%02X", std_vcp[i].code);
-        if (std_vcp[i].nvalues) {
-            for (int j = 0; j < std_vcp[i].nvalues; j++)
-                len += snprintf(s + len, n - len, j ? " %02X" : "(%02X", std_vcp[i].values[j]);
+    len = snprintf(s, n, "(prot(monitor)type(LCD)model(%s)cmds(01 02 03 07 0C E3 F3)vcp(", m->name + 9);
+    for (int i = 0; i < m->nstd; i++) {
+        len += snprintf(s + len, n - len, i ? " %02X" : "%02X", m->std[i].code);
+        if (m->std[i].nvalues) {
+            for (int j = 0; j < m->std[i].nvalues; j++)
+                len += snprintf(s + len, n - len, j ? " %02X" : "(%02X", m->std[i].values[j]);
             len += snprintf(s + len, n - len, ")");
         }
     }
@@ -196,19 +232,20 @@ int EnumMonitorCapabilitesStr(stMonitorCapPackage_T *p)
 
 int DDCSupportJudge_C(int dispIndex, stMonitorEDIDInfo_T *e)
 {
-    if (!valid_display(dispIndex))
+    monitor_t *m = display(dispIndex);
+    if (!m)
         return -1;
     memset(e, 0, sizeof(*e));
     strcpy(e->sManufacturer, "LANRALIN");
-    strcpy(e->sMonitorName, monitor_name);
-    strcpy(e->sModelName, monitor_name + 9);
-    strcpy(e->sSerialNumber, "GLN27G2000123");
+    strcpy(e->sMonitorName, m->name);
+    strcpy(e->sModelName, m->name + 9);
+    strcpy(e->sSerialNumber, m->edid_sn);
     strcpy(e->sManufacturerDate, "2024 Week 12");
     strcpy(e->sVersion, "1.4");
-    strcpy(e->TimingRecommandation, "2560x1440@144Hz");
-    strcpy(e->Description, monitor_name);
+    strcpy(e->TimingRecommandation, m->timing);
+    strcpy(e->Description, m->name);
     strcpy(e->ScreenSize, "60 x 34 cm");
-    strcpy(e->PlugAndPlayID, "LRN2702");
+    strcpy(e->PlugAndPlayID, m->pnp);
     strcpy(e->DisplayGamma, "2.20");
     strcpy(e->RedChromaticity, "0.640, 0.330");
     strcpy(e->GreenChromaticity, "0.300, 0.600");
@@ -221,8 +258,10 @@ int DDCSupportJudge_C(int dispIndex, stMonitorEDIDInfo_T *e)
 
 int MonitorGetFactorySN_C(int dispIndex, stMonitorSNDeal_T *p)
 {
-    if (!valid_display(dispIndex) || p->extCode != 0x13)
+    monitor_t *m = display(dispIndex);
+    if (!m || p->extCode != 0x13)
         return -1;
+    const char *factory_sn = m->factory_sn;
     int n = p->iSNLength < (int)strlen(factory_sn) ? p->iSNLength : (int)strlen(factory_sn);
     if (n > (int)sizeof(p->sSerialNumber) - 1)
         n = sizeof(p->sSerialNumber) - 1;
@@ -248,12 +287,12 @@ static void reply(stDDCAPIPackage_T *p, int code, vcp_t *v)
     p->MaxValue = v ? v->max : 0;
 }
 
-static void restore_defaults(void)
+static void restore_defaults(monitor_t *m)
 {
-    for (int i = 0; i < COUNT(std_vcp); i++)
-        std_vcp[i].cur = std_vcp[i].def;
-    for (int i = 0; i < COUNT(ext_vcp); i++)
-        ext_vcp[i].cur = ext_vcp[i].def;
+    for (int i = 0; i < m->nstd; i++)
+        m->std[i].cur = m->std[i].def;
+    for (int i = 0; i < m->next; i++)
+        m->ext[i].cur = m->ext[i].def;
 }
 
 static int set_value(vcp_t *v, int value)
@@ -276,7 +315,8 @@ static int set_value(vcp_t *v, int value)
 int getStandardDDCCIValue_C(stDDCAPIPackage_T *p)
 {
     int code = p->abSend[1];
-    vcp_t *v = valid_display(p->curDispIndex) ? find(std_vcp, COUNT(std_vcp), code) : NULL;
+    monitor_t *m = display(p->curDispIndex);
+    vcp_t *v = m ? find(m->std, m->nstd, code) : NULL;
     reply(p, code, v);
     ddc_log("get VCP %02X = %d / %d\n", code, p->CurValue, p->MaxValue);
     return v ? 0 : -1;
@@ -285,10 +325,11 @@ int getStandardDDCCIValue_C(stDDCAPIPackage_T *p)
 int setStandardDDCCIValue_C(stDDCAPIPackage_T *p)
 {
     int code = p->abSend[1], value = (p->abSend[2] << 8) | p->abSend[3];
-    vcp_t *v = valid_display(p->curDispIndex) ? find(std_vcp, COUNT(std_vcp), code) : NULL;
+    monitor_t *m = display(p->curDispIndex);
+    vcp_t *v = m ? find(m->std, m->nstd, code) : NULL;
     int ret = set_value(v, value);
     if (ret == 0 && code == 0x04 && value)
-        restore_defaults();
+        restore_defaults(m);
     ddc_log("set VCP %02X = %d ret %d\n", code, value, ret);
     return ret;
 }
@@ -298,16 +339,17 @@ static int is_extern(stDDCAPIPackage_T *p) { return p->abSend[1] == 0xF8 && p->a
 int getBRISALIOExternDDCCIValue_C(stDDCAPIPackage_T *p)
 {
     int ext = p->abSend[3];
-    if (!valid_display(p->curDispIndex) || !is_extern(p)) {
+    monitor_t *m = display(p->curDispIndex);
+    if (!m || !is_extern(p)) {
         reply(p, ext, NULL);
         return -1;
     }
     if (ext == 0x00) {
-        vcp_t fun = {0x00, support_fun, 0xFFFF, support_fun, NULL, 0};
+        vcp_t fun = {0x00, m->support_fun, 0xFFFF, m->support_fun, NULL, 0};
         reply(p, ext, &fun);
         return 0;
     }
-    vcp_t *v = find(ext_vcp, COUNT(ext_vcp), ext);
+    vcp_t *v = find(m->ext, m->next, ext);
     reply(p, ext, v);
     ddc_log("get ext %02X = %d / %d\n", ext, p->CurValue, p->MaxValue);
     return v ? 0 : -1;
@@ -316,7 +358,8 @@ int getBRISALIOExternDDCCIValue_C(stDDCAPIPackage_T *p)
 int setBRISALIOExternDDCCIValue_C(stDDCAPIPackage_T *p)
 {
     int ext = p->abSend[3], value = (p->abSend[4] << 8) | p->abSend[5];
-    vcp_t *v = valid_display(p->curDispIndex) && is_extern(p) ? find(ext_vcp, COUNT(ext_vcp), ext) : NULL;
+    monitor_t *m = display(p->curDispIndex);
+    vcp_t *v = m && is_extern(p) ? find(m->ext, m->next, ext) : NULL;
     int ret = set_value(v, value);
     ddc_log("set ext %02X = %d ret %d\n", ext, value, ret);
     return ret;

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the Windows user32 library (DllImport "user32", "user32.dll", "User32.dll", "USER32.dll"), for the
  * entry points that 003's HDROper, 005_CSystemLib (User32Wrapper, User32Helper) and CToolClassLib.Sys call.
- * One display, \\.\DISPLAY1, with the monitor of the DDCHelperLib stand-in on it: its modes, current mode and
+ * One display, \\.\DISPLAY1, with the first monitor of the DDCHelperLib stand-in on it: its modes, current mode and
  * orientation in memory (EnumDisplaySettings / ChangeDisplaySettingsEx, and QueryDisplayConfig reports the same);
  * SystemParametersInfo keyboard/mouse values in memory; the keyboard's toggle keys; the last input time (no input
  * comes in, so it stays at the time the library was loaded); the monitor power state set by SC_MONITORPOWER.

@@ -5,11 +5,12 @@ using Xunit;
 
 namespace G_Menu.Tests
 {
-    /// <summary>The monitor jobs through /GMenuHub (J22, J23), on the DDC/CI stand-in's one monitor.</summary>
+    /// <summary>The monitor jobs through /GMenuHub (J22, J23, J27), on the DDC/CI stand-in's two monitors.</summary>
     [Collection("Host")]
     public class MonitorJobTests
     {
         private readonly HostFixture host;
+        private const string First = "0-LANRALIN 27G2 GamingOSD", Second = "1-LANRALIN AG275QX GamingOSD";
 
         public MonitorJobTests(HostFixture host)
         {
@@ -20,8 +21,8 @@ namespace G_Menu.Tests
         public async Task DetectionFindsTheMonitorAndALuminanceAndColourTemplateSetAreReadBackFromIt()
         {
             JObject found = await host.Call("/GMenuHub", "GMenuDetection", "GMenuDetection");
-            string name = (string)Assert.Single(found["Tag"])["MonitorName"];
-            Assert.Equal("LANRALIN 27G2 GamingOSD", name);
+            Assert.Equal(new[] { First, Second }, found["Tag"].Select(m => (string)m["MonitorName"]));
+            Assert.Equal(First, (string)(await host.Call("/GMenuHub", "GetMonitor", "Monitor"))["err_msg"]); // the one chosen
 
             await host.Call("/GMenuHub", "SetLuminance", "GameModeData", "37");
             await host.Call("/GMenuHub", "SetColorTemplate", "GameModeData", "Warm");
@@ -41,7 +42,7 @@ namespace G_Menu.Tests
             JObject names = await host.Call("/GMenuHub", "GetMonitorName", "MonitorName");
 
             Assert.Equal(0, (int)rescanned["err_code"]);
-            Assert.Equal("LANRALIN 27G2 GamingOSD", (string)Assert.Single(names["Tag"])["MonitorName"]);
+            Assert.Equal(First, (string)names["Tag"][0]["MonitorName"]);
         }
 
         [Fact]
@@ -58,6 +59,29 @@ namespace G_Menu.Tests
             JToken colour = light["Tag"]["ColorList"][0];
             Assert.Equal(new[] { 10, 20, 30 }, new[] { (int)colour["R"], (int)colour["G"], (int)colour["B"] });
             Assert.Equal(2, (int)light["Tag"]["Speed"]);
+        }
+
+        [Fact]
+        public async Task OnTheSecondMonitorLedColourAndIntensityAreReadBackAndItIsTheGameDisplay()
+        {
+            async Task<int[]> SetAndReadBack(string colour, string intensity)
+            {
+                await host.Call("/GMenuHub", "SetLEDColor", "GetLightFX", colour);
+                await host.Call("/GMenuHub", "SetLEDIntensity", "GetLightFX", intensity);
+                await host.Call("/GMenuHub", "MonitorChange", "MonitorChange", First); // choosing it again reloads its values over DDC/CI
+                await host.Call("/GMenuHub", "MonitorChange", "MonitorChange", Second);
+                JToken light = (await host.Call("/GMenuHub", "GetLightFX", "GetLightFX"))["Tag"];
+                return new[] { (int)light["LEDColor"]["Value"], (int)light["LEDIntensity"]["Value"] };
+            }
+            await host.Select(d => (string)d["DeviceName"] == "A3_CDeviceMNTENE6K7750"); // the light-sync hub is plugged
+            await host.Call("/GMenuHub", "MonitorChange", "MonitorChange", Second);
+            int[] blueLow = await SetAndReadBack("3", "1"), whiteHigh = await SetAndReadBack("7", "3");
+            JObject game = await host.Call("/GameHub", "GameDispaly", "GameDispaly");
+            await host.Call("/GMenuHub", "MonitorChange", "MonitorChange", First);
+
+            Assert.Equal(new[] { 3, 1 }, blueLow);
+            Assert.Equal(new[] { 7, 3 }, whiteHigh);
+            Assert.True((bool)game["Tag"]);
         }
     }
 }

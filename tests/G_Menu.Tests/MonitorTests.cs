@@ -18,14 +18,13 @@ namespace G_Menu.Tests
         [Fact]
         public void TheMonitorIsFoundAndAVcpValueSetIsReadBack()
         {
-            DDCHelAPIOper.DDCHelAPIIni(new List<CSDDCType> { CSDDCType.iMonitoring, CSDDCType.GamingOSD, CSDDCType.iManager });
+            DDCHelAPIOper.DDCHelAPIIni(new List<CSDDCType> { CSDDCType.iMonitoring, CSDDCType.GamingOSD, CSDDCType.iManager }, true);
 
-            string name = Assert.Single(DDCHelAPIOper.G_aListDisplayName);
+            string name = DDCHelAPIOper.G_aListDisplayName[0];
             Assert.Equal(Display, DDCHelperAPI.dicDisplayAndDeviceName[name]);
             HDRInfo hdr = Assert.Single(DDCHelAPIOper.HDRList);
 
-            // the index form of the name (as with two monitors); a lone name has none, see DDCHelAPIOper.DisPlayChange
-            Assert.Equal(0, DDCHelAPIOper.DisPlayChange("0-" + name, true).err_code);
+            Assert.Equal(0, DDCHelAPIOper.DisPlayChange(name, true).err_code); // the first monitor, chosen by default
             Assert.True(DDCHelAPIOper.G_bSupportDDCCICommand);
             Assert.Equal(hdr.MonitorName, DDCHelAPIOper.DeviceLANRALIN_T.stMonitorEDIDInfo_T.sMonitorName);
             Assert.Contains(DDCHelAPIOper.SupportInfos, s => s.Name == nameof(StandardeVCPOpCode_E.OP_10_Luminance) && s.IsSupport);
