@@ -52,7 +52,7 @@ namespace G_Menu.Tests
             JObject unplugged;
             try
             {
-                write(lines.Where(l => !l.StartsWith("3938 1160")).ToArray());
+                write(lines.Where(l => !l.StartsWith("3938 1160") && !l.StartsWith("2582 006D")).ToArray()); // a keyboard, a BeiYing mouse (no read thread)
                 unplugged = await host.Call("/GtoolHub", "GtoolDetection", "GtoolDetection");
             }
             finally
@@ -61,8 +61,9 @@ namespace G_Menu.Tests
             }
             JObject plugged = await host.Call("/GtoolHub", "GtoolDetection", "GtoolDetection");
 
-            Assert.DoesNotContain(unplugged["Tag"], d => (string)d["DeviceName"] == "HEADSET_Groins");
+            Assert.DoesNotContain(unplugged["Tag"], d => (string)d["DeviceName"] == "HEADSET_Groins" || (string)d["DeviceName"] == "HEADSET_RUGER");
             Assert.Contains(plugged["Tag"], d => (string)d["DeviceName"] == "HEADSET_Groins");
+            Assert.Contains(plugged["Tag"], d => (string)d["DeviceName"] == "HEADSET_RUGER");
         }
 
         [Fact]
