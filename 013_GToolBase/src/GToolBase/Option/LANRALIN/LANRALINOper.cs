@@ -38,6 +38,7 @@ namespace GToolBase.Option.LANRALIN
         /// </summary>
         private bool GameChange = true;
         private DateTime date = DateTime.Now;
+        private DateTime standbyDate = DateTime.Now;
         public LANRALINOper()
         {
             if (DDCHelAPIOper.SupportEventCount == 0)
@@ -774,12 +775,12 @@ namespace GToolBase.Option.LANRALIN
             try
             {
                 // 待机倒计时
-                if (DateTime.Now.AddMinutes(-ConvertExtender.ToInt32(eCOModeData.StandbyTimer.Value)) > date)
+                if (DateTime.Now.AddMinutes(-ConvertExtender.ToInt32(eCOModeData.StandbyTimer.Value)) > standbyDate)
                 {
                     long time = CWinSysWithoutOperate.GetLastInputTime();
                     if (ConvertExtender.ToInt32(eCOModeData.StandbyTimer.Value) > 0 && time >= ConvertExtender.ToInt32(eCOModeData.StandbyTimer.Value) * 60 * 1000)
                     {
-                        date = DateTime.Now;
+                        standbyDate = DateTime.Now;
                         // 关闭屏幕电源
                         CSendMessage.fnDisplayState(CWinSysGetWnd.GetForegroundWindow(), true);
                     }
