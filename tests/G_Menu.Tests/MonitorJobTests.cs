@@ -45,7 +45,7 @@ namespace G_Menu.Tests
         }
 
         [Fact]
-        public async Task AColourAndSpeedSetOnTheLightSyncHubAreReadBack()
+        public async Task AColourSpeedAndBrightnessSetOnTheLightSyncHubAreReadBack()
         {
             await host.Call("/GtoolHub", "Start", "receive");
             JObject chosen = await host.Call("/GtoolHub", "DeviceChange", "DeviceChange", "A3_CDeviceMNTENE6K7750");
@@ -53,11 +53,14 @@ namespace G_Menu.Tests
 
             await host.Call("/GtoolHub", "TrackBarColorChange", "Light", "[{\"R\":10,\"G\":20,\"B\":30}]", "");
             await host.Call("/GtoolHub", "EffectSpeedChanged", "Light", "2", "");
+            await host.Call("/GtoolHub", "BrightnessChanged", "Light", "1", "");
+            await host.Call("/GtoolHub", "BrightnessChanged", "Light", "3", ""); // the hub's brightness runs to 3
             JObject light = await host.Call("/GtoolHub", "LightData", "Light");
 
             JToken colour = light["Tag"]["ColorList"][0];
             Assert.Equal(new[] { 10, 20, 30 }, new[] { (int)colour["R"], (int)colour["G"], (int)colour["B"] });
             Assert.Equal(2, (int)light["Tag"]["Speed"]);
+            Assert.Equal(3, (int)light["Tag"]["Brightness"]);
         }
     }
 }

@@ -65,7 +65,7 @@ namespace GToolBase.Option.MNT
 
         public override JsonResult BrightnessChanged(int iValue)
         {
-            var range = Enumerable.Range(0, 3);
+            var range = Enumerable.Range(0, 4);
             if (iValue != LightData.Brightness && range.Contains(iValue))
             {
                 DeviceData.parameterSet.brightness = (byte)iValue;
