@@ -8,6 +8,11 @@
  * A device starts with the feature reports that keyboards.txt beside this library (copied from stubs/keyboards.txt)
  * holds for its VID and PID (the key tables of the KMB and KMD keyboards):
  *   VID PID REPORTID OFFSET BYTE...   (hexadecimal; OFFSET 0 is the byte after the report ID)
+ * Such a keyboard keeps an onboard memory in a file beside this library (memory_VID_PID.bin, read and written in
+ * place, so it outlasts a restart; unwritten bytes read 0). Its memory commands carry [addr (4 bytes)][len (2)][data]:
+ * 70 erases the 4096-byte sector of addr, 66-69 write the data at addr, 64 sets the address that a read of 66-69
+ * answers from. Its state report 22 reads done (1) after each command, and a report 0x20 as long as its LED display
+ * buffer (3 planes, R, G, B, of COMs x SEGs from report 0x10) is what its display buffer, report 0x13, shows.
  * Each device keeps its state in memory: the last feature report written under each report ID is what a read of
  * that ID returns, and output reports follow the vendor memory layout [id][cmd][addrL][addrH][len][data]:
  * a write command (0x04, 0x05) stores data at the address and is acknowledged, a read command (0x03) is
@@ -41,7 +46,9 @@ typedef struct {
     uint16_t vid, pid, usage_page, usage, version;
     uint16_t input_len, output_len, feature_len;
     char path[160];
-    int plugged;
+    int plugged, keyboard;
+    char memory_file[1100];
+    uint32_t read_addr;
     uint8_t features[256][MAX_FEATURE];
     uint16_t feature_lens[256];
     uint8_t memory[MEMORY_SIZE];
@@ -113,6 +120,7 @@ static void load_reports(device_t *d, const char *folder)
         int at = 1 + (int)v[3];
         for (unsigned long b; at < MAX_FEATURE && (b = strtoul(p, &end, 16), end != p); p = end) d->features[v[2]][at++] = b;
         d->features[v[2]][0] = v[2];
+        d->keyboard = 1;
         if (at > d->feature_lens[v[2]]) d->feature_lens[v[2]] = at;
     }
     if (f) fclose(f);
@@ -149,6 +157,7 @@ static void load_devices(void)
             d->feature_len = v[7] > MAX_FEATURE ? MAX_FEATURE : v[7];
             snprintf(d->path, sizeof d->path, "\\\\?\\hid#vid_%04x&pid_%04x&col%02d#stub&%d#{4d1e55b2-f16f-11cf-88cb-001111000030}",
                      d->vid, d->pid, i + 1, i);
+            snprintf(d->memory_file, sizeof d->memory_file, "%s/memory_%04X_%04X.bin", folder, d->vid, d->pid);
             load_reports(d, folder);
         }
         plugged[i] = 1;
@@ -174,6 +183,18 @@ static device_t *device_of(intptr_t handle)
     intptr_t slot = handle - HANDLE_BASE;
     if (slot < 0 || slot >= MAX_HANDLES || handles[slot].device <= 0) return NULL;
     return &devices[handles[slot].device - 1];
+}
+
+/* reads count bytes of a keyboard's onboard memory at addr into data, or writes them from it */
+static void onboard(device_t *d, uint32_t addr, uint8_t *data, int count, int write)
+{
+    FILE *f = fopen(d->memory_file, "r+b");
+    if (!f && write) f = fopen(d->memory_file, "w+b");
+    if (!f) return;
+    fseek(f, addr, SEEK_SET);
+    if (write) fwrite(data, 1, count, f);
+    else if (fread(data, 1, count, f)) {}
+    fclose(f);
 }
 
 /* an input report for the handle that asked for it */
@@ -272,6 +293,24 @@ int HidD_SetFeature(intptr_t handle, const uint8_t *buffer, int length)
     int n = length > MAX_FEATURE ? MAX_FEATURE : length;
     memcpy(d->features[buffer[0]], buffer, n);
     d->feature_lens[buffer[0]] = n;
+    if (d->keyboard && length >= 7) {
+        static uint8_t blank[4096];
+        uint32_t addr = buffer[1] | buffer[2] << 8 | buffer[3] << 16 | (uint32_t)buffer[4] << 24;
+        int count = buffer[5] | buffer[6] << 8;
+        if (buffer[0] == 64) d->read_addr = addr;
+        if (buffer[0] >= 66 && buffer[0] <= 69) onboard(d, addr, (uint8_t *)buffer + 7, count < length - 7 ? count : length - 7, 1);
+        if (buffer[0] == 70) onboard(d, addr & ~0xFFFu, blank, sizeof blank, 1);
+    }
+    if (d->keyboard && buffer[0] == 0x20 && n == 1 + 3 * d->features[0x10][3] * d->features[0x10][4]) {
+        memcpy(d->features[0x13], buffer, n);
+        d->features[0x13][0] = 0x13;
+        d->feature_lens[0x13] = n;
+    }
+    if (d->keyboard) {
+        d->features[22][0] = 22;
+        d->features[22][1] = 1;
+        d->feature_lens[22] = 2;
+    }
     pthread_mutex_unlock(&lock);
     return 1;
 }
@@ -284,7 +323,8 @@ int HidD_GetFeature(intptr_t handle, uint8_t *buffer, int length)
     uint8_t id = buffer[0];
     memset(buffer + 1, 0, length - 1);
     int n = d->feature_lens[id] < length ? d->feature_lens[id] : length;
-    if (n > 1) memcpy(buffer + 1, d->features[id] + 1, n - 1);
+    if (d->keyboard && id >= 66 && id <= 69) onboard(d, d->read_addr, buffer + 1, length - 1, 0);
+    else if (n > 1) memcpy(buffer + 1, d->features[id] + 1, n - 1);
     pthread_mutex_unlock(&lock);
     return 1;
 }

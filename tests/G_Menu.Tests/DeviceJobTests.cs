@@ -1,8 +1,13 @@
 using System;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Threading.Tasks;
+using CToolClassLib.StructDeal;
 using DraraNo.GTool.Dev;
+using GtoolBase.DevUSBEvent;
 using GToolBase.Entity;
+using GToolBase.Entity.KMB;
+using GToolBase.Entity.KMD;
 using GToolBase.Option.Mouse;
 using USBHIDControl;
 using Newtonsoft.Json.Linq;
@@ -10,7 +15,7 @@ using Xunit;
 
 namespace G_Menu.Tests
 {
-    /// <summary>Device jobs through the host: buttons (J8, the AZ7 left-hand list, the GK530's media keys), game mode (J11), input settings (J13), sensor calibration (J14), live key colours (J16).</summary>
+    /// <summary>Device jobs through the host: buttons (J8, the AZ7 left-hand list, the GK530's media keys), game mode (J11), input settings (J13), sensor calibration (J14), live key colours (J16), the KMD's report rate (J12).</summary>
     [Collection("Host")]
     public class DeviceJobTests
     {
@@ -122,6 +127,34 @@ namespace G_Menu.Tests
 
             Assert.Equal(0, (int)result["err_code"]);
             Assert.All(result["Tag"].Where(k => ((string)k["Name"]).StartsWith("STATE_LED")), k => Assert.Equal("0, 0, 0", (string)k["LedColor"]));
+        }
+
+        [Fact]
+        public async Task AKeyColourSetOnTheKMBAndKMDKeyboardsShowsInTheLiveColourStream()
+        {
+            foreach ((string device, int key) in new[] { ("HEADSET_Groins", (int)CKMB_apLedIdxTable_c.LedRgb_apLedIdxTable.LEDRGB_LED_W), ("KEYBOARD_GARNET", (int)LedRgb_apLedIdxTable.KEY_W) })
+            {
+                await host.Select(d => (string)d["DeviceName"] == device);
+
+                await host.Call("/GtoolHub", "SetKeyColors", "revice", key.ToString(), "KEY_W", "10", "20", "30");
+                JObject result = await host.Call("/GtoolHub", "ButtonColorSend", "GetButtonColor");
+
+                Assert.Equal("10, 20, 30", (string)result["Tag"].First(k => (int)k["KeyID"] == key)["LedColor"]);
+            }
+        }
+
+        [Fact]
+        public async Task TheKMDKeyboardsReportRateReachesItsOnboardMemory()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "KEYBOARD_GARNET");
+
+            await host.Call("/GtoolHub", "RateChanged", "Sensitive", "125");
+            await host.Call("/GtoolHub", "RateChanged", "Sensitive", "500");
+
+            // the KMD writes its settings to the first profile's config block
+            byte[] nvr = new byte[Marshal.SizeOf<CDevice10KMDInfo.TMain_ParameterNvr>()];
+            Assert.True(KMDOper.Equipment(Device_E.KEYBOARD_GARNET).ReadParameter(CDevice10KMDInfo.EEPROM_CONFIG_DATA_SADDR, nvr, nvr.Length));
+            Assert.Equal(500, ((CDevice10KMDInfo.TMain_ParameterNvr)CStructDeal.BytesToStruct(nvr, typeof(CDevice10KMDInfo.TMain_ParameterNvr))).set.config.get_reportTime());
         }
     }
 }

@@ -1,6 +1,10 @@
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Threading.Tasks;
+using CToolClassLib.StructDeal;
+using GtoolBase.DevUSBEvent;
 using GToolBase.Entity;
+using GToolBase.Option.KMB;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -129,6 +133,29 @@ namespace G_Menu.Tests
 
             Assert.Equal(shared, (string)taken["Tag"]["KEYBOARD_GARNET"]);
             Assert.Contains(shared, await Profiles());
+        }
+
+        [Fact]
+        public async Task AnAppliedSettingAndASlotChangeAreInTheKMBKeyboardsOnboardMemory()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "HEADSET_Groins");
+            KMBOper keyboard = KMBOper.Equipment(Device_E.HEADSET_Groins);
+            string profile = (string)(await host.Call("/GtoolHub", "GetProfile", "Profile"))["Tag"]["_ProfileName"];
+            int slot = keyboard.CurDevInFile, other = (slot + 1) % CDeviceKMBInfo.APP_PROFILE_NUM;
+
+            // the KMB's light answer is sent with err_code 1 while the light is on
+            await host.Send("/GtoolHub", "EffectSpeedChanged", "0", "HEADSET_Groins");
+            await host.Call("/GtoolHub", "Apply", "receive", "");
+            await host.Call("/GtoolHub", "ProfileUpdate", "revice", other.ToString(), profile);
+
+            // each slot's config block is at (slot + 1) x 64 KiB
+            foreach (int s in new[] { slot, other })
+            {
+                byte[] nvr = new byte[Marshal.SizeOf<CDeviceKMBInfo.TMain_ParameterNvr>()];
+                Assert.True(keyboard.ReadParameter((uint)s * CDeviceKMBInfo.EEPROM_BLOCK_SIZE + CDeviceKMBInfo.EEPROM_CONFIG_DATA_SADDR, nvr, nvr.Length));
+                CDeviceKMBInfo.TEeprom_ConfigItem config = ((CDeviceKMBInfo.TMain_ParameterNvr)CStructDeal.BytesToStruct(nvr, typeof(CDeviceKMBInfo.TMain_ParameterNvr))).set.config;
+                Assert.Equal(0, config.mode[config.effect].get_speed());
+            }
         }
     }
 }
