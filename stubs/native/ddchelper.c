@@ -155,7 +155,7 @@ typedef struct {
 } monitor_t;
 
 static monitor_t monitors[] = {
-    /* EDID monitor name (the first also in the user32 stand-in), listed name, device, SNs, PnP id, timing */
+    /* EDID monitor name (also in the user32 stand-in), listed name, device, SNs, PnP id, timing */
     {"LANRALIN 27G2", "LANRALIN 27G2 GamingOSD", "\\\\.\\DISPLAY1\\Monitor0", "AGLN27G2000123", "GLN27G2000123",
      "LRN2702", "2560x1440@144Hz", std_vcp, ext_vcp, COUNT(std_vcp), COUNT(ext_vcp), support_fun},
     {"LANRALIN AG275QX", "LANRALIN AG275QX GamingOSD", "\\\\.\\DISPLAY2\\Monitor0", "AGLNAG27500456", "GLNAG27500456",

@@ -65,7 +65,7 @@ namespace G_Menu.Tests
         }
 
         [Fact]
-        public async Task OnTheSecondMonitorLedColourAndIntensityAreReadBackAndItIsTheGameDisplay()
+        public async Task OnTheSecondMonitorLedColourIntensityAndResolutionAreReadBackAndItIsTheGameDisplay()
         {
             async Task<int[]> SetAndReadBack(string colour, string intensity)
             {
@@ -78,13 +78,19 @@ namespace G_Menu.Tests
             }
             await host.Select(d => (string)d["DeviceName"] == "A3_CDeviceMNTENE6K7750"); // the light-sync hub is plugged
             await host.Call("/GMenuHub", "MonitorChange", "MonitorChange", Second);
+            await host.Call("/GMenuHub", "SetScreenDisplaySetting", "GetDisPlay", "1600x900@60Hz"); // on its own display
             int[] blueLow = await SetAndReadBack("3", "1"), whiteHigh = await SetAndReadBack("7", "3");
+            JToken display = (await host.Call("/GMenuHub", "GetDisPlay", "GetDisPlay"))["Tag"]["DisPlay"];
             JObject game = await host.Call("/GameHub", "GameDispaly", "GameDispaly");
             await host.Call("/GMenuHub", "MonitorChange", "MonitorChange", First);
+            JToken first = (await host.Call("/GMenuHub", "GetDisPlay", "GetDisPlay"))["Tag"]["DisPlay"];
 
             Assert.Equal(new[] { 3, 1 }, blueLow);
             Assert.Equal(new[] { 7, 3 }, whiteHigh);
             Assert.True((bool)game["Tag"]);
+            Assert.Equal("1600x900@60Hz", (string)display["curResolutionDisplayFrequency"]["Value"]);
+            Assert.Contains("2560x1440@144Hz", display["curResolutionDisplayList"]["Value"].Values<string>());
+            Assert.NotEqual("1600x900@60Hz", (string)first["curResolutionDisplayFrequency"]["Value"]);
         }
     }
 }

@@ -22,7 +22,8 @@ namespace G_Menu.Tests
 
             string name = DDCHelAPIOper.G_aListDisplayName[0];
             Assert.Equal(Display, DDCHelperAPI.dicDisplayAndDeviceName[name]);
-            HDRInfo hdr = Assert.Single(DDCHelAPIOper.HDRList);
+            Assert.Equal(2, DDCHelAPIOper.HDRList.Count); // a display each
+            HDRInfo hdr = DDCHelAPIOper.HDRList[0];
 
             Assert.Equal(0, DDCHelAPIOper.DisPlayChange(name, true).err_code); // the first monitor, chosen by default
             Assert.True(DDCHelAPIOper.G_bSupportDDCCICommand);
