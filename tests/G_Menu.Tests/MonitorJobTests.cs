@@ -92,5 +92,15 @@ namespace G_Menu.Tests
             Assert.Contains("2560x1440@144Hz", display["curResolutionDisplayList"]["Value"].Values<string>());
             Assert.NotEqual("1600x900@60Hz", (string)first["curResolutionDisplayFrequency"]["Value"]);
         }
+
+        [Fact]
+        public async Task TheMonitorIsChosenByTheNameThatGetMonitorNameGives()
+        {
+            string name = (string)(await host.Call("/GMenuHub", "GetMonitorName", "MonitorName"))["Tag"][0]["MonitorName"];
+            JObject chosen = await host.Call("/GtoolHub", "DeviceChange", "DeviceChange", name);
+
+            Assert.Equal(0, (int)chosen["err_code"]);
+            Assert.Equal("LANRALIN", (string)chosen["Device"]);
+        }
     }
 }

@@ -46,8 +46,8 @@ namespace GToolBase.Option.Common
                 foreach (var item in datas)
                 {
                     var device = EnumExtender.Parse<Device_E>(item.Name);
-                    if (start == EqumentSatrt.Online && device != Device_E.Hub2) continue;
-                    if (start == EqumentSatrt.Offline && device == Device_E.Hub2) continue;
+                    if (start == EqumentSatrt.Online && device != Device_E.LANRALIN) continue;
+                    if (start == EqumentSatrt.Offline && device == Device_E.LANRALIN) continue;
                     tasks.Add(Task.Run(() =>
                     {
                         SystemBase.EqumentIni(device, DeviceList);
@@ -79,7 +79,7 @@ namespace GToolBase.Option.Common
                 }
                 if (DeviceConnectInfolist.FindIndex(x => x.Device == Device_E.DEV2) > -1)
                 {
-                    if (DeviceConnectInfolist.FindIndex(x => x.Device == Device_E.Hub2) > -1)
+                    if (DeviceConnectInfolist.FindIndex(x => x.Device == Device_E.LANRALIN) > -1)
                     {
                         EventOper.PullOutPlugRun();
                     }
@@ -129,9 +129,9 @@ namespace GToolBase.Option.Common
                 flag = true;
                 flag = true;
             }
-            if (EquimentBase.ConnectionState(Device_E.Hub2) && ((IDisPlay)EquimentBase.EqumentDic[Device_E.Hub2]).IsDisPlay(device))
+            if (EquimentBase.ConnectionState(Device_E.LANRALIN) && ((IDisPlay)EquimentBase.EqumentDic[Device_E.LANRALIN]).IsDisPlay(device))
             {
-                EquimentBase.Device = Device_E.Hub2;
+                EquimentBase.Device = Device_E.LANRALIN;
                 if (device != ((IDisPlay)EquimentBase.Equment).GetCurDisplayName().Tag.ToString()) ((IDisPlay)EquimentBase.Equment).DisPlayChange(device);
             }
             else
