@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
+using CSDDCHelperLib;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -17,8 +18,11 @@ namespace G_Menu.Tests
             this.host = host;
         }
 
-        /// <summary>Detecting again reloads the monitor's values over DDC/CI, so what is read after it comes from the monitor.</summary>
+        /// <summary>Detecting again re-initialises the monitor from its saved profile over DDC/CI.</summary>
         private Task Redetect() => host.Call("/GMenuHub", "GMenuDetection", "GMenuDetection");
+
+        /// <summary>The monitor's own value of a VCP code, read over DDC/CI.</summary>
+        private static int Read(string code) => (int)DDCHelperAttrOper.GetValue(code).Value;
 
         [Fact]
         public async Task InputSourceVolumeAndResolutionAreReadBackFromTheMonitor()
@@ -28,10 +32,9 @@ namespace G_Menu.Tests
             await host.Call("/GMenuHub", "SetVolume", "GetDisPlay", "23");
             await host.Call("/GMenuHub", "SetScreenDisplaySetting", "GetDisPlay", "1920x1080@60Hz");
 
-            await Redetect();
             JToken display = (await host.Call("/GMenuHub", "GetDisPlay", "GetDisPlay"))["Tag"]["DisPlay"];
-            Assert.Equal(17, (int)display["OP_60_InputSource"]["Value"]);
-            Assert.Equal(23, (int)display["OP_62_AudioSpeakerVolume"]["Value"]);
+            Assert.Equal(17, Read("OP_60_InputSource"));
+            Assert.Equal(23, Read("OP_62_AudioSpeakerVolume"));
             Assert.Equal("1920x1080@60Hz", (string)display["curResolutionDisplayFrequency"]["Value"]);
         }
 
@@ -39,25 +42,19 @@ namespace G_Menu.Tests
         public async Task TheModeSetForTheForegroundApplicationReachesTheMonitorOnlyWhileGameSyncIsOn()
         {
             string me = Process.GetCurrentProcess().ProcessName; // the stand-in's foreground window belongs to this process
-            async Task<JToken> Associate() // the detection drops the application list, so it is set again after one
-            {
-                await host.Call("/GMenuHub", "GetGameSync", "GameSync");
-                await host.Call("/GMenuHub", "GameModeStart", "GameSync", me);
-                JObject sync = await host.Call("/GMenuHub", "GameModeSet", "GameSync", me, "3");
-                return sync["Tag"]["GameSyncList"]["Value"].Single(x => (string)x["ProccessName"] == me);
-            }
             async Task<int> ModeAfterTheTimer()
             {
                 await Task.Delay(5000); // the game-sync timer looks at the foreground process every 3 s
-                await Redetect();
-                return (int)(await host.Call("/GMenuHub", "GameMode", "GameMode"))["Value"];
+                return Read("OP_DC_DisplayApplication");
             }
             await Redetect();
             await host.Call("/GMenuHub", "GameSyncStart", "GameSync", "0");
-            await Associate();
+            await host.Call("/GMenuHub", "GetGameSync", "GameSync");
+            await host.Call("/GMenuHub", "GameModeStart", "GameSync", me);
+            JObject sync = await host.Call("/GMenuHub", "GameModeSet", "GameSync", me, "3");
+            JToken app = sync["Tag"]["GameSyncList"]["Value"].Single(x => (string)x["ProccessName"] == me);
             int off = await ModeAfterTheTimer();
             await host.Call("/GMenuHub", "GameSyncStart", "GameSync", "1");
-            JToken app = await Associate();
             int on = await ModeAfterTheTimer();
             await host.Call("/GMenuHub", "GameSyncStart", "GameSync", "0");
 
@@ -75,8 +72,7 @@ namespace G_Menu.Tests
             Assert.Equal(15, (int)(await host.Call("/GMenuHub", "GetECOModeData", "GetECOModeData"))["Tag"]["StandbyTimer"]["Value"]);
 
             await host.Call("/GMenuHub", "SetLowBlueModel", "LowBlueModel", "3");
-            await Redetect();
-            Assert.Equal(3, (int)(await host.Call("/GMenuHub", "LowBlueModel", "LowBlueModel"))["Value"]);
+            Assert.Equal(3, Read("LowBlueMode"));
         }
 
         [Fact]
@@ -86,10 +82,8 @@ namespace G_Menu.Tests
             await host.Call("/GMenuHub", "SetLightFXMode", "GetLightFX", "5");
             await host.Call("/GMenuHub", "SetSetPattern", "GetLightFX", "2");
 
-            await Redetect();
-            JToken light = (await host.Call("/GMenuHub", "GetLightFX", "GetLightFX"))["Tag"];
-            Assert.Equal(5, (int)light["LightFXMode"]["Value"]);
-            Assert.Equal(2, (int)light["Pattern"]["Value"]);
+            Assert.Equal(5, Read("LightFXMode"));
+            Assert.Equal(2, Read("Pattern"));
         }
 
         [Fact]
@@ -102,9 +96,7 @@ namespace G_Menu.Tests
             Assert.Equal("F7", (string)keys["LuminanceUp"]["Value"]["HotKeyValue"]);
 
             await host.Call("/GMenuHub", "HotKeyRun", "Refresh", "F7");
-            await Redetect();
-            int after = (int)(await host.Call("/GMenuHub", "GetGameModeData", "GameModeData"))["Tag"]["OP_10_Luminance"]["Value"];
-            Assert.Equal(before - 1, after);
+            Assert.Equal(before - 1, Read("OP_10_Luminance"));
         }
 
         [Fact]
@@ -143,6 +135,26 @@ namespace G_Menu.Tests
             await host.Call("/GameHub", "GameChange", "GameChange", "UNLL");
             Assert.Equal("DefaultLight", (string)Assert.Single(defaults["Tag"])["EventName"]);
             Assert.Equal(new[] { 70, 80, 90 }, new[] { (int)colour["R"], (int)colour["G"], (int)colour["B"] });
+        }
+
+        [Fact]
+        public async Task TheMonitorsSavedAssociationTimerAndHotKeyAreReadBackAfterDetection()
+        {
+            string me = Process.GetCurrentProcess().ProcessName;
+            await host.Call("/GtoolHub", "DeviceChange", "DeviceChange", "LANRALIN");
+            await host.Call("/GMenuHub", "GetGameSync", "GameSync");
+            await host.Call("/GMenuHub", "GameModeSet", "GameSync", me, "2");
+            await host.Call("/GMenuHub", "SetShutdownTimer", "GetECOModeData", "25");
+            await host.Call("/GMenuHub", "SetHotKey", "GetHotKey", "VolumeUp", "F8");
+            await host.Call("/GtoolHub", "Apply", "receive", "");
+
+            await Redetect();
+            JToken app = (await host.Call("/GMenuHub", "GetGameSync", "GameSync"))["Tag"]["GameSyncList"]["Value"].Single(x => (string)x["ProccessName"] == me);
+            JToken eco = (await host.Call("/GMenuHub", "GetECOModeData", "GetECOModeData"))["Tag"];
+            JToken keys = (await host.Call("/GMenuHub", "GetHotKey", "GetHotKey"))["Tag"];
+            Assert.Equal("2", (string)app["sApplicationUseMode"]);
+            Assert.Equal(25, (int)eco["ShutdownTimer"]["Value"]);
+            Assert.Equal("F8", (string)keys["VolumeUp"]["Value"]["HotKeyValue"]);
         }
     }
 }

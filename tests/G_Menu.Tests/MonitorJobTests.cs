@@ -1,5 +1,7 @@
 using System.Linq;
 using System.Threading.Tasks;
+using CSDDCHelperAPILib.VCPCodeCmd;
+using CSDDCHelperLib;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -27,11 +29,9 @@ namespace G_Menu.Tests
             await host.Call("/GMenuHub", "SetLuminance", "GameModeData", "37");
             await host.Call("/GMenuHub", "SetColorTemplate", "GameModeData", "Warm");
 
-            // detecting again reloads the monitor's values over DDC/CI
-            await host.Call("/GMenuHub", "GMenuDetection", "GMenuDetection");
-            JObject read = await host.Call("/GMenuHub", "GetGameModeData", "GameModeData");
-            Assert.Equal(37, (int)read["Tag"]["OP_10_Luminance"]["Value"]);
-            Assert.Equal(4, (int)read["Tag"]["OP_14_SelectColorPreset"]["Value"]); // Warm
+            // read back from the monitor over DDC/CI
+            Assert.Equal(37, DDCHelperAttrOper.GetValue(StandardeVCPOpCode_E.OP_10_Luminance).Value);
+            Assert.Equal(4, DDCHelperAttrOper.GetValue(StandardeVCPOpCode_E.OP_14_SelectColorPreset).Value); // Warm
         }
 
         [Fact]

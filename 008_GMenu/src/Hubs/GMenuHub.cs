@@ -74,7 +74,7 @@ namespace G_Menu.Hubs
             try
             {
                 var device = EquimentBase.Device;
-                EquimentBase.Device = Device_E.GMenu;
+                EquimentBase.Device = Device_E.LANRALIN;
                 await StartClient.All.SendAsync("GMenuDetection", ConvertExtender.JsonSerialize(new JsonResult()
                 {
                     err_code = 1,
