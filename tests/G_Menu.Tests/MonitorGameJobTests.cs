@@ -102,6 +102,7 @@ namespace G_Menu.Tests
         [Fact]
         public async Task AGameEventLightsTheDeviceOfItsPlan()
         {
+            await host.Select(d => (string)d["DeviceName"] == "MOUSE_AZ2"); // not the sync device, whose light the start gives the devices
             await host.Call("/GameHub", "GetBrightness", "GetBrightness"); // first read: the light-sync profile's brightness
             await host.Call("/GameHub", "SetBrightness", "GetBrightness", "3");
             string plan = "[{EventName:'Kill',LightPlanList:[{LightDetailList:[{Device:'MOUSE_AZ2',StopTime:10,"

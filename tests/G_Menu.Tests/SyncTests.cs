@@ -1,5 +1,10 @@
+using System.Linq;
 using System.Threading.Tasks;
+using DraraNo.GTool.Dev;
+using GtoolBase.DevUSBEvent;
 using GToolBase.Entity;
+using GToolBase.Option.Common.Profile;
+using GToolBase.Option.Mouse;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -46,6 +51,24 @@ namespace G_Menu.Tests
             JObject result = await host.Call("/GtoolHub", "GetSensitiveData", "Sensitive");
 
             Assert.Equal(1600, (int)result["Tag"]["DPIList"][(int)DPIType.DPI2]["DpiValue"]);
+        }
+
+        [Fact]
+        public async Task TheSyncLightReachesTheAZ2AndTheKMDAndCancelAllGivesEachItsSavedLight()
+        {
+            IEqument[] devices = { MouseAZ2Oper.Equipment, KMDOper.Equipment(Device_E.KEYBOARD_GARNET) };
+            int[] Colours() => devices.Select(d => ((LightBaseInfo)d.GetLightData().Tag).ColorList[0]).SelectMany(c => new[] { c.R, c.G, c.B }).ToArray();
+            await host.Select(d => (string)d["DeviceName"] == "ZZ_CDeviceSync");
+            await host.Send("/GtoolHub", "CancelAll");
+            int[] saved = Colours();
+
+            JObject light = await host.Call("/GtoolHub", "TrackBarColorChange", "Light", "[{\"R\":11,\"G\":22,\"B\":33}]", "");
+            int[] synced = Colours();
+            await host.Send("/GtoolHub", "CancelAll");
+
+            Assert.Contains(light["Tag"]["EquipmentList"], e => (string)e["Name"] == "Keyboard");
+            Assert.Equal(new[] { 11, 22, 33, 11, 22, 33 }, synced);
+            Assert.Equal(saved, Colours());
         }
     }
 }

@@ -281,6 +281,16 @@ namespace GToolBase.Option.Sync
                         CheckDevice(Device_E.OLED_2, ref devices, add);
                     }
                     break;
+                case Equipment_E.Monitor:
+                case Equipment_E.Keyboard:
+                case Equipment_E.Mouse:
+                case Equipment_E.MouseMat:
+                case Equipment_E.Headset:
+                    {//设备键的 Description 即其种类
+                        foreach (var item in typeof(Device_E).GetDatas().FindAll(x => x.Text == equipment.ToString()))
+                            CheckDevice(item.Name.Parse<Device_E>(), ref devices, add);
+                    }
+                    break;
             }
             return devices;
         }
