@@ -109,5 +109,14 @@ namespace G_Menu.Tests
             Assert.Equal(25, (int)hotKey["Tag"]["WinKey"]);
             Assert.Equal(new[] { 224 }, hotKey["Tag"]["HotKeyList"].Values<int>());
         }
+
+        [Fact]
+        public async Task TheGM510AnswersItsLatestFirmware()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "HEADSET_RUGER");
+            JObject result = await host.Call("/GtoolHub", "GetFirmware", "GetFirmware", "HEADSET_RUGER");
+
+            Assert.Equal("109", (string)result["Tag"]["Usb"]["Hardware"]["MaxFW"]);
+        }
     }
 }

@@ -45,6 +45,7 @@ namespace GToolBase.Option.BeiYing {
 
             switch (Device) {
                 case DevUSBEvent.Device_E.BEIYING_CDeviceGM510:
+                case DevUSBEvent.Device_E.HEADSET_RUGER:
                     info.MaxFW = "109";
                     break;
                 case DevUSBEvent.Device_E.BEIYING_CDeviceAG520Tiger:
@@ -54,6 +55,7 @@ namespace GToolBase.Option.BeiYing {
                     info.MaxFW = "108";
                     break;
                 case DevUSBEvent.Device_E.BEIYING_CDeviceKM710:
+                case DevUSBEvent.Device_E.HEADSET_COLT:
                     info.MaxFW = "110";
                     break;
             }
