@@ -1,5 +1,7 @@
 using System.Linq;
 using System.Threading.Tasks;
+using CSDDCHelperAPILib.VCPCodeCmd;
+using CSDDCHelperLib;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -27,11 +29,9 @@ namespace G_Menu.Tests
             await host.Call("/GMenuHub", "SetLuminance", "GameModeData", "37");
             await host.Call("/GMenuHub", "SetColorTemplate", "GameModeData", "Warm");
 
-            // detecting again reloads the monitor's values over DDC/CI
-            await host.Call("/GMenuHub", "GMenuDetection", "GMenuDetection");
-            JObject read = await host.Call("/GMenuHub", "GetGameModeData", "GameModeData");
-            Assert.Equal(37, (int)read["Tag"]["OP_10_Luminance"]["Value"]);
-            Assert.Equal(4, (int)read["Tag"]["OP_14_SelectColorPreset"]["Value"]); // Warm
+            // read back from the monitor over DDC/CI
+            Assert.Equal(37, DDCHelperAttrOper.GetValue(StandardeVCPOpCode_E.OP_10_Luminance).Value);
+            Assert.Equal(4, DDCHelperAttrOper.GetValue(StandardeVCPOpCode_E.OP_14_SelectColorPreset).Value); // Warm
         }
 
         [Fact]
@@ -91,6 +91,16 @@ namespace G_Menu.Tests
             Assert.Equal("1600x900@60Hz", (string)display["curResolutionDisplayFrequency"]["Value"]);
             Assert.Contains("2560x1440@144Hz", display["curResolutionDisplayList"]["Value"].Values<string>());
             Assert.NotEqual("1600x900@60Hz", (string)first["curResolutionDisplayFrequency"]["Value"]);
+        }
+
+        [Fact]
+        public async Task TheMonitorIsChosenByTheNameThatGetMonitorNameGives()
+        {
+            string name = (string)(await host.Call("/GMenuHub", "GetMonitorName", "MonitorName"))["Tag"][0]["MonitorName"];
+            JObject chosen = await host.Call("/GtoolHub", "DeviceChange", "DeviceChange", name);
+
+            Assert.Equal(0, (int)chosen["err_code"]);
+            Assert.Equal("LANRALIN", (string)chosen["Device"]);
         }
     }
 }
