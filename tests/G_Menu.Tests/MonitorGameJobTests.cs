@@ -147,6 +147,7 @@ namespace G_Menu.Tests
             await host.Call("/GMenuHub", "GameModeSet", "GameSync", me, "2");
             await host.Call("/GMenuHub", "SetShutdownTimer", "GetECOModeData", "25");
             await host.Call("/GMenuHub", "SetHotKey", "GetHotKey", "VolumeUp", "F8");
+            await host.Call("/GMenuHub", "SetColorTemplate", "GameModeData", "Cool");
             await host.Call("/GtoolHub", "Apply", "receive", "");
 
             await Redetect();
@@ -156,6 +157,7 @@ namespace G_Menu.Tests
             Assert.Equal("2", (string)app["sApplicationUseMode"]);
             Assert.Equal(25, (int)eco["ShutdownTimer"]["Value"]);
             Assert.Equal("F8", (string)keys["VolumeUp"]["Value"]["HotKeyValue"]);
+            Assert.Equal(8, Read("OP_14_SelectColorPreset")); // Cool
         }
     }
 }

@@ -395,7 +395,7 @@ namespace GToolBase.Option.LANRALIN
         public override JsonResult SetColorTemplate(string colorTemplate)
         {
             DDCHelperAttrOper.SetValue(DDCHelAPIOper.DeviceLANRALIN_T.GameModeInfo.OP_14_SelectColorPreset, colorTemplate.Parse<StandardLANRALINColorTemplate_E>());
-
+            base.DeviceData = DDCHelAPIOper.DeviceLANRALIN_T.ToCloning();
             GameChange = false;
             return GetGameModeData();
         }
