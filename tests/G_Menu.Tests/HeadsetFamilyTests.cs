@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
+using ObmeFen;
+using ObmeFen.PropertiesData;
 using Xunit;
 
 namespace G_Menu.Tests
@@ -25,6 +27,8 @@ namespace G_Menu.Tests
             await host.Call("/GtoolHub", "VolumeScalarChanged", "GetRenderData", "37", "Left");
             await host.Call("/GtoolHub", "MuteChanged", "GetRenderData", "1");
             await host.Call("/GtoolHub", "VirtualBassChanged", "GetRenderData", "1");
+            await host.Call("/GtoolHub", "VirtualBassLevelChanged", "GetRenderData", "7");
+            await host.Call("/GtoolHub", "VirtualBassCutOffFrequencyChanged", "GetRenderData", "300");
             JToken render = (await host.Call("/GtoolHub", "GetRenderData", "GetRenderData"))["Tag"];
             await host.Call("/GtoolHub", "MonitorVolumeChanged", "GetCaptureData", "15", "Left"); // capture: 0..30 dB
             JToken capture = (await host.Call("/GtoolHub", "GetCaptureData", "GetCaptureData"))["Tag"];
@@ -33,6 +37,9 @@ namespace G_Menu.Tests
             Assert.Equal(50, (int)capture["LeftVolumeScalar"]);
             Assert.True((bool)render["Mute"]);
             Assert.True((bool)render["VirtualBass"]);
+            // on the headset itself
+            Assert.Equal(7, ObmeFenHelper.GetRenderProperty(VirtualBassProperty.Level).ReadPropertyAndKeepProperty().GetIntValue());
+            Assert.Equal(300, ObmeFenHelper.GetRenderProperty(VirtualBassProperty.frequency).ReadPropertyAndKeepProperty().GetIntValue());
         }
 
         [Fact]

@@ -50,6 +50,18 @@ namespace G_Menu.Tests
         }
 
         [Fact]
+        public async Task TheAZ7MouseSwitchesToItsSideLightAndBack()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "AZ7");
+
+            JObject side = await host.Call("/GtoolHub", "LightTypeChange", "Light", "SideLight");
+            JObject main = await host.Call("/GtoolHub", "LightTypeChange", "Light", "MainLight");
+
+            Assert.Equal(1, (int)side["Tag"]["LightType"]);
+            Assert.Equal(0, (int)main["Tag"]["LightType"]);
+        }
+
+        [Fact]
         public async Task TheAZ2MouseReadsBackTheHotKeyOfAButton()
         {
             await host.Select(d => (string)d["DeviceName"] == "MOUSE_AZ2");

@@ -587,7 +587,7 @@ namespace GToolBase.Option.AZ7
         public override JsonResult LightTypeChanged(string lightType)
         {
             var type = lightType.Parse<LightType>();
-            if (type != this.LightType)
+            if (type != SetupData.LightType)
             {
                 SetupData.LightType = type;
                 var json = ParameterNvrToDeviceTemp();

@@ -513,7 +513,7 @@ namespace GToolBase.Option.Cmedia
 
         public override JsonResult VirtualBassCutOffFrequencyChanged(uint virtualBassCutOffFrequency)
         {
-            if (DeviceData.RenderInfo.VirtualBass && this.FindAndTrySetRenderProperty(VirtualBassProperty.Level, virtualBassCutOffFrequency))
+            if (DeviceData.RenderInfo.VirtualBass && this.FindAndTrySetRenderProperty(VirtualBassProperty.frequency, virtualBassCutOffFrequency))
             {
                 DeviceData.RenderInfo.VirtualBassCutOffFrequency = virtualBassCutOffFrequency;
             }
