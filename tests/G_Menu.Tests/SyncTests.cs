@@ -4,6 +4,9 @@ using DraraNo.GTool.Dev;
 using GtoolBase.DevUSBEvent;
 using GToolBase.Entity;
 using GToolBase.Option.Common.Profile;
+using BeiYingUSBLib.Data.Entities;
+using GToolBase.Option.BeiYing;
+using GToolBase.Option.MNT;
 using GToolBase.Option.Mouse;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -54,9 +57,9 @@ namespace G_Menu.Tests
         }
 
         [Fact]
-        public async Task TheSyncLightReachesTheAZ2AndTheKMDAndCancelAllGivesEachItsSavedLight()
+        public async Task TheSyncLightReachesEachKindAndCancelAllGivesEachItsSavedLight()
         {
-            IEqument[] devices = { MouseAZ2Oper.Equipment, KMDOper.Equipment(Device_E.KEYBOARD_GARNET) };
+            IEqument[] devices = { MouseAZ2Oper.Equipment, KMDOper.Equipment(Device_E.KEYBOARD_GARNET), ENE6K7750Oper.Equipment };
             int[] Colours() => devices.Select(d => ((LightBaseInfo)d.GetLightData().Tag).ColorList[0]).SelectMany(c => new[] { c.R, c.G, c.B }).ToArray();
             await host.Select(d => (string)d["DeviceName"] == "ZZ_CDeviceSync");
             await host.Send("/GtoolHub", "CancelAll");
@@ -64,11 +67,14 @@ namespace G_Menu.Tests
 
             JObject light = await host.Call("/GtoolHub", "TrackBarColorChange", "Light", "[{\"R\":11,\"G\":22,\"B\":33}]", "");
             int[] synced = Colours();
+            await host.Call("/GtoolHub", "EffectChanged", "Light", ((int)SYNC_EFFECT.LIGHT_EFFECT_Blink).ToString(), "");
+            int blink = ((LightBaseInfo)GMBYOper.Equipment(Device_E.HEADSET_RUGER).GetLightData().Tag).Effect;
             await host.Send("/GtoolHub", "CancelAll");
 
             Assert.Contains(light["Tag"]["EquipmentList"], e => (string)e["Name"] == "Keyboard");
-            Assert.Equal(new[] { 11, 22, 33, 11, 22, 33 }, synced);
+            Assert.Equal(new[] { 11, 22, 33, 11, 22, 33, 11, 22, 33 }, synced);
             Assert.Equal(saved, Colours());
+            Assert.Equal((int)Mouse_EFFECT.BLINK, blink); // the BeiYing mouse's own blink
         }
     }
 }

@@ -289,6 +289,7 @@ namespace GToolBase.Option.Sync
                     {//设备键的 Description 即其种类
                         foreach (var item in typeof(Device_E).GetDatas().FindAll(x => x.Text == equipment.ToString()))
                             CheckDevice(item.Name.Parse<Device_E>(), ref devices, add);
+                        if (equipment == Equipment_E.Monitor) CheckDevice(Device_E.A3_CDeviceMNTENE6K7750, ref devices, add);//显示器的灯效同步器
                     }
                     break;
             }

@@ -57,7 +57,7 @@ namespace GToolBase.Option.BeiYing
             {
                 setData.light.on = 0;
             }
-            setData.light.mode = syncDevFile.EffectName.Parse<Mouse_EFFECT>();
+            setData.light.mode = ((SYNC_EFFECT)syncDevFile.Effect).MapLightEffect();
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace GToolBase.Option.BeiYing
         public static void MapStruct(SyncDevFile syncDevFile, ref BeiYingLight setData)
         {
             setData.RGB = syncDevFile.LedEffect == LedEffect.Normal;
-            setData.LightMode = syncDevFile.EffectName.Parse<Mouse_EFFECT>().GetHashCode();
+            setData.LightMode = ((SYNC_EFFECT)syncDevFile.Effect).MapLightEffect().GetHashCode();
             setData.Colors[0] = Utils.RGB(syncDevFile.ColorList[0].R, syncDevFile.ColorList[0].G, syncDevFile.ColorList[0].B);
             setData.Speed = syncDevFile.Speed;
             setData.Brightness = syncDevFile.Brightness;
