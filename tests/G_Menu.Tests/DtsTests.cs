@@ -59,6 +59,20 @@ namespace G_Menu.Tests
             Assert.Equal(gains, result["Tag"]["GEQ_Band_Gain"].Values<int>().ToArray());
         }
 
+        [Fact]
+        public async Task TheAGH600KeepsTheAppliedSettingsAfterCancel()
+        {
+            await host.Select(d => (string)d["DeviceName"] == "HEADSET_TEAMC");
+            await host.Call("/GtoolHub", "SetAPO", "GetDtsData", "1");
+            await host.Call("/GtoolHub", "SetSpatial", "GetDtsData", "2");
+            await host.Call("/GtoolHub", "Apply", "receive", "");
+            await host.Call("/GtoolHub", "SetSpatial", "GetDtsData", "1");
+            await host.Call("/GtoolHub", "Cancel", "receive", "");
+            JObject result = await host.Call("/GtoolHub", "GetDtsData", "GetDtsData");
+
+            Assert.Equal(2, (int)result["Tag"]["Spatial"]);
+        }
+
         public void Dispose()
         {
             service.Kill();

@@ -94,6 +94,11 @@ namespace GToolBase.Option.ValleTo
         {
             _controller.LightSync(syncDevFile);
         }
+        public override JsonResult Apply()
+        {
+            DeviceData.DtsUIStringSingle = DtsData;
+            return base.Apply();
+        }
         public override JsonResult Cancel()
         {
             base.Cancel();
