@@ -55,16 +55,18 @@ namespace G_Menu.Tests
             Assert.Equal(2, (int)result["Tag"]["Speed"]);
         }
 
-        [Fact]
-        public async Task ABeiYingMouseReadsBackEachModifierOfAHotKeyOnce()
+        [Theory]
+        [InlineData("HEADSET_RUGER", 4, new[] { 224, 226 })] // a BeiYing mouse
+        [InlineData("SPEAKER_CHESPIN", 25, new[] { 224 })] // the GM210
+        public async Task AVendorMouseReadsBackTheKeyAndEachModifierOfAHotKeyOnce(string device, int key, int[] modifiers)
         {
-            await host.Select(d => (string)d["DeviceName"] == "HEADSET_RUGER");
+            await host.Select(d => (string)d["DeviceName"] == device);
 
-            await host.Call("/GtoolHub", "HotKeyOK", "key", "2", "k", "{\"WinKey\":4,\"HotKeyList\":[224,226]}");
+            await host.Call("/GtoolHub", "HotKeyOK", "key", "2", "k", $"{{\"WinKey\":{key},\"HotKeyList\":[{string.Join(",", modifiers)}]}}");
             JObject hotKey = await host.Call("/GtoolHub", "GetHotKeyList", "HotKey", "2");
 
-            Assert.Equal(4, (int)hotKey["Tag"]["WinKey"]);
-            Assert.Equal(new[] { 224, 226 }, hotKey["Tag"]["HotKeyList"].Values<int>());
+            Assert.Equal(key, (int)hotKey["Tag"]["WinKey"]);
+            Assert.Equal(modifiers, hotKey["Tag"]["HotKeyList"].Values<int>());
         }
 
         [Fact]
@@ -96,18 +98,6 @@ namespace G_Menu.Tests
             Assert.True((bool)dpi["isChecked"]);
             Assert.True(Utils.ResultHandle(DllWrapper.Device_Get_Current_CPI_Gear(out uint gear)));
             Assert.Equal(4u, gear);
-        }
-
-        [Fact]
-        public async Task TheGM210MouseReadsBackTheHotKeyOfAButton()
-        {
-            await host.Select(d => (string)d["DeviceName"] == "SPEAKER_CHESPIN");
-
-            await host.Call("/GtoolHub", "HotKeyOK", "key", "2", "k", "{\"WinKey\":25,\"HotKeyList\":[224]}");
-            JObject hotKey = await host.Call("/GtoolHub", "GetHotKeyList", "HotKey", "2");
-
-            Assert.Equal(25, (int)hotKey["Tag"]["WinKey"]);
-            Assert.Equal(new[] { 224 }, hotKey["Tag"]["HotKeyList"].Values<int>());
         }
 
         [Fact]

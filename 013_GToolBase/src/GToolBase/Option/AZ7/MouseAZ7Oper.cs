@@ -583,7 +583,6 @@ namespace GToolBase.Option.AZ7
             return GetLightData();
         }
 
-        private LightType LightType { get; set; }
         public override JsonResult LightTypeChanged(string lightType)
         {
             var type = lightType.Parse<LightType>();

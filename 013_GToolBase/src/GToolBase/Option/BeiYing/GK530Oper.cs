@@ -391,7 +391,8 @@ namespace GToolBase.Option.BeiYing
 
         public override JsonResult SetGameMode(string gameMode, bool is_checked)
         {
-            var lockButton = Enum.GetValues(typeof(KeyboardLockFlag)).Cast<KeyboardLockFlag>().FirstOrDefault(f => BeiYingDataConverter.GetEnumName(f).Parse<GameMode>() == gameMode.Parse<GameMode>());
+            var mode = gameMode.Parse<GameMode>();
+            var lockButton = Enum.GetValues(typeof(KeyboardLockFlag)).Cast<KeyboardLockFlag>().FirstOrDefault(f => BeiYingDataConverter.GetEnumName(f).Parse<GameMode>() == mode);
             var lockFlags = (KeyboardLockFlag)DeviceData.LightInfo.LockFlags;
             if (lockFlags.HasFlag(lockButton) && !is_checked)
             {
