@@ -94,6 +94,20 @@ namespace G_Menu.Tests
         }
 
         [Fact]
+        public async Task AfterAMonitorChangeAndBackTheGameModeDataIsReadFromTheMonitor()
+        {
+            await host.Call("/GMenuHub", "MonitorChange", "MonitorChange", First);
+            await host.Call("/GMenuHub", "SetMonitorGameMode", "GameMode", "1", "0"); // FPS
+            await host.Call("/GMenuHub", "SetLuminance", "GameModeData", "33");
+            await host.Call("/GMenuHub", "MonitorChange", "MonitorChange", Second);
+            await host.Call("/GMenuHub", "MonitorChange", "MonitorChange", First);
+            JToken data = (await host.Call("/GMenuHub", "GetGameModeData", "GameModeData"))["Tag"];
+            await host.Call("/GMenuHub", "SetMonitorGameMode", "GameMode", "0", "0");
+
+            Assert.Equal(33, (int)data["OP_10_Luminance"]["Value"]);
+        }
+
+        [Fact]
         public async Task TheMonitorIsChosenByTheNameThatGetMonitorNameGives()
         {
             string name = (string)(await host.Call("/GMenuHub", "GetMonitorName", "MonitorName"))["Tag"][0]["MonitorName"];

@@ -100,13 +100,15 @@ namespace G_Menu.Tests
             Assert.Equal(4u, gear);
         }
 
-        [Fact]
-        public async Task TheGM510AnswersItsLatestFirmware()
+        [Theory]
+        [InlineData("HEADSET_RUGER", "109")] // the GM510
+        [InlineData("HEADSET_MAGNIL", "113")] // the GH300
+        public async Task ADeviceAnswersItsLatestFirmwareUnderItsHostKey(string device, string maxFW)
         {
-            await host.Select(d => (string)d["DeviceName"] == "HEADSET_RUGER");
-            JObject result = await host.Call("/GtoolHub", "GetFirmware", "GetFirmware", "HEADSET_RUGER");
+            await host.Select(d => (string)d["DeviceName"] == device);
+            JObject result = await host.Call("/GtoolHub", "GetFirmware", "GetFirmware", device);
 
-            Assert.Equal("109", (string)result["Tag"]["Usb"]["Hardware"]["MaxFW"]);
+            Assert.Equal(maxFW, (string)result["Tag"]["Usb"]["Hardware"]["MaxFW"]);
         }
     }
 }

@@ -70,6 +70,8 @@ namespace GToolBase.Option.Cmedia
                     info.MaxFW = "1";
                     break;
                 case Device_E.D_GH300_GG_V10:
+                case Device_E.HEADSET_MAGNIL:
+                case Device_E.HEADSET_YQKS:
                     info.MaxFW = "113";
                     break;
             }

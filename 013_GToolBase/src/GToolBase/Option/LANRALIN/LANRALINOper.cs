@@ -209,6 +209,7 @@ namespace GToolBase.Option.LANRALIN
         /// </summary>
         public override JsonResult DeviceChange(string device)
         {
+            GameChange = true;
             return DDCHelAPIOper.DisPlayChange(device, true);
         }
 
@@ -230,6 +231,7 @@ namespace GToolBase.Option.LANRALIN
         /// <returns></returns>
         public override JsonResult DisPlayChange(string name)
         {
+            GameChange = true;
             return DDCHelAPIOper.DisPlayChange(name, true);
         }
         #endregion
