@@ -4,11 +4,14 @@
  * sets their volumes. Only the members the controller calls. The machine's playback endpoints are the
  * plugged AGH600 headset's two, a game one (8 channels, the default device) and a chat one (2 channels,
  * the default for communications); they are shared by every enumerator and keep the volumes set on them.
+ * The default device is the one that the NirCmd stand-in (ext/Nircmd.exe, stubs/NAudio/Nircmd.exe) last made
+ * the default: the last line of ext/defaultsounddevice.txt beside the program that an endpoint's name holds.
  * As on Windows, the master volume is the loudest channel, and setting it scales the channels to it.
  */
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 namespace NAudio.CoreAudioApi
@@ -45,8 +48,10 @@ namespace NAudio.CoreAudioApi
             new MMDevice("Headset Earphone (AGH600 Chat)", 2)
         };
 
+        private static readonly string DefaultFile = Path.Combine(AppContext.BaseDirectory, "ext", "defaultsounddevice.txt");
+
         /// <summary>
-        /// 默认设备: 通讯角色为聊天端点, 其余为游戏端点; 没有录音端点
+        /// 默认设备: 通讯角色为聊天端点, 其余为最后设为默认的端点(未设时为游戏端点); 没有录音端点
         /// </summary>
         public MMDevice GetDefaultAudioEndpoint(DataFlow dataFlow, Role role)
         {
@@ -54,7 +59,14 @@ namespace NAudio.CoreAudioApi
             {
                 throw new InvalidOperationException("Element not found");
             }
-            return Endpoints[role == Role.Communications ? 1 : 0];
+            if (role == Role.Communications)
+            {
+                return Endpoints[1];
+            }
+            string[] asked = File.Exists(DefaultFile) ? File.ReadAllLines(DefaultFile) : new string[0];
+            return asked.Reverse()
+                .Select(name => Endpoints.FirstOrDefault(endpoint => endpoint.FriendlyName.Contains(name, StringComparison.OrdinalIgnoreCase)))
+                .FirstOrDefault(endpoint => endpoint != null) ?? Endpoints[0];
         }
 
         public MMDeviceCollection EnumerateAudioEndPoints(DataFlow dataFlow, DeviceState dwStateMask)

@@ -13,6 +13,7 @@
  * 70 erases the 4096-byte sector of addr, 66-69 write the data at addr, 64 sets the address that a read of 66-69
  * answers from. Its state report 22 reads done (1) after each command, and a report 0x20 as long as its LED display
  * buffer (3 planes, R, G, B, of COMs x SEGs from report 0x10) is what its display buffer, report 0x13, shows.
+ * The AZ7 mouse (3938:1179) likewise reads done on its EEPROM process state, report 0x40, after each command.
  * Each device keeps its state in memory: the last feature report written under each report ID is what a read of
  * that ID returns, and output reports follow the vendor memory layout [id][cmd][addrL][addrH][len][data]:
  * a write command (0x04, 0x05) stores data at the address and is acknowledged, a read command (0x03) is
@@ -306,10 +307,11 @@ int HidD_SetFeature(intptr_t handle, const uint8_t *buffer, int length)
         d->features[0x13][0] = 0x13;
         d->feature_lens[0x13] = n;
     }
-    if (d->keyboard) {
-        d->features[22][0] = 22;
-        d->features[22][1] = 1;
-        d->feature_lens[22] = 2;
+    int state = d->keyboard ? 22 : d->vid == 0x3938 && d->pid == 0x1179 ? 0x40 : 0; /* the AZ7 mouse's EEPROM process state */
+    if (state) {
+        d->features[state][0] = state;
+        d->features[state][1] = 1;
+        d->feature_lens[state] = 2;
     }
     pthread_mutex_unlock(&lock);
     return 1;

@@ -8,6 +8,7 @@ using GtoolBase.DevUSBEvent;
 using GToolBase.Entity;
 using GToolBase.Entity.KMB;
 using GToolBase.Entity.KMD;
+using GToolBase.Option.AZ7;
 using GToolBase.Option.Mouse;
 using USBHIDControl;
 using Newtonsoft.Json.Linq;
@@ -39,15 +40,23 @@ namespace G_Menu.Tests
         }
 
         [Fact]
-        public async Task TheAZ7MouseInLeftHandModeListsEachButtonOnce()
+        public async Task TheAZ7MouseInLeftHandModeListsEachButtonOnceAndAKeySetReachesTheMouseAtOnce()
         {
             await host.Select(d => (string)d["DeviceName"] == "AZ7");
+            MouseAZ7Oper mouse = MouseAZ7Oper.Equipment;
 
             JObject left = await host.Call("/GtoolHub", "LeftHandModeChange", "key", "Left");
             await host.Call("/GtoolHub", "LeftHandModeChange", "key", "Right");
+            await host.Call("/GtoolHub", "KeyMacroSet", "key", "3", "k", "SmartKey", "35");
+            // the last key written to the mouse: profile, button, the button's item
+            var sent = new WindowsUSBAPI.Report(CDevice10AZ7Info.USB_VENDOR_RW_EEPROM_DATA, new byte[Marshal.SizeOf<CDevice10AZ7Info.TMain_SetEepromPacket>()]);
+            Assert.True(WindowsUSBAPI.HidD_GetFeatureReport(mouse.G_HidDeviceObject, ref sent));
+            var button = mouse.DeviceData.parameter.button[sent.reportBuff[1]];
 
             int[] ids = left["Tag"]["ButtonList"].Select(b => (int)b["key_id"]).ToArray();
             Assert.Equal(ids.Distinct(), ids);
+            Assert.Equal(0x4E, (int)button.item.strIdx); // the smart key
+            Assert.Equal(button.StructToBytes(), sent.reportBuff.Skip(2).Take(button.StructToBytes().Length));
         }
 
         [Fact]

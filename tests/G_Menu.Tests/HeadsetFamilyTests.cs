@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using NAudio.CoreAudioApi;
 using Newtonsoft.Json.Linq;
 using ObmeFen;
 using ObmeFen.PropertiesData;
@@ -55,7 +56,7 @@ namespace G_Menu.Tests
         }
 
         [Fact]
-        public async Task TheAGH600SetsItsGameAndChatVolumesAndSideTone()
+        public async Task TheAGH600SetsItsGameAndChatVolumesSideToneAndDefaultDevice()
         {
             await host.Select(d => (string)d["DeviceName"] == "HEADSET_TEAMC");
 
@@ -63,10 +64,16 @@ namespace G_Menu.Tests
             await host.Call("/GtoolHub", "VolumeScalarChanged", "GetRenderData", "30", "Right");
             await host.Call("/GtoolHub", "SetSideTone", "SetSideTone", "2");
             JToken render = (await host.Call("/GtoolHub", "GetRenderData", "GetRenderData"))["Tag"];
+            Func<string> defaultDevice = () => new MMDeviceEnumerator().GetDefaultAudioEndpoint(DataFlow.Render, Role.Console).FriendlyName;
+            await host.Call("/GtoolHub", "SetDefaultSoundDevice", "SetDefaultSoundDevice", "AGH600 Chat");
+            string chat = defaultDevice();
+            await host.Call("/GtoolHub", "SetDefaultSoundDevice", "SetDefaultSoundDevice", "AGH600 Gaming");
 
             Assert.Equal(Enumerable.Repeat(40, 8), render["GameChannelVolumeScalar"].Select(v => (int)v));
             Assert.Equal(new[] { 100, 30 }, render["ChatChannelVolumeScalar"].Select(v => (int)v));
             Assert.Equal(2, (int)render["SideTone"]);
+            Assert.Equal("Headset Earphone (AGH600 Chat)", chat); // the machine's default playback device
+            Assert.Equal("Speakers (AGH600 Gaming)", defaultDevice());
         }
     }
 }

@@ -42,6 +42,16 @@ namespace G_Menu.Tests
         }
 
         [Fact]
+        public async Task CheckSoftwareFindsAProgramOfTheUninstallListByItsName()
+        {
+            JObject installed = await host.Call("/GtoolHub", "CheckSoftware", "CheckSoftware", "7-Zip");
+            JObject missing = await host.Call("/GtoolHub", "CheckSoftware", "CheckSoftware", "NoSuchProgram");
+
+            Assert.True((bool)installed["Tag"]);
+            Assert.False((bool)missing["Tag"]);
+        }
+
+        [Fact]
         public async Task ADeviceWhoseLineIsTakenOutOfDevicesTxtIsNotListedUntilItIsPutBack()
         {
             await host.Select(d => (string)d["DeviceName"] == "HEADSET_Groins");

@@ -28,10 +28,6 @@ namespace Zenas.ClassLib
         /// <summary>Whether a program whose name holds softwareName is installed (Windows' uninstall list).</summary>
         public static object CheckSoftware(string softwareName)
         {
-            if (!OperatingSystem.IsWindows())
-            {
-                return false;
-            }
             foreach (RegistryKey root in new[] { Registry.LocalMachine, Registry.CurrentUser })
             {
                 using RegistryKey uninstall = root.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall");
