@@ -209,8 +209,7 @@ namespace GToolBase.Option.LANRALIN
         /// </summary>
         public override JsonResult DeviceChange(string device)
         {
-            GameChange = true;
-            return DDCHelAPIOper.DisPlayChange(device, true);
+            return DisPlayChange(device);
         }
 
         /// <summary>
