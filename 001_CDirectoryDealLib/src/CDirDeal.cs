@@ -74,6 +74,7 @@ namespace CDirectoryDealLib
         {
             try
             {
+                bool bAllDeleted = true;
                 if (System.IO.Directory.Exists(sFolderPath))
                 {
                     string[] filearrays = System.IO.Directory.GetFiles(sFolderPath);
@@ -85,11 +86,12 @@ namespace CDirectoryDealLib
 
                         if (sSuffix.Equals(fileextensionName) && sFilename.Contains(sNameContain))
                         {
-                            DeleteFile(sfilePath);
+                            if (!DeleteFile(sfilePath))
+                                bAllDeleted = false;
                         }
                     }
                 }
-                return true;
+                return bAllDeleted;
             }
             catch (System.Exception ex)
             {
@@ -135,7 +137,10 @@ namespace CDirectoryDealLib
                     System.IO.Directory.CreateDirectory(destDirectory);
                 }
 
-                copyFile(sourceDirectory, destDirectory);
+                if (!copyFile(sourceDirectory, destDirectory))
+                {
+                    return false;
+                }
 
                 String[] directoryArray = System.IO.Directory.GetDirectories(sourceDirectory);
                 foreach (String directoryName in directoryArray)
@@ -235,6 +240,13 @@ namespace CDirectoryDealLib
         {
             try
             {
+                if (!System.IO.File.Exists(sSrcFilePath))
+                {
+                    if (CILogger.Logger != null)
+                        CILogger.Logger.LogError(LOG_TAG, "moveOneFile(): sSrcFilePath Error");
+                    return false;
+                }
+
                 if (System.IO.File.Exists(destFilePath))
                 {
                     System.IO.File.Delete(destFilePath);
@@ -259,6 +271,13 @@ namespace CDirectoryDealLib
         {
             try
             {
+                if (!System.IO.File.Exists(sSrcFilePath))
+                {
+                    if (CILogger.Logger != null)
+                        CILogger.Logger.LogError(LOG_TAG, "replaceFile(): sSrcFilePath Error");
+                    return false;
+                }
+
                 if (System.IO.File.Exists(destFilePath))
                 {
                     System.IO.File.Delete(destFilePath);
