@@ -71,9 +71,7 @@ namespace ObmeFen
         private static void CreateProperties()
         {
             CreateBaseProperties();
-            _CreateExtraProperties(CMediaDSP0.MagicVoice);
-            _CreateExtraProperties(CMediaDSP0.VoiceClarity);
-            _CreateExtraProperties(CMediaDSP0.VirtualBass);
+            CreateExtraProperties();
         }
 
         /// <summary>
