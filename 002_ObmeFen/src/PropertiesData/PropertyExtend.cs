@@ -283,10 +283,10 @@ namespace ObmeFen.PropertiesData
                     }
                     break;
                 case "String":
-                    var k = Convert.ToInt32(setValue);
-                    if (CheckValueSupport(propertyValue, k))
+                    var s = Convert.ToString(setValue);
+                    if (int.TryParse(s, out var k) ? CheckValueSupport(propertyValue, k) : propertyValue != null)
                     {
-                        return Encoding.Unicode.GetBytes(Convert.ToString(setValue));
+                        return Encoding.Unicode.GetBytes(s);
                     }
                     break;
                 case "ChannelCheck":
