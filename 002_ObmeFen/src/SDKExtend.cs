@@ -177,10 +177,18 @@ namespace ObmeFen
             // buffer carries the query input.
             IntPtr tempValueBuffer = CreateVoidPtr();
             IntPtr tempExtraValueBuffer = getExtraValueBuffer == null ? CreateVoidPtr() : CreateVoidPtr(getExtraValueBuffer);
-            DllWrapper.PropertyControl(devInfo, propertyName, ref tempValueBuffer, ref tempExtraValueBuffer, 0).ResultHandle();
-            // Copies all 1024 bytes, so the trailing zeros that terminate the text come back with
-            // it.
-            return GetBytesFromIntPtr(tempValueBuffer);
+            try
+            {
+                DllWrapper.PropertyControl(devInfo, propertyName, ref tempValueBuffer, ref tempExtraValueBuffer, 0).ResultHandle();
+                // Copies all 1024 bytes, so the trailing zeros that terminate the text come back with
+                // it.
+                return GetBytesFromIntPtr(tempValueBuffer);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(tempValueBuffer);
+                Marshal.FreeHGlobal(tempExtraValueBuffer);
+            }
         }
 
         internal static byte[] GetPropertyValue<T>(DEVICEINFO devInfo, string propertyName, T t) where T : struct
@@ -188,8 +196,16 @@ namespace ObmeFen
             IntPtr tempValueBuffer = CreateVoidPtr();
             // Marshals the struct into fresh unmanaged memory to serve as the extra input.
             IntPtr tempExtraValueBuffer = t.ConvertToIntPtr();
-            DllWrapper.PropertyControl(devInfo, propertyName, ref tempValueBuffer, ref tempExtraValueBuffer, 0).ResultHandle();
-            return GetBytesFromIntPtr(tempValueBuffer);
+            try
+            {
+                DllWrapper.PropertyControl(devInfo, propertyName, ref tempValueBuffer, ref tempExtraValueBuffer, 0).ResultHandle();
+                return GetBytesFromIntPtr(tempValueBuffer);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(tempValueBuffer);
+                Marshal.FreeHGlobal(tempExtraValueBuffer);
+            }
         }
 
         public static void SetPropertyValue(DEVICEINFO devInfo, string propertyName, byte[] getValueBuffer, byte[] getExtraValueBuffer)
@@ -198,14 +214,30 @@ namespace ObmeFen
             // A write with no extra value passes IntPtr.Zero, whereas a read passes a zeroed
             // buffer.
             IntPtr tempExtraValueBuffer = getExtraValueBuffer == null ? IntPtr.Zero : CreateVoidPtr(getExtraValueBuffer);
-            DllWrapper.PropertyControl(devInfo, propertyName, ref tempValueBuffer, ref tempExtraValueBuffer, 1).ResultHandle();
+            try
+            {
+                DllWrapper.PropertyControl(devInfo, propertyName, ref tempValueBuffer, ref tempExtraValueBuffer, 1).ResultHandle();
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(tempValueBuffer);
+                Marshal.FreeHGlobal(tempExtraValueBuffer);
+            }
         }
 
         public static void SetPropertyValue<T>(DEVICEINFO devInfo, string propertyName, byte[] getValueBuffer, T t) where T : struct
         {
             IntPtr tempValueBuffer = CreateVoidPtr(getValueBuffer);
             IntPtr tempExtraValueBuffer = t.ConvertToIntPtr();
-            DllWrapper.PropertyControl(devInfo, propertyName, ref tempValueBuffer, ref tempExtraValueBuffer, 1).ResultHandle();
+            try
+            {
+                DllWrapper.PropertyControl(devInfo, propertyName, ref tempValueBuffer, ref tempExtraValueBuffer, 1).ResultHandle();
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(tempValueBuffer);
+                Marshal.FreeHGlobal(tempExtraValueBuffer);
+            }
         }
 
         public static void SetPropertValue(this Property property, byte[] value)
@@ -260,8 +292,9 @@ namespace ObmeFen
 
         internal static int ConvertBytesToUint(this byte[] propertyValue)
         {
-            // Parses as a signed Int32, so the UInt32 case produces the same four bytes as Int32.
-            return Convert.ToInt32(propertyValue.ConvertToString());
+            // Parses as a signed Int64 and keeps the low 32 bits, so the UInt32 case produces the
+            // four bytes of the unsigned value.
+            return unchecked((int)Convert.ToInt64(propertyValue.ConvertToString()));
         }
 
         internal static float ConvertBytesToFloat(this byte[] propertyValue)
@@ -337,7 +370,7 @@ namespace ObmeFen
             int size = Marshal.SizeOf(t);
             byte[] bytes = new byte[size];
             IntPtr ptr = Marshal.AllocHGlobal(size);
-            Marshal.StructureToPtr(t, ptr, true);
+            Marshal.StructureToPtr(t, ptr, false);
             Marshal.Copy(ptr, bytes, 0, size);
             Marshal.FreeHGlobal(ptr);
             return bytes;
