@@ -213,6 +213,7 @@ namespace CSDDCHelperAPILib
         /// </summary>
         /// <param name="DispIndex"></param>
         /// <returns></returns>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static bool EnumMonitorCapabilitesStr_CS(int DispIndex)
         {
             stMonitorCapPackage_t = new stMonitorCapPackage_T
@@ -245,6 +246,11 @@ namespace CSDDCHelperAPILib
                 foreach (Match mat in rg.Matches(strCapabilites))
                 {
                     listTxt.Add(mat.Value);
+                }
+                if (listTxt.Count == 0)
+                {
+                    stMonitorCapPackage_t.strCapabilites = string.Empty;
+                    return false;
                 }
                 stMonitorCapPackage_t.strCapabilites = string.Format("vcp{0}", listTxt[0].Replace("{", "(").Replace("}", ")"));
                 return true;
@@ -474,15 +480,16 @@ namespace CSDDCHelperAPILib
             stDDCAPIPackage_t.abSend[5] = (byte)(i32Value & 0xff);
             stDDCAPIPackage_t.iabSendLength = 6;
             stDDCAPIPackage_t.CurValue = i32Value;
+            int iRetResult = 0;
             lock (DDCCIDrvLock)
             {
-                AsyncHandle(() => { DDCHelperAPI.setBRISALIOExternDDCCIValue_C(ref stDDCAPIPackage_t); });
+                AsyncHandle(() => { iRetResult = DDCHelperAPI.setBRISALIOExternDDCCIValue_C(ref stDDCAPIPackage_t); });
                 stLogBuf_T stLogBuf_t = new stLogBuf_T();
                 DDCHelperAPI.logBufGetDDCDrv(ref stLogBuf_t);
                 //APP处理
                 logDDCDrvRecord(GetLineNum, stLogBuf_t.sLogBuf);
             }
-            return 0;
+            return iRetResult;
         }
 
         /// <summary>
@@ -550,15 +557,16 @@ namespace CSDDCHelperAPILib
                 stDDCAPIPackage_t.abSend[i + 1] = bArraySend[i];
             }
             stDDCAPIPackage_t.iabSendLength = (byte)(1 + iArrayLength);
+            int iRetResult = 0;
             lock (DDCCIDrvLock)
             {
-                AsyncHandle(() => { DDCHelperAPI.setBRISALIOExternDDCCIValue_C(ref stDDCAPIPackage_t); });
+                AsyncHandle(() => { iRetResult = DDCHelperAPI.setBRISALIOExternDDCCIValue_C(ref stDDCAPIPackage_t); });
                 stLogBuf_T stLogBuf_t = new stLogBuf_T();
                 DDCHelperAPI.logBufGetDDCDrv(ref stLogBuf_t);
                 //APP处理
                 logDDCDrvRecord(GetLineNum, stLogBuf_t.sLogBuf);
             }
-            return 0;
+            return iRetResult;
         }
 
         #endregion 扩展TPV命令
