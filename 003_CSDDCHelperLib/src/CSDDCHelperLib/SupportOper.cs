@@ -141,7 +141,7 @@ namespace CSDDCHelperLib
 
         private static IEnumerable<SupportInfo> _BuildStandChildSupports<T>(string support)
         {
-            foreach (var item in GetStringInParenthesis(support)?.Trim().Split(' '))
+            foreach (var item in GetStringInParenthesis(support)?.Trim().Split(' ') ?? new string[0])
             {
                 var shuju = ConvertToVCPCode<T>(item);
                 yield return new SupportInfo()
@@ -221,7 +221,6 @@ namespace CSDDCHelperLib
 
             if (supports.Contains(StandardGMenuSupportFun_E.FrameCounter.ToString()))
             {
-                supports.Add(StandardGMenuSupportFun_E.FrameCounter.ToString());
                 supports.Add("OverDrive_E");
             }
 
