@@ -120,7 +120,7 @@ namespace CStorageLib.ConfigSetting
             try
             {
                 xDoc.Load(path);
-                xNode = (XmlElement)xDoc.SelectSingleNode("//" + NodesName).SelectSingleNode("//add[@" + KeyName + "=" + ToXPathLiteral(appKey) + "]");
+                xNode = (XmlElement)xDoc.SelectSingleNode("//" + NodesName).SelectSingleNode("add[@" + KeyName + "=" + ToXPathLiteral(appKey) + "]");
                 if (xNode != null)
                 {
                     sResult = xNode.GetAttribute(ValueName);
@@ -150,7 +150,7 @@ namespace CStorageLib.ConfigSetting
             {
                 xDoc.Load(path);
                 XmlNode xNode = xDoc.SelectSingleNode("//appSettings");
-                XmlElement xElement = (XmlElement)xNode.SelectSingleNode("//add[@key=" + ToXPathLiteral(appKey) + "]");
+                XmlElement xElement = (XmlElement)xNode.SelectSingleNode("add[@key=" + ToXPathLiteral(appKey) + "]");
                 if (xElement != null)
                 {
                     xElement.SetAttribute("value", appValue);
@@ -181,7 +181,7 @@ namespace CStorageLib.ConfigSetting
             try
             {
                 xDoc.Load(sPath);
-                xNode = (XmlElement)xDoc.SelectSingleNode("//appSettings").SelectSingleNode("//add[@key=" + ToXPathLiteral(appKey) + "]");
+                xNode = (XmlElement)xDoc.SelectSingleNode("//appSettings").SelectSingleNode("add[@key=" + ToXPathLiteral(appKey) + "]");
                 if (xNode != null)
                 {
                     sResult = xNode.GetAttribute("value");
