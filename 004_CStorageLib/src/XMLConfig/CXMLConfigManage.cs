@@ -41,11 +41,13 @@ namespace CStorageLib.XMLConfig
             {
                 if (CILogger.Logger != null)
                     CILogger.Logger.LogInfo(LOG_TAG, "sConfigFileName=" + sConfigFileNameTmp);
-                StreamReader sr = File.OpenText(sConfigFileNameTmp);
-                XmlSerializer xrs = new XmlSerializer(obj.GetType());
-                object objTmp = xrs.Deserialize(sr);
-                obj = (T)objTmp;
-                sr.Close();
+                using (StreamReader sr = File.OpenText(sConfigFileNameTmp))
+                {
+                    XmlSerializer xrs = new XmlSerializer(obj.GetType());
+                    object objTmp = xrs.Deserialize(sr);
+                    obj = (T)objTmp;
+                    sr.Close();
+                }
             }
 
         }
@@ -128,16 +130,18 @@ namespace CStorageLib.XMLConfig
         //保存配置文件
         public static void SaveXMLConfig<T>(T obj, string sConfigFileNameTmp)
         {
-            StreamWriter sw = File.CreateText(sConfigFileNameTmp);
             Type t = obj.GetType();
             if (t.IsSerializable == true)
             {
                 //create a serializer for the type
                 XmlSerializer xs = new XmlSerializer(t);
                 //write to file
-                xs.Serialize(sw, obj);
+                using (StreamWriter sw = File.CreateText(sConfigFileNameTmp))
+                {
+                    xs.Serialize(sw, obj);
+                    sw.Close();
+                }
             }
-            sw.Close();
         }
         /// <summary>
         /// 写入配置文件
