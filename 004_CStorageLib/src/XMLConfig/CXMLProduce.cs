@@ -24,12 +24,16 @@ namespace CStorageLib.XMLConfig
             //获取所以升级单元节点数据
             foreach (XmlNode node in docXML.SelectSingleNode(CXMLUpgrade.Upgrade).ChildNodes)
             {
+                if (node.NodeType != XmlNodeType.Element)
+                    continue;
                 XmlElement elem = (XmlElement)node;
 
                 if (elem.Name == CXMLUpgrade.UpgradeFileInfo) //读取升级单元
                 {
                     foreach (XmlNode node1 in elem.ChildNodes)
                     {
+                        if (node1.NodeType != XmlNodeType.Element)
+                            continue;
                         XmlElement elem_FileInfo = (XmlElement)node1;
 
                         foreach (PropertyInfo prop_Cony in props_cony)
@@ -82,23 +86,30 @@ namespace CStorageLib.XMLConfig
             //获取所以升级单元节点数据
             foreach (XmlNode node in docXML.SelectSingleNode(CXMLUpgrade.Upgrade).ChildNodes)
             {
+                if (node.NodeType != XmlNodeType.Element)
+                    continue;
                 XmlElement elem = (XmlElement)node;
 
                 if (elem.Name == CXMLUpgrade.UpgradeFileInfo) //读取升级单元
                 {
+                    bool allMatch = elem.HasChildNodes;
                     foreach (XmlNode node1 in elem.ChildNodes)
                     {
+                        if (node1.NodeType != XmlNodeType.Element)
+                            continue;
                         XmlElement elem_FileInfo = (XmlElement)node1;  //节点名称
 
                         foreach (PropertyInfo prop_Cony in props_cony)
                         {
                             if (elem_FileInfo.Name.Equals(prop_Cony.Name))
                             {
-                                if (prop_Cony.GetValue(CXMLUpgrade_c, null).Equals(elem_FileInfo.InnerText) == true)
-                                    return true;
+                                if (Convert.ToString(prop_Cony.GetValue(CXMLUpgrade_c, null)).Equals(elem_FileInfo.InnerText) == false)
+                                    allMatch = false;
                             }
                         }
                     }
+                    if (allMatch)
+                        return true;
                 }
             }
 
