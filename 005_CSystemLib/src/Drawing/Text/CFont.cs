@@ -20,10 +20,13 @@ namespace CSystemLib.Drawing.Text
                 S_PrivateFontCollection.Families[0].IsStyleAvailable(FontStyle.Bold);
                 G_sFontFamily = new FontFamily(S_PrivateFontCollection.Families[0].Name, S_PrivateFontCollection);
 
-                if (new Font(G_sFontFamily, ControlFont.Size, ControlFont.Style) == null)
+                using (Font S_TestFont = new Font(G_sFontFamily, ControlFont.Size, ControlFont.Style))
                 {
-                    G_sFontFamily = null;
-                    GC.Collect();
+                    if (S_TestFont == null)
+                    {
+                        G_sFontFamily = null;
+                        GC.Collect();
+                    }
                 }
             }
             catch (Exception e)
