@@ -321,10 +321,14 @@ namespace CSystemLib.User32
                 uint nFlags = SDC_APPLY | (uint)type;
 
                 var result = SetDisplayConfig(0, System.IntPtr.Zero, 0, System.IntPtr.Zero, nFlags);
+                if ((int)result != 0)
+                {
+                    throw new Exception(String.Format("SetDisplayConfig() failed. Status: {0}", (int)result));
+                }
             }
             catch (Exception)
             {
-                return;
+                throw;
             }
 
         }
