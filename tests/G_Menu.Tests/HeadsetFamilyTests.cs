@@ -50,9 +50,11 @@ namespace G_Menu.Tests
             Assert.Equal("AGH600", (string)device["HardwareInformation"]["Model"]);
 
             await host.Call("/GtoolHub", "VolumeChanged", "GetRenderData", "-12.5", "Master");
+            await host.Call("/GtoolHub", "VolumeChanged", "GetRenderData", "-20", "Right");
             JToken render = (await host.Call("/GtoolHub", "GetRenderData", "GetRenderData"))["Tag"];
 
             Assert.Equal(-12.5f, (float)render["LeftVolume"]);
+            Assert.Equal(-20f, (float)render["RightVolume"]);
         }
 
         [Fact]

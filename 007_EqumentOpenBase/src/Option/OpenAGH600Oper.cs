@@ -48,7 +48,20 @@ namespace EqumentOpenBase.Option
        
         public override JsonResult VolumeChanged(float iValue, string channel = "Master")
         {
-            DeviceData.RenderInfo.LeftVolume=(iValue);
+            switch (channel)
+            {
+                case "Left":
+                    DeviceData.RenderInfo.LeftVolume = (iValue);
+                    break;
+                case "Right":
+                    DeviceData.RenderInfo.RightVolume = (iValue);
+                    break;
+                default:
+                    float realValue = iValue - System.Math.Max(DeviceData.RenderInfo.LeftVolume, DeviceData.RenderInfo.RightVolume);
+                    DeviceData.RenderInfo.LeftVolume += realValue;
+                    DeviceData.RenderInfo.RightVolume += realValue;
+                    break;
+            }
             this.ParameterNvrToDeviceTemp();
             return GetRenderData();
         }
