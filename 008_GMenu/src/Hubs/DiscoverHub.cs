@@ -101,8 +101,11 @@ namespace G_Menu.Hubs
             {
                 SystemHub.LogWriteLock.EnterWriteLock();
                 ConsoleExtend.WriteLine("DiscoverUnpack Lock");
+                string unpackDir = FilePathConfig.DiscoverBase.TrimEnd('\\', '/') + "_unpack";
+                if (System.IO.Directory.Exists(unpackDir)) System.IO.Directory.Delete(unpackDir, true);
+                ZipFile.ExtractToDirectory(file_name, unpackDir);
                 CDirDeal.DelFolder(FilePathConfig.DiscoverBase);
-                ZipFile.ExtractToDirectory(file_name, FilePathConfig.DiscoverBase);
+                System.IO.Directory.Move(unpackDir, FilePathConfig.DiscoverBase);
                 JsonResult code = SystemBase.DiscoverUnpack();
                 code.RequestId = "DiscoverUnpack";
                 await StartClient.All.SendAsync("DiscoverUnpack", code.JsonSerialize());
