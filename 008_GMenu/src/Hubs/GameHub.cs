@@ -111,7 +111,7 @@ namespace G_Menu.Hubs
             }
             catch (Exception ex)
             {
-                ThrowError(ex, nameof(GetDefaultLight), nameof(LightDataRefush));
+                ThrowError(ex, nameof(GetDefaultLight), nameof(GetDefaultLight));
             }
         }
         public async Task LightDataRefush(string lightData)
@@ -164,7 +164,7 @@ namespace G_Menu.Hubs
             }
             catch (Exception ex)
             {
-                ThrowError(ex, "revice", nameof(GetBrightness));
+                ThrowError(ex, "revice", nameof(SetBrightness));
             }
         }
         public async Task EqumentCancel()
