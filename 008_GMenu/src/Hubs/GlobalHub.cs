@@ -140,7 +140,7 @@ namespace G_Menu.Hubs
             }
             catch (Exception e)
             {
-                ThrowError(e, "revice", "TrackBarColorChange", $"type:{type}");
+                ThrowError(e, "revice", "SyncTest", $"type:{type}");
             }
         }
 
@@ -311,7 +311,7 @@ namespace G_Menu.Hubs
             }
             catch (Exception e)
             {
-                ThrowError(e, "MacroSuff", "MacroSuff", "");
+                ThrowError(e, "GetDeviceList", "GetDeviceList", "");
             }
         }
 
@@ -356,7 +356,7 @@ namespace G_Menu.Hubs
             }
             catch (Exception e)
             {
-                ThrowError(e, "MacroSuff", "MacroSuff", "");
+                ThrowError(e, "SystemLanguage", "SystemLanguage", "");
             }
         }
 
@@ -381,7 +381,7 @@ namespace G_Menu.Hubs
             }
             catch (Exception e)
             {
-                ThrowError(e, "MacroSuff", "MacroSuff", "");
+                ThrowError(e, "GetMacAddress", "GetMacAddress", "");
             }
         }
 
@@ -476,7 +476,7 @@ namespace G_Menu.Hubs
             }
             catch (Exception e)
             {
-                ThrowError(e, "Installation", "Installation", $"installFile");
+                ThrowError(e, "Installation", "Installation", $"installFile:{installFile}");
             }
         }
 
@@ -490,7 +490,7 @@ namespace G_Menu.Hubs
             }
             catch (Exception e)
             {
-                ThrowError(e, "CheckSoftware", "CheckSoftware", $"softwareName");
+                ThrowError(e, "CheckSoftware", "CheckSoftware", $"softwareName:{softwareName}");
             }
         }
 
