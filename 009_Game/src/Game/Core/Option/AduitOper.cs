@@ -71,8 +71,18 @@ namespace Game.Core.Option
                 catch (Exception exc)
                 {
                     ConsoleExtend.WriteLine(exc.ToString(), false);
-                    MMDevice = devEnum.GetDefaultAudioEndpoint(EDataFlow.eRender, ERole.eMultimedia);
-                    FriendlyName = MMDevice.FriendlyName;
+                    try
+                    {
+                        MMDevice = devEnum.GetDefaultAudioEndpoint(EDataFlow.eRender, ERole.eMultimedia);
+                        FriendlyName = MMDevice.FriendlyName;
+                    }
+                    catch (Exception ex)
+                    {
+                        ConsoleExtend.WriteLine(ex.ToString(), false);
+                        MMDevice = null;
+                    }
+                    if (guid == GuidResult)
+                        Task.Run(() => Audit(device, light, equment, guid));
                 }
 
             }
