@@ -146,11 +146,12 @@ namespace Game.Core.Option
             foreach (var lightPlan in lightData.LightPlanList)
             {
                 tasks = new List<Task>();
+                var planClose = lightclose;
                 if (lightPlan.LightDetailList.Count == 1)
-                    lightclose = false;
+                    planClose = false;
                 foreach (var light in lightPlan.LightDetailList)
                 {
-                    tasks.Add(Task.Run(() => this.GameRun(light, guid, lightclose)));
+                    tasks.Add(Task.Run(() => this.GameRun(light, guid, planClose)));
                 }
                 Task.WaitAll(tasks.ToArray());
             }
