@@ -96,11 +96,15 @@ namespace G_Menu.Tests
         public async Task AnAddedMacroIsInTheMacroList()
         {
             await host.Call("/GtoolHub", "MacroAdd", "Macro", "{\"Facturer\":1,\"macro_name\":\"Combo\",\"macros_list\":[]}");
+            await host.Call("/GtoolHub", "MacroAdd", "Macro", "{\"Facturer\":1,\"macro_name\":\"Burst\",\"macros_list\":[]}");
+            JObject renamed = await host.Call("/GtoolHub", "MacroRename", "Macro", "1", "Burst", "Combo");
 
             JObject result = await host.Call("/GtoolHub", "GetMacroList", "Macro");
 
             JToken jalberio = result["Tag"].First(r => (int)r["Facturer"] == 1);
             Assert.Contains("Combo", jalberio["MacroList"].Values<string>());
+            Assert.Equal(9, (int)renamed["err_code"]); // a rename onto another macro's name leaves both
+            Assert.Contains("Burst", jalberio["MacroList"].Values<string>());
         }
 
         [Fact]

@@ -104,10 +104,16 @@ namespace GTool.Core.Option
         {
             if (!IsMacroName(old_name) || !IsMacroName(new_name)) return new JsonResult() { err_code = 9, err_msg = "宏名称无效" };
             MacroList mac = new MacroList();
-            CXMLConfigManage.LoadTXTConfig<MacroList>(ref mac, GToolBase.Entity.Profile.FilePathConfig.MacroFile(facturer.Parse<Facturer_E>(), old_name));
-            CDirDeal.DeleteFile(GToolBase.Entity.Profile.FilePathConfig.MacroFile(facturer.Parse<Facturer_E>(), old_name));
-            mac.macro_name =GToolBase.Entity.Profile.FilePathConfig.MacroFile(facturer.Parse<Facturer_E>(), new_name);
-            return SaveMacro(mac);
+            string old_file = GToolBase.Entity.Profile.FilePathConfig.MacroFile(facturer.Parse<Facturer_E>(), old_name);
+            CXMLConfigManage.LoadTXTConfig<MacroList>(ref mac, old_file);
+            string new_file = GToolBase.Entity.Profile.FilePathConfig.MacroFile(facturer.Parse<Facturer_E>(), new_name);
+            bool same_file = string.Equals(new_file, old_file, StringComparison.OrdinalIgnoreCase);
+            if (!same_file && System.IO.File.Exists(new_file)) return new JsonResult() { err_code = 9, err_msg = "宏名称已存在" };
+            mac.macro_name = new_file;
+            var res = CXMLConfigManage.SaveTXTConfig<GToolBase.Entity.MacroList>(mac, mac.macro_name);
+            if (res.err_code != 0) return res;
+            if (!same_file) CDirDeal.DeleteFile(old_file);
+            return GetMacroList();
         }
         public static JsonResult MacroDel(string facturer, string sFileName)
         {
@@ -122,7 +128,7 @@ namespace GTool.Core.Option
             if (clist == null || clist.Facturer != facturer.Parse<Facturer_E>()) return new JsonResult() { err_code = 9, err_msg = "导入文件不匹配！" };
             var lis = GetMacroList().Tag as List<MacroResult>;
             string fileNamene = file_name.GetFileNameWithoutExtension();
-            clist.macro_name = GToolBase.Entity.Profile.FilePathConfig.MacroFile(facturer.Parse<Facturer_E>(), fileNamene);
+            clist.macro_name = GetFileName(facturer.Parse<Facturer_E>(), fileNamene);
             return SaveMacro(clist);
         }
         public static JsonResult MacroExport(string facturer,string file_name,string export_name)
@@ -130,7 +136,7 @@ namespace GTool.Core.Option
             if (!IsMacroName(file_name)) return new JsonResult() { err_code = 9, Tag = GetMacroList(), err_msg = "未找到宏" };
             MacroList mac = new MacroList();
             CXMLConfigManage.LoadTXTConfig<MacroList>(ref mac, GToolBase.Entity.Profile.FilePathConfig.MacroFile(facturer.Parse<Facturer_E>(), file_name));
-            if (export_name.Substring(export_name.Length - GToolBase.Entity.Profile.FilePathConfig.MacroSuff.Length, GToolBase.Entity.Profile.FilePathConfig.MacroSuff.Length) != GToolBase.Entity.Profile.FilePathConfig.MacroSuff)
+            if (!export_name.EndsWith(GToolBase.Entity.Profile.FilePathConfig.MacroSuff, StringComparison.Ordinal))
                 export_name += GToolBase.Entity.Profile.FilePathConfig.MacroSuff;
             mac.macro_name = export_name;
             return SaveMacro(mac);
