@@ -59,6 +59,10 @@ namespace GToolBase.Entity.Profile
 
         public void SetProfile(int index, string profileName, bool reName = false)
         {
+            if (ProfileCoun == 0)
+            {
+                return;
+            }
             if (index >= ProfileCoun)
             {
                 index = 0;
@@ -80,6 +84,10 @@ namespace GToolBase.Entity.Profile
 
         public ProfileDicInfo GetProfileData(int index)
         {
+            if (ProfileCoun == 0)
+            {
+                return new ProfileDicInfo(index);
+            }
             if (index >= ProfileCoun)
             {
                 index = 0;
