@@ -90,10 +90,12 @@ namespace GToolBase.Option.Maco
                 switch (item.MacroEquipment)
                 {
                     case MacroEquipment.KeyBoard:
-                        GM510MouseRecord(ActionType.KeyBoard, item.DelayTime, item.uUsagePageID, item.MacroAction).CopyTo(data, count += 3);
+                        GM510MouseRecord(ActionType.KeyBoard, item.DelayTime, item.uUsagePageID, item.MacroAction).CopyTo(data, count);
+                        count += 3;
                         break;
                     case MacroEquipment.Mouse:
-                        GM510MouseRecord(ActionType.MouseKey, item.DelayTime, item.uUsagePageID, item.MacroAction).CopyTo(data, count += 3);
+                        GM510MouseRecord(ActionType.MouseKey, item.DelayTime, item.uUsagePageID, item.MacroAction).CopyTo(data, count);
+                        count += 3;
                         break;
                     default:
                         break;
@@ -135,9 +137,9 @@ namespace GToolBase.Option.Maco
             {
                 byte[] bytes = BitConverter.GetBytes(time);
                 data[1] = bytes[0];
-                if (bytes[1] >= 0x10)
+                if (bytes[1] != 0)
                 {
-                    data[0] += (byte)(bytes[1] |= 0x0F);
+                    data[0] |= (byte)(bytes[1] & 0x0F);
                 }
             }
             data[2] = BitConverter.GetBytes(uUsagePageID)[0];
