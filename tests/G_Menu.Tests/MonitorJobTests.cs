@@ -112,9 +112,11 @@ namespace G_Menu.Tests
         {
             string name = (string)(await host.Call("/GMenuHub", "GetMonitorName", "MonitorName"))["Tag"][0]["MonitorName"];
             JObject chosen = await host.Call("/GtoolHub", "DeviceChange", "DeviceChange", name);
+            JObject unknown = await host.Call("/GtoolHub", "DeviceChange", "DeviceChange", "NoSuchDevice");
 
             Assert.Equal(0, (int)chosen["err_code"]);
             Assert.Equal("LANRALIN", (string)chosen["Device"]);
+            Assert.Equal("LANRALIN", (string)unknown["Device"]); // an unknown name leaves the chosen device
         }
     }
 }

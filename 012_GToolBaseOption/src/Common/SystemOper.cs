@@ -136,11 +136,12 @@ namespace GToolBase.Option.Common
             }
             else
             {
-                EquimentBase.Device = EnumExtender.Parse<Device_E>(device);
-                if (EquimentBase.Device == Device_E.unknown)
+                var parsedDevice = EnumExtender.Parse<Device_E>(device);
+                if (parsedDevice == Device_E.unknown)
                 {
                     return new JsonResult() { err_code = 9, err_msg = "Device does not exist" };
                 }
+                EquimentBase.Device = parsedDevice;
             }
             if (EquimentBase.Device == Device_E.ZZ_CDeviceSync)
             {
@@ -223,6 +224,7 @@ namespace GToolBase.Option.Common
             if (usbs == null) usbs = UsbOper.GetUsbData();
             var firmwareData = new FirmwareData();
             var usbInfo = usbs.Find(x => x.Device == device);
+            if (usbInfo == null || !EquimentBase.EqumentDic.ContainsKey(device)) return firmwareData;
             usbInfo.Hardware = EquimentBase.EqumentDic[device].HardwareInformation();
             firmwareData.Usb = usbInfo;
             foreach (var firmwareType in usbInfo.FirmwareList)
@@ -886,6 +888,8 @@ namespace GToolBase.Option.Common
                 {
                     ConsoleExtend.WriteLine("最后连接时间写入失败" + ex.ToString());
                     ILoggerLib.CILogger.Logger?.LogError(SystemBase.LOG_TAG, ex.ToString());
+                    Thread.Sleep(7000);
+                    LastConnectionRun = false;
                 }
             }
         }
