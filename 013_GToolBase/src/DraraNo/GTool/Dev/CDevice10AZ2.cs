@@ -83,9 +83,11 @@ namespace DraraNo.GTool.Dev
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public override JsonResult ParameterNvrToDeviceTemp()
         {
+            bool bLockTaken = false;
             try
             {
-                if (Monitor.TryEnter(objectLockUSBDevice))
+                Monitor.TryEnter(objectLockUSBDevice, ref bLockTaken);
+                if (bLockTaken)
                 {
                     byte index = DeviceData.golbal.bParamterGroupIdx;
                     DeviceData.parameterNvr[index].set.ModeState = DeviceData.golbal.bParamterGroupIdx;
@@ -104,22 +106,25 @@ namespace DraraNo.GTool.Dev
             }
             finally
             {
-                Monitor.Exit(objectLockUSBDevice);
+                if (bLockTaken)
+                    Monitor.Exit(objectLockUSBDevice);
             }
         }
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public override JsonResult ParameterToDevice(object deviceData, int iFileIndex = 0)
         {
+            bool bLockTaken = false;
             try
             {
-                if (Monitor.TryEnter(objectLockUSBDevice))
+                Monitor.TryEnter(objectLockUSBDevice, ref bLockTaken);
+                if (bLockTaken)
                 {
                     ushort wOffset = 0x2100;
                     ushort wButtonOffset = 0x2200;
                     DeviceAZ2_T t = (DeviceAZ2_T)deviceData;
                     if (!WriteUSBHID(0x02, 0x04, iDelayNormal, ((ushort)(0x00))))
                     {
-                        return new JsonResult();
+                        return new JsonResult() { err_code = 9, err_msg = "AGM700强制写入失败" };
                     }
                     for (int i = 0; i < 3; i++)
                     {
@@ -179,6 +184,10 @@ namespace DraraNo.GTool.Dev
                     DeviceInfo.device = t;
                     DeviceInfo.SetupData = Profile.SetupData;
                 }
+                else
+                {
+                    return new JsonResult() { err_code = 9, err_msg = "AGM700强制写入失败：设备忙" };
+                }
                 return new JsonResult();
             }
             catch (Exception e)
@@ -189,7 +198,8 @@ namespace DraraNo.GTool.Dev
             }
             finally
             {
-                Monitor.Exit(objectLockUSBDevice);
+                if (bLockTaken)
+                    Monitor.Exit(objectLockUSBDevice);
             }
         }
     }
