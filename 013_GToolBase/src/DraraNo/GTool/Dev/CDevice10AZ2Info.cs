@@ -1180,7 +1180,7 @@ namespace DraraNo.GTool.Dev
                 // Each profile gets the DefaultButton bindings, in key order, in its first slots.
                 for (int i = 0; i < parameter.Length; i++)
                 {
-                    parameter[i].button = new TMain_ProfileItem[114];
+                    parameter[i].button = new TMain_ProfileItem[AYP_NUM_OF_KEYS];
                     for (int j = 0; j < DefaultButton.Length; j++)
                     {
                         parameter[i].button[j].item = DefaultButton[j];
