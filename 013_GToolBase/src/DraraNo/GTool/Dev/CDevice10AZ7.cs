@@ -38,7 +38,7 @@ namespace DraraNo.GTool.Dev
                         CurDevInFile = parameterNvrDeviceAll.profileIdx;
                     }
                     //更新设备数据，同步底层数据
-                    ParameterToDevice(ProfileLoad(-1).device);
+                    ParameterToDevice(ProfileLoad(-1).device, parameterNvrDeviceAll.profileIdx);
 
                 }
             }
@@ -46,9 +46,11 @@ namespace DraraNo.GTool.Dev
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public override JsonResult ParameterNvrToDeviceTemp()
         {
+            bool bLocked = false;
             try
             {
-                if (Monitor.TryEnter(objectLockUSBDevice))
+                Monitor.TryEnter(objectLockUSBDevice, ref bLocked);
+                if (bLocked)
                 {
                     DeviceData.parameterNvr.checksum = 12850;
                     byte[] dataByte2 = CToolClassLib.StructDeal.CStructDeal.StructToBytes(DeviceData.parameterNvr);
@@ -66,16 +68,19 @@ namespace DraraNo.GTool.Dev
             }
             finally
             {
-                Monitor.Exit(objectLockUSBDevice);
+                if (bLocked)
+                    Monitor.Exit(objectLockUSBDevice);
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public override JsonResult ParameterToDevice(object deviceData, int iFileIndex = 0)
         {
+            bool bLocked = false;
             try
             {
                 var beginTime = DateTime.Now;
-                if (Monitor.TryEnter(objectLockUSBDevice))
+                Monitor.TryEnter(objectLockUSBDevice, ref bLocked);
+                if (bLocked)
                 {
                     Boolean isDirty = false;
                     int try2count = 0;
@@ -139,7 +144,8 @@ namespace DraraNo.GTool.Dev
             }
             finally
             {
-                Monitor.Exit(objectLockUSBDevice);
+                if (bLocked)
+                    Monitor.Exit(objectLockUSBDevice);
             }
         }
 
