@@ -167,7 +167,8 @@ namespace DraraNo.GTool.Dev
             }
             finally
             {
-                Monitor.Exit(this.objectLockUSBDevice);
+                if (Monitor.IsEntered(this.objectLockUSBDevice))
+                    Monitor.Exit(this.objectLockUSBDevice);
             }
 
         }
@@ -289,7 +290,8 @@ namespace DraraNo.GTool.Dev
                                 iLen -= iTransLen;
 
                             }
-                            parameterDevice[index] = DeviceData.parameter.ToCloning();
+                            if (iLen == 0)
+                                parameterDevice[index] = DeviceData.parameter.ToCloning();
                         }
 
                     }
@@ -335,7 +337,8 @@ namespace DraraNo.GTool.Dev
             }
             finally
             {
-                Monitor.Exit(this.objectLockUSBDevice);
+                if (Monitor.IsEntered(this.objectLockUSBDevice))
+                    Monitor.Exit(this.objectLockUSBDevice);
             }
 
         }
