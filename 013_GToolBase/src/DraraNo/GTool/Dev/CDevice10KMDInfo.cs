@@ -595,9 +595,9 @@ namespace DraraNo.GTool.Dev
             */
             public byte bState;
             public Int32 fixedDelayTime;
-            public byte withDelay() { return (byte)(this.bState | (byte)State_E.withDelay); }
-            public byte fixedDelay() { return (byte)(this.bState | (byte)State_E.fixedDelay); }
-            public byte recordAfter() { return (byte)(this.bState | (byte)State_E.recordAfter); }
+            public byte withDelay() { return (byte)(this.bState & (byte)State_E.withDelay); }
+            public byte fixedDelay() { return (byte)(this.bState & (byte)State_E.fixedDelay); }
+            public byte recordAfter() { return (byte)(this.bState & (byte)State_E.recordAfter); }
             /// <summary>
             /// Three flag bytes that follow fixedDelayTime in the marshalled layout.
             /// </summary>
@@ -1070,7 +1070,7 @@ namespace DraraNo.GTool.Dev
         /// Under objectLockUSBDevice, and only when the device info says EEPROM is valid, reads the
         /// active profile index from address 0. It then reads that profile's 116-byte config from
         /// 0x10000 + index × 0x10000; index 2 gives 0x30000. Returns the index when the first read
-        /// succeeds, otherwise 0xFF. bUpdateUI is only ever set to true, so the caller must start
+        /// succeeds and names one of the five profiles, otherwise 0xFF. bUpdateUI is only ever set to true, so the caller must start
         /// it at false.
         /// </summary>
         public byte getCurFileIndex(ref bool bUpdateUI)
@@ -1081,7 +1081,8 @@ namespace DraraNo.GTool.Dev
                 {
                     byte[] valData = new byte[2];
                     valData[0] = 0xff;
-                    bool bResult = ReadParameter(CDevice10KMDInfo.EEPROM_COMMON_DATA_SADDR, valData, valData.Length);
+                    bool bResult = ReadParameter(CDevice10KMDInfo.EEPROM_COMMON_DATA_SADDR, valData, valData.Length)
+                        && valData[0] < APP_PROFILE_NUM;
 
                     if (bResult)
                     {
