@@ -95,9 +95,11 @@ namespace DraraNo.GTool.Dev
         [MethodImpl(MethodImplOptions.Synchronized)]
         public override JsonResult ParameterNvrToDeviceTemp()
         {
+            bool bLockTaken = false;
             try
             {
-                if (Monitor.TryEnter(this.objectLockUSBDevice))
+                Monitor.TryEnter(this.objectLockUSBDevice, ref bLockTaken);
+                if (bLockTaken)
                 {
                     int iTryCnt = 0;
                     while (!WriteUSBHID((byte)CUSBDevice.USB_DeviceCmd_E.USB_DEV_VENDOR_S_LED_SET_TEMP, (byte)HID_eRID_OPT.eRID_OPT_SPECIAL_SET_FEATURE, iDelayNormal))
@@ -144,19 +146,22 @@ namespace DraraNo.GTool.Dev
             }
             finally
             {
-                Monitor.Exit(this.objectLockUSBDevice);
+                if (bLockTaken)
+                    Monitor.Exit(this.objectLockUSBDevice);
             }
         }
         [MethodImpl(MethodImplOptions.Synchronized)]
         public override JsonResult ParameterToDevice(object deviceData, int iFileIndex = -1)
         {
+            bool bLockTaken = false;
             try
             {
                 if (iFileIndex < 0)
                 {
                     iFileIndex = CurDevInFile;
                 }
-                if (Monitor.TryEnter(this.objectLockUSBDevice))
+                Monitor.TryEnter(this.objectLockUSBDevice, ref bLockTaken);
+                if (bLockTaken)
                 {
                     int iTryCnt = 0;
                     while (!WriteUSBHID((byte)CUSBDevice.USB_DeviceCmd_E.USB_DEV_VENDOR_S_ERASE_MODE_SECTOR_START, (byte)HID_eRID_OPT.eRID_OPT_SPECIAL_SET_FEATURE, iDelayNormal))
@@ -242,8 +247,9 @@ namespace DraraNo.GTool.Dev
                     }
                 }
 
-                WriteUSBHID((byte)CUSBDevice.USB_DeviceCmd_E.USB_DEV_VENDOR_S_ERASE_MODE_SECTOR_END,
-                    (byte)HID_eRID_OPT.eRID_OPT_SPECIAL_SET_FEATURE, iDelayNormal);
+                if (bLockTaken)
+                    WriteUSBHID((byte)CUSBDevice.USB_DeviceCmd_E.USB_DEV_VENDOR_S_ERASE_MODE_SECTOR_END,
+                        (byte)HID_eRID_OPT.eRID_OPT_SPECIAL_SET_FEATURE, iDelayNormal);
                 return new JsonResult();
             }
             catch (Exception e)
@@ -257,7 +263,8 @@ namespace DraraNo.GTool.Dev
             }
             finally
             {
-                Monitor.Exit(this.objectLockUSBDevice);
+                if (bLockTaken)
+                    Monitor.Exit(this.objectLockUSBDevice);
             }
         }
 
