@@ -339,7 +339,8 @@ namespace DraraNo.GTool.Dev
                 fluidColorTab = new byte[]{255, 0, 0, 255, 63, 0, 255, 255, 0, 0, 255,
                     0, 0, 0, 255, 0, 255, 255, 255, 0,
                     255};
-                checksum = CalcChecksum(parameterNvrDevice,
+                checksum = 0;
+                checksum = CalcChecksum(this,
                     Marshal.SizeOf(typeof(TMain_ParameterNvr)) - 2);
             }
 
@@ -512,12 +513,15 @@ namespace DraraNo.GTool.Dev
                         if (offset + nmemb ==
                             Marshal.SizeOf<TMain_ParameterNvr>(parameterNvrDevice))
                         {
-                            parameterNvrDevice = (TMain_ParameterNvr)CStructDeal.BytesToStruct(
+                            TMain_ParameterNvr parameterNvrRead = (TMain_ParameterNvr)CStructDeal.BytesToStruct(
                                 abparameterNvrDevice, typeof(CDeviceOA6Info.TMain_ParameterNvr));
 
-                            CalcChecksum(parameterNvrDevice,
-                                                    Marshal.SizeOf(typeof(TMain_ParameterNvr)) - 2);
-                            bFirstUpdateUI = true;
+                            if (parameterNvrRead.checksum == CalcChecksum(parameterNvrRead,
+                                                    Marshal.SizeOf(typeof(TMain_ParameterNvr)) - 2))
+                            {
+                                parameterNvrDevice = parameterNvrRead;
+                                bFirstUpdateUI = true;
+                            }
                         }
                     }
 
