@@ -8,7 +8,7 @@ namespace GToolBase.Entity.JALBERIO.KMD
         FRENCH,
         [Description("意大利文")]
         ITALIAN,
-        [Description("RUSSIA")]
+        [Description("西班牙文")]
         SPANISH,
         [Description("PT")]
         PT,
