@@ -15,7 +15,7 @@ namespace GToolBase.Entity.MelviBex
         {
             try
             {
-                if (DPIInfo.DPIColors.Length != 8)
+                if (DPIInfo.DPIColors.Length == 8)
                 {
                     foreach (var color in DPIInfo.DPIColors)
                     {
