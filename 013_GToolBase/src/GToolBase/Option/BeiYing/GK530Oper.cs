@@ -151,6 +151,7 @@ namespace GToolBase.Option.BeiYing
                     if (mr.err_code > 0) return mr;
                     return GetBottonList();
                 }
+                return new JsonResult() { err_code = 9, err_msg = "宏数量已满" };
             }
             return mr;
         }
@@ -340,6 +341,7 @@ namespace GToolBase.Option.BeiYing
 
         public override JsonResult SetKeyColors(int keyid, string key_name, int r, int g, int b)
         {
+            if (!Enum.TryParse<KeyboardCustomColorIndex>(key_name, out _)) return new JsonResult() { err_code = 9, err_msg = "按键名称无效" };
             var index = GetColorIndex(key_name);
             if (index >= DeviceData.clrKeyR.Length) return GetLightData();
             var cr = DeviceData.clrKeyR[index];
