@@ -202,6 +202,7 @@ namespace GToolBase.Option.Cmedia
             catch (Exception e)
             {
                 ILoggerLib.CILogger.Logger?.LogError(CUSBDevice.LOG_TAG, $"WriteDevice Error :{e.Message}");
+                throw;
             }
         }
 
@@ -372,7 +373,7 @@ namespace GToolBase.Option.Cmedia
             catch (Exception e)
             {
                 ILoggerLib.CILogger.Logger?.LogError(CUSBDevice.LOG_TAG, $"ParameterToDevice :{e.Message}");
-                return new JsonResult();
+                return new JsonResult { err_code = 9, err_msg = e.ToString() };
             }
         }
 
