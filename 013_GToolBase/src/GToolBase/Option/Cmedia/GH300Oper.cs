@@ -729,9 +729,10 @@ namespace GToolBase.Option.Cmedia
             switch (volumeChannel)
             {
                 case VolumeChannel.Left:
-                    if (DeviceData.CaptureInfo.LeftVolume != iValue && this.FindAndTrySetCaptureProperty(MonitorVolumeControlProperty.VolumeScalar, iValue / 100f, volumeChannel, true))
+                    if (DeviceData.CaptureInfo.LeftVolumeScalar != iValue && this.FindAndTrySetCaptureProperty(MonitorVolumeControlProperty.VolumeScalar, iValue / 100f, volumeChannel, true))
                     {
-                        DeviceData.CaptureInfo.LeftVolume = iValue;
+                        DeviceData.CaptureInfo.LeftVolumeScalar = iValue;
+                        DeviceData.CaptureInfo.LeftVolume = LoadCaptureVolume(VolumeChannel.Left);
                         var result = ParameterToDevice(DeviceData);
 
                         if (result.err_code > 0)
@@ -740,9 +741,10 @@ namespace GToolBase.Option.Cmedia
                     break;
 
                 case VolumeChannel.Right:
-                    if (DeviceData.CaptureInfo.RightVolume != iValue && this.FindAndTrySetCaptureProperty(MonitorVolumeControlProperty.VolumeScalar, iValue / 100f, volumeChannel, true))
+                    if (DeviceData.CaptureInfo.RightVolumeScalar != iValue && this.FindAndTrySetCaptureProperty(MonitorVolumeControlProperty.VolumeScalar, iValue / 100f, volumeChannel, true))
                     {
-                        DeviceData.CaptureInfo.RightVolume = iValue;
+                        DeviceData.CaptureInfo.RightVolumeScalar = iValue;
+                        DeviceData.CaptureInfo.RightVolume = LoadCaptureVolume(VolumeChannel.Right);
                         var result = ParameterToDevice(DeviceData);
 
                         if (result.err_code > 0)
