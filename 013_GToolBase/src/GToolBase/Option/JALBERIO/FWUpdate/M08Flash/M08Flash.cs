@@ -87,8 +87,10 @@ namespace GToolBase.Option.JALBERIO.FWUpdate.M08Flash
                 return;
             }
             byte[] data = GetFirmwareUpdateData(filePath);
-            EraseBlock(data);
-            MemoryWrite(data);
+            if (!EraseBlock(data) || !MemoryWrite(data))
+            {
+                return;
+            }
             SendToDev(CreateRestartUSBPacket());
         }
 
@@ -127,7 +129,10 @@ namespace GToolBase.Option.JALBERIO.FWUpdate.M08Flash
                 remainLen -= writeSize;
                 i += writeSize;
 
-                SendToDev(packet);
+                if (SendToDev(packet) != 0)
+                {
+                    return false;
+                }
             }
 
             int j = 0;
@@ -336,7 +341,7 @@ namespace GToolBase.Option.JALBERIO.FWUpdate.M08Flash
 
         public int GetFlashSectorCount(byte[] abDeviceMemory)
         {
-            return GetFwSize(abDeviceMemory) / FLASH_SECTOR_SIZE;
+            return (GetFwSize(abDeviceMemory) + FLASH_SECTOR_SIZE - 1) / FLASH_SECTOR_SIZE;
         }
 
         private int SendToDev(TUsb_TrPacket packet)
