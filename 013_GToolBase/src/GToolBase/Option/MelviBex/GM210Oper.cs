@@ -497,7 +497,7 @@ namespace GToolBase.Option.MelviBex
         public static byte GetMacroKeyboardData(ushort uUsagePageID, MacroAction macroAction)
         {
 
-            if (uUsagePageID > 0xE0)
+            if (uUsagePageID >= 0xE0)
             {
                 return (byte)(macroAction.IsDownAction() ? 0x81 : 0x01);
             }
