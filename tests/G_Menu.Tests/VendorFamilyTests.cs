@@ -8,7 +8,8 @@ using Xunit;
 namespace G_Menu.Tests
 {
     /// <summary>
-    /// The vendor-library mice (BeiYing GM510 family, MelviBex GM210) chosen and set through the host's hub.
+    /// The vendor-library mice (BeiYing GM510 family, MelviBex GM210) chosen and set through the host's hub;
+    /// the polling rate also on the JALBERIO mice.
     /// </summary>
     [Collection("Host")]
     public class VendorFamilyTests
@@ -69,10 +70,13 @@ namespace G_Menu.Tests
             Assert.Equal(modifiers, hotKey["Tag"]["HotKeyList"].Values<int>());
         }
 
-        [Fact]
-        public async Task TheGM210MouseKeepsThePollingRateSetThroughTheHub()
+        [Theory]
+        [InlineData("SPEAKER_CHESPIN")]
+        [InlineData("MOUSE_AZ2")]
+        [InlineData("AZ7")]
+        public async Task AMouseKeepsThePollingRateSetByItsNameThroughTheHub(string device)
         {
-            await host.Select(d => (string)d["DeviceName"] == "SPEAKER_CHESPIN");
+            await host.Select(d => (string)d["DeviceName"] == device);
 
             await host.Call("/GtoolHub", "PollingTypeChange", "Sensitive", "Polling125");
             JObject result = await host.Call("/GtoolHub", "PollingTypeChange", "Sensitive", "Polling500");

@@ -377,7 +377,7 @@ namespace GToolBase.Option.AZ7
             var type = pollingType.Parse<PollingType>();
             if (type != DeviceData.parameterNvr.set.reportRateTime.Parse<PollingType>())
             {
-                DeviceData.parameterNvr.set.reportRateTime = pollingType.ToInt32().ToByte();
+                DeviceData.parameterNvr.set.reportRateTime = type.ToInt32().ToByte();
                 SetupData.PollingType = type;
                 var json = ParameterToDevice(DeviceData);
                 if (json.err_code > 0)

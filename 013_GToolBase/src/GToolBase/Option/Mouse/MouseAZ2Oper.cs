@@ -316,7 +316,7 @@ namespace GToolBase.Option.Mouse
 
             if (ReportRateTime != EnumExtender.Parse<PollingType>(DeviceData.parameterNvr[CurModel].set.reportRateTime))
             {
-                DeviceData.parameterNvr[CurModel].set.reportRateTime = ConvertExtender.ToByte(pollingType.ToInt32());
+                DeviceData.parameterNvr[CurModel].set.reportRateTime = ConvertExtender.ToByte(ReportRateTime.ToInt32());
                 this.SetupData.PollingType = ReportRateTime;
                 JsonResult result = ParameterToDevice(DeviceData);
                 if (result.err_code > 0)
@@ -436,6 +436,7 @@ namespace GToolBase.Option.Mouse
             catch (Exception ex)
             {
                 JsonResult json = GetLightData();
+                json.err_code = 9;
                 json.err_msg = ex.ToString();
                 return json;
             }
