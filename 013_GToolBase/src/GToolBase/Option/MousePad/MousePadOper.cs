@@ -161,7 +161,7 @@ namespace GToolBase.Option.MousePad
                     return jsonResult;
                 }
             }
-            return new JsonResult();
+            return GetLightData();
         }
     }
 }
