@@ -635,7 +635,7 @@ namespace GTooleBase.Option.BRISALIO.MNT
             ENE6K7750_WriteRegs((uint)0xB2BA, bData2, 7);
 
             bData[0] = 0x07;
-            bData[1] = set.light.mode;
+            bData[1] = bMode;
             bData[2] = 0x91;
 
             return ENE6K7750_WriteRegs((uint)0xB2BE, bData, 3);
