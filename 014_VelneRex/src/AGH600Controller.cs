@@ -259,11 +259,12 @@ namespace VelneRex
         }
 
         /// <summary>
-        /// Reads the wrapper's cached colour mode and treats only values 1 and 3 as RGB.
+        /// Reads the wrapper's cached colour mode and treats only value 1 as RGB: 2 is RGB only in
+        /// mode 4 with direction 1 and a single colour in modes 2 and 3, and 3 is a single colour.
         /// </summary>
         private bool GetRGBMode() {
             var mode = _Device.ColorMode;
-            if (mode == 1 || mode == 3) {
+            if (mode == 1) {
                 return true;
             }
             return false;
@@ -304,6 +305,9 @@ namespace VelneRex
         /// </summary>
         public int[] GetGameChannelVolume() {
             int[] value = new int[8];
+            if (audioDeviceGame == null) {
+                return value;
+            }
 
             for (int i = 0; i < audioDeviceGame.AudioEndpointVolume.Channels.Count; i++) {
                 try {
@@ -322,6 +326,9 @@ namespace VelneRex
         /// </summary>
         public int[] GetChatChannelVolume() {
             int[] value = new int[2];
+            if (audioDeviceChat == null) {
+                return value;
+            }
 
             for (int i = 0; i < audioDeviceChat.AudioEndpointVolume.Channels.Count; i++) {
                 try {
