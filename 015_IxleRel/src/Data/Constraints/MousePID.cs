@@ -8,7 +8,7 @@ namespace IxleRel.Data.Constraints
         KEY_Right = 0x02,
         KEY_Middle = 0x04,
         KEY_SideBack = 0x08,
-        KEY_SideForward = 0x16,
+        KEY_SideForward = 0x10,
         鼠标左 = KEY_Left,
         鼠标右 = KEY_Right,
         鼠标中 = KEY_Middle,
