@@ -224,7 +224,7 @@ namespace IxleRel
         [DllImport("kernel32.dll", EntryPoint = "RtlMoveMemory", CharSet = CharSet.Ansi)]
         public static extern long CopyMemory(IntPtr dest, IntPtr source, int size);
 
-        [DllImport("kernel32.dll", EntryPoint = "CopyMemory")]
+        [DllImport("kernel32.dll", EntryPoint = "RtlMoveMemory")]
         public static extern void CopyMemory(Byte[] Destination, Byte[] add, int Length);
     }
 }
