@@ -16,7 +16,7 @@ using Xunit;
 
 namespace G_Menu.Tests
 {
-    /// <summary>Device jobs through the host: buttons (J8, the AZ7 left-hand list, the GK530's media keys), game mode (J11), input settings (J13), sensor calibration (J14), live key colours (J16), the KMD's report rate (J12).</summary>
+    /// <summary>Device jobs through the host: buttons (the AZ7 left-hand list, the GK530's media keys), game mode, input settings, sensor calibration, live key colours, the KMD's report rate.</summary>
     [Collection("Host")]
     public class DeviceJobTests
     {

@@ -96,7 +96,7 @@ namespace G_Menu.Tests
                 .Build();
         }
 
-        /// <summary>Selects the first connected device that matches (J1, J2) and answers its connection info; the host
+        /// <summary>Selects the first connected device that matches and answers its connection info; the host
         /// detects the devices in the background after it starts, so the list is asked again until the device is in it.</summary>
         public async Task<JToken> Select(Func<JToken, bool> match)
         {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace G_Menu.Tests
 {
-    /// <summary>The monitor jobs J24–J28 through /GMenuHub on the DDC/CI stand-in's monitor, and game-event lighting (J29) through /GameHub.</summary>
+    /// <summary>The monitor jobs through /GMenuHub on the DDC/CI stand-in's monitor, and game-event lighting through /GameHub.</summary>
     [Collection("Host")]
     public class MonitorGameJobTests
     {

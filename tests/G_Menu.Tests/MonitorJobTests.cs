@@ -7,7 +7,7 @@ using Xunit;
 
 namespace G_Menu.Tests
 {
-    /// <summary>The monitor jobs through /GMenuHub (J22, J23, J27), on the DDC/CI stand-in's two monitors.</summary>
+    /// <summary>The monitor jobs through /GMenuHub, on the DDC/CI stand-in's two monitors.</summary>
     [Collection("Host")]
     public class MonitorJobTests
     {

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace G_Menu.Tests
 {
-    /// <summary>Profiles (J3), apply/cancel (J4), device modes (J5), per-application profiles (J6) and settings packages (J7).</summary>
+    /// <summary>Profiles, apply/cancel, device modes, per-application profiles and settings packages.</summary>
     [Collection("Host")]
     public class ProfileJobTests
     {

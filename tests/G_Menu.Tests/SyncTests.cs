@@ -13,7 +13,7 @@ using Xunit;
 
 namespace G_Menu.Tests
 {
-    /// <summary>The light-sync pseudo-device (J17), its CancelAll (J4) and the first selection after start (J2).</summary>
+    /// <summary>The light-sync pseudo-device, its CancelAll and the first selection after start.</summary>
     [Collection("Host")]
     public class SyncTests
     {
