@@ -1,7 +1,6 @@
 using ObmeFen.PropertiesData;
 using System;
 using System.Collections.Generic;
-using CMediaDSP0 = ObmeFen.PropertiesData.ZalreRelDSP0;
 
 
 namespace ObmeFen

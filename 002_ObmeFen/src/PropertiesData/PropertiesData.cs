@@ -18,7 +18,7 @@ namespace ObmeFen.PropertiesData
     /// tested bit by bit; 0x100, 0x10000 and 0x400000 have no named member.
     /// </summary>
     [Flags]
-    internal enum ZalreRelDSP0
+    internal enum CMediaDSP0
     {
         VirtualSpeakerShift = 0x00000001,
         EnvironmentEffect = 0x00000002,
@@ -276,7 +276,7 @@ namespace ObmeFen.PropertiesData
     /// </summary>
     internal enum SupportFeature
     {
-        ZalreRelDSP0 = 0x00000000,
+        CMediaDSP0 = 0x00000000,
         ExtraStreamFunc = 0x00000006,//6
         Reserved = 0x00000007//7,
     }
