@@ -91,7 +91,7 @@ namespace DraraNo.GTool.Dev
                 {
                     byte index = DeviceData.golbal.bParamterGroupIdx;
                     DeviceData.parameterNvr[index].set.ModeState = DeviceData.golbal.bParamterGroupIdx;
-                    DeviceData.parameterNvr[index].checksum = 12850;
+                    DeviceData.parameterNvr[index].checksum = LIGHT_TEMP_ENABLE_PSW;
                     byte[] buffer = CStructDeal.StructToBytes(DeviceData.parameterNvr[index]);
                     WindowsUSBAPI.Report report = new WindowsUSBAPI.Report(0x20, buffer);
                     WindowsUSBAPI.HidD_SetFeatureReport(G_HidDeviceObject, ref report, 0);
@@ -152,7 +152,7 @@ namespace DraraNo.GTool.Dev
                             WriteParameter(wOffset, wTransferLength, buffer, false);
                         }
                         ushort k = 0, m = 0;
-                        while (k < 8 + 1)
+                        while (k < AYP_NUM_OF_KEYS)
                         {
                             if (false == CStructDeal.serializeObjToStr(t.parameter[i].button[k]).Equals(CStructDeal.serializeObjToStr(parameterDevice[i].button[k])))
                             {

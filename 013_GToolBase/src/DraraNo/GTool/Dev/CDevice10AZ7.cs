@@ -52,7 +52,7 @@ namespace DraraNo.GTool.Dev
                 Monitor.TryEnter(objectLockUSBDevice, ref bLocked);
                 if (bLocked)
                 {
-                    DeviceData.parameterNvr.checksum = 12850;
+                    DeviceData.parameterNvr.checksum = LIGHT_TEMP_ENABLE_PSW;
                     byte[] dataByte2 = CToolClassLib.StructDeal.CStructDeal.StructToBytes(DeviceData.parameterNvr);
                     Report report2 = new USBHIDControl.WindowsUSBAPI.Report(0x20, dataByte2);
                     HidD_SetFeatureReport(G_HidDeviceObject, ref report2, 0);

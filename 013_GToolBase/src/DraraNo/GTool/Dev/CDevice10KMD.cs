@@ -251,9 +251,9 @@ namespace DraraNo.GTool.Dev
                         if (!CStructDeal.serializeObjToStr(DeviceData.parameter).
                           Equals(CStructDeal.serializeObjToStr(parameterDevice[index])))
                         {
-                            if(DeviceData.parameter.button.Length != 104)
+                            if(DeviceData.parameter.button.Length != MAIN_PARAMETER_PROFILE_KEY_NUM)
                             {
-                                TMain_ProfileItem[] ProfileItem = new TMain_ProfileItem[104];
+                                TMain_ProfileItem[] ProfileItem = new TMain_ProfileItem[MAIN_PARAMETER_PROFILE_KEY_NUM];
                                 System.Array.Copy(DeviceData.parameter.button, ProfileItem, DeviceData.parameter.button.Length);
                                 DeviceData.parameter.button = ProfileItem;
                             }
