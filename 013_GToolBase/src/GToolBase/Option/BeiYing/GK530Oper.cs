@@ -15,7 +15,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zenas.ClassLib;
-using SDDCEvent = BeiYingUSBLib.Data.Entities.KeyboardButtonIndex;
 using BeiYingUSBLib.Keyboard;
 using GToolBase.Entity.Common.Light;
 
