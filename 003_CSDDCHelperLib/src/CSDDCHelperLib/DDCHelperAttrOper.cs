@@ -67,10 +67,10 @@ namespace CSDDCHelperLib
             };
             int currentValue = 0;
             int maximum = 0;
-            maximum = DDCHelperAPI.getStandardDDCCIValue_CS(DDCHelAPIOper.G_DisplayIDIndex, eVCPOpCode, ref currentValue);
-            ConsoleExtend.WriteLine(string.Format(DDCHelAPIOper.G_CurDisplayName + DateTime.Now.ToString("HH:mm:ss") + " 获取{0} name:{1} value:{2}成功", eVCPOpCode.GetText(), eVCPOpCode.ToString(), maximum), true);
-            result.Value = maximum;
-            result.MaxValue = currentValue;
+            currentValue = DDCHelperAPI.getStandardDDCCIValue_CS(DDCHelAPIOper.G_DisplayIDIndex, eVCPOpCode, ref maximum);
+            ConsoleExtend.WriteLine(string.Format(DDCHelAPIOper.G_CurDisplayName + DateTime.Now.ToString("HH:mm:ss") + " 获取{0} name:{1} value:{2}成功", eVCPOpCode.GetText(), eVCPOpCode.ToString(), currentValue), true);
+            result.Value = currentValue;
+            result.MaxValue = maximum;
             return result;
         }
         public static AttributeInfo GetValue(this eVCPOpCode_E eVCPOpCode, string code, bool enableUnsafe = false)
@@ -92,10 +92,10 @@ namespace CSDDCHelperLib
             };
             int currentValue = 0;
             int maximum = 0;
-            maximum = DDCHelperAPI.getBRISALIOExternDDCCIValue_CS(DDCHelAPIOper.G_DisplayIDIndex, StandardeVCPOpCode_E.OP_F8_HDR, StandardeVCPOpCode_E.OP_E1_NULL, eVCPOpCode.ToByte(), ref currentValue);
-            ConsoleExtend.WriteLine(string.Format(DDCHelAPIOper.G_CurDisplayName + DateTime.Now.ToString("HH:mm:ss") + " 获取{0} name:{1} value:{2}成功", name, code, maximum), true);
-            result.Value = maximum;
-            result.MaxValue = currentValue;
+            currentValue = DDCHelperAPI.getBRISALIOExternDDCCIValue_CS(DDCHelAPIOper.G_DisplayIDIndex, StandardeVCPOpCode_E.OP_F8_HDR, StandardeVCPOpCode_E.OP_E1_NULL, eVCPOpCode.ToByte(), ref maximum);
+            ConsoleExtend.WriteLine(string.Format(DDCHelAPIOper.G_CurDisplayName + DateTime.Now.ToString("HH:mm:ss") + " 获取{0} name:{1} value:{2}成功", name, code, currentValue), true);
+            result.Value = currentValue;
+            result.MaxValue = maximum;
             return result;
         }
         public static AttributeInfo SetValue<T>(this T t)
