@@ -17,8 +17,8 @@ namespace CDirectoryDealLib
                 string[] FileArray = System.IO.Directory.GetFiles(sourceDirectory);
                 foreach (string file in FileArray)
                 {
-                    string sFileExtension = System.IO.Path.GetFileName(file);
-                    dicFile.Add(sFileExtension, file);
+                    string sFileName = System.IO.Path.GetFileName(file);
+                    dicFile.Add(sFileName, file);
                 }
             }
             catch (Exception ex)

@@ -143,11 +143,11 @@ namespace CSDDCHelperLib
         {
             foreach (var item in GetStringInParenthesis(support)?.Trim().Split(' ') ?? new string[0])
             {
-                var shuju = ConvertToVCPCode<T>(item);
+                var vcpCode = ConvertToVCPCode<T>(item);
                 yield return new SupportInfo()
                 {
-                    Name = shuju.ToString(),
-                    value = shuju.GetHashCode()
+                    Name = vcpCode.ToString(),
+                    value = vcpCode.GetHashCode()
                 };
             }
         }

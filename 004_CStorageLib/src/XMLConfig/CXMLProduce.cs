@@ -19,8 +19,8 @@ namespace CStorageLib.XMLConfig
             docXML.Load(strPath);
 
             //获取文档XML属性和规则
-            Type type_cony = CXMLUpgrade_t.GetType();
-            PropertyInfo[] props_cony = type_cony.GetProperties();
+            Type upgradeType = CXMLUpgrade_t.GetType();
+            PropertyInfo[] upgradeProps = upgradeType.GetProperties();
             //获取所以升级单元节点数据
             foreach (XmlNode node in docXML.SelectSingleNode(CXMLUpgrade.Upgrade).ChildNodes)
             {
@@ -36,10 +36,10 @@ namespace CStorageLib.XMLConfig
                             continue;
                         XmlElement elem_FileInfo = (XmlElement)node1;
 
-                        foreach (PropertyInfo prop_Cony in props_cony)
+                        foreach (PropertyInfo prop in upgradeProps)
                         {
-                            if (elem_FileInfo.Name.Equals(prop_Cony.Name))
-                                prop_Cony.SetValue(CXMLUpgrade_t, elem_FileInfo.InnerText, null);
+                            if (elem_FileInfo.Name.Equals(prop.Name))
+                                prop.SetValue(CXMLUpgrade_t, elem_FileInfo.InnerText, null);
                         }
                     }
 
@@ -54,18 +54,18 @@ namespace CStorageLib.XMLConfig
         //增加XML节点
         public static void AddXMLNode(string strPath, CXMLUpgrade CXMLUpgrade_c)
         {
-            Type type_cony = CXMLUpgrade_c.GetType();
-            PropertyInfo[] props_cony = type_cony.GetProperties();
+            Type upgradeType = CXMLUpgrade_c.GetType();
+            PropertyInfo[] upgradeProps = upgradeType.GetProperties();
 
 
             XmlDocument docXML = new XmlDocument();    //定义一个XML文档对象
             docXML.Load(strPath);                      //载入XML文档
 
             XmlNode node = docXML.CreateElement(CXMLUpgrade.UpgradeFileInfo);     //升级单元节点
-            foreach (PropertyInfo prop_Cony in props_cony)
+            foreach (PropertyInfo prop in upgradeProps)
             {
-                XmlNode node1 = docXML.CreateElement(prop_Cony.Name);                //添加的节点
-                node1.InnerText = (string)prop_Cony.GetValue(CXMLUpgrade_c, null);
+                XmlNode node1 = docXML.CreateElement(prop.Name);                //添加的节点
+                node1.InnerText = (string)prop.GetValue(CXMLUpgrade_c, null);
                 node.AppendChild(node1);
             }
 
@@ -80,8 +80,8 @@ namespace CStorageLib.XMLConfig
             docXML.Load(strPath);
 
             //获取文档XML属性和规则
-            Type type_cony = CXMLUpgrade_c.GetType();
-            PropertyInfo[] props_cony = type_cony.GetProperties();
+            Type upgradeType = CXMLUpgrade_c.GetType();
+            PropertyInfo[] upgradeProps = upgradeType.GetProperties();
 
             //获取所以升级单元节点数据
             foreach (XmlNode node in docXML.SelectSingleNode(CXMLUpgrade.Upgrade).ChildNodes)
@@ -99,11 +99,11 @@ namespace CStorageLib.XMLConfig
                             continue;
                         XmlElement elem_FileInfo = (XmlElement)node1;  //节点名称
 
-                        foreach (PropertyInfo prop_Cony in props_cony)
+                        foreach (PropertyInfo prop in upgradeProps)
                         {
-                            if (elem_FileInfo.Name.Equals(prop_Cony.Name))
+                            if (elem_FileInfo.Name.Equals(prop.Name))
                             {
-                                if (Convert.ToString(prop_Cony.GetValue(CXMLUpgrade_c, null)).Equals(elem_FileInfo.InnerText) == false)
+                                if (Convert.ToString(prop.GetValue(CXMLUpgrade_c, null)).Equals(elem_FileInfo.InnerText) == false)
                                     allMatch = false;
                             }
                         }

@@ -287,24 +287,24 @@ namespace CSystemLib.User32
             DisplayConfigTopologyId type = DisplayConfigTopologyId.Zero;
 
             StatusCode status;
-            int num;
-            int num2;
+            int pathCount;
+            int modeCount;
 
             // Determine the needed buffer size to retrieve the display information.
-            status = GetDisplayConfigBufferSizes(pathType, out num, out num2);
+            status = GetDisplayConfigBufferSizes(pathType, out pathCount, out modeCount);
             if (status != StatusCode.Success)
             {
                 throw new Exception(String.Format("GetDisplayConfigBufferSizesFailed() failed. Status: {0}", status));
             }
 
             // Create all the buffers
-            DisplayConfigPathInfo[] pathArray = new DisplayConfigPathInfo[num];
-            DisplayConfigModeInfo[] modeArray = new DisplayConfigModeInfo[num2];
+            DisplayConfigPathInfo[] pathArray = new DisplayConfigPathInfo[pathCount];
+            DisplayConfigModeInfo[] modeArray = new DisplayConfigModeInfo[modeCount];
 
             // Obtain the display information.
             status = (pathType == QueryDisplayFlags.DatabaseCurrent) ?
-                QueryDisplayConfig(pathType, ref num, pathArray, ref num2, modeArray, out type) :
-                QueryDisplayConfig(pathType, ref num, pathArray, ref num2, modeArray);
+                QueryDisplayConfig(pathType, ref pathCount, pathArray, ref modeCount, modeArray, out type) :
+                QueryDisplayConfig(pathType, ref pathCount, pathArray, ref modeCount, modeArray);
 
             if (status != StatusCode.Success)
             {

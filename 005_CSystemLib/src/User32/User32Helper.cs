@@ -71,24 +71,24 @@ namespace CSystemLib.User32
             result.header.type = DISPLAYCONFIG_DEVICE_INFO_TYPE.DISPLAYCONFIG_DEVICE_INFO_GET_ADVANCED_COLOR_INFO;  
 
             var status = User32Wrapper.DisplayConfigGetDeviceInfo(ref result);
-            if (status != 0) { throw new Win32Exception(status); }
+            if (status != ERROR_SUCCESS) { throw new Win32Exception(status); }
             return result.colorEncoding.ToString();
         }
 
 
         public static string MonitorFriendlyName(LUID adapterId, uint targetId)
         {
-            DISPLAYCONFIG_TARGET_DEVICE_NAME returnV = new DISPLAYCONFIG_TARGET_DEVICE_NAME();
-            returnV.header.size = (uint)Marshal.SizeOf(typeof(DISPLAYCONFIG_TARGET_DEVICE_NAME));
-            returnV.header.adapterId = adapterId;
-            returnV.header.id = targetId;
-            returnV.header.type = DISPLAYCONFIG_DEVICE_INFO_TYPE.DISPLAYCONFIG_DEVICE_INFO_GET_TARGET_NAME;
+            DISPLAYCONFIG_TARGET_DEVICE_NAME targetName = new DISPLAYCONFIG_TARGET_DEVICE_NAME();
+            targetName.header.size = (uint)Marshal.SizeOf(typeof(DISPLAYCONFIG_TARGET_DEVICE_NAME));
+            targetName.header.adapterId = adapterId;
+            targetName.header.id = targetId;
+            targetName.header.type = DISPLAYCONFIG_DEVICE_INFO_TYPE.DISPLAYCONFIG_DEVICE_INFO_GET_TARGET_NAME;
 
-            var status = User32Wrapper.DisplayConfigGetDeviceInfo(ref returnV);
-            if (status != 0) { throw new Win32Exception(status); }
+            var status = User32Wrapper.DisplayConfigGetDeviceInfo(ref targetName);
+            if (status != ERROR_SUCCESS) { throw new Win32Exception(status); }
 
 
-            return returnV.monitorFriendlyDeviceName;
+            return targetName.monitorFriendlyDeviceName;
         }
 
         private static string Convert2DRegionToString(this DISPLAYCONFIG_2DREGION regionData)

@@ -14,7 +14,7 @@ namespace CSystemLib.Microsoft.Win32
         {
             if (!File.Exists(R_startPath)) return;
 
-            string str = new FileInfo(R_startPath).Name;
+            string valueName = new FileInfo(R_startPath).Name;
             RegistryKey rgSubKey = Registry.CurrentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", true);
             if (rgSubKey == null)
             {
@@ -22,11 +22,11 @@ namespace CSystemLib.Microsoft.Win32
             }
             if (bOpen)
             {
-                rgSubKey.SetValue(str, R_startPath);
+                rgSubKey.SetValue(valueName, R_startPath);
             }
             else
             {
-                rgSubKey.DeleteValue(str, false);
+                rgSubKey.DeleteValue(valueName, false);
             }
 
             rgSubKey.Close();
