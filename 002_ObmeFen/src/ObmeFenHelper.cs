@@ -202,7 +202,7 @@ namespace ObmeFen
 
         private static int GetVirtualSurroundFeature(VirtualSurroundFeature feature)
         {
-            REGISTER_OPERATION reg = new() { Operation = 4, Feature = feature.GetHashCode(), valueType = VirtualSurroundValueType.ValueType_LONG };
+            REGISTER_OPERATION reg = new() { Operation = (int)Operation.KSPROPERTY_VIRTUALSURROUND_PARAMSVALUE, Feature = feature.GetHashCode(), valueType = VirtualSurroundValueType.ValueType_LONG };
             return Convert.ToInt32((SDKExtend.ConvertToString(SDKExtend.GetPropertyValue<REGISTER_OPERATION>(SDKExtend.JackDevRender.m_devInfo, VirtualSurroundEffect, reg))));
         }
 
@@ -223,7 +223,7 @@ namespace ObmeFen
 
         private static bool SetVirtualSurroundFeature(VirtualSurroundFeature feature, byte[] value)
         {
-            REGISTER_OPERATION reg = new() { Operation = 4, Feature = feature.GetHashCode(), valueType = VirtualSurroundValueType.ValueType_LONG };
+            REGISTER_OPERATION reg = new() { Operation = (int)Operation.KSPROPERTY_VIRTUALSURROUND_PARAMSVALUE, Feature = feature.GetHashCode(), valueType = VirtualSurroundValueType.ValueType_LONG };
             try
             {
                 SDKExtend.SetPropertyValue<REGISTER_OPERATION>(SDKExtend.JackDevRender.m_devInfo, VirtualSurroundEffect, value, reg);

@@ -198,11 +198,10 @@ namespace ObmeFen.PropertiesData
                         //记录该值
                         property.Value = realValue;
                     }
-                    catch (Exception e)
+                    catch (Exception)
                     {
                         //获取值
                         property.Value = SDKExtend.GetPropertyValue(property);
-                        string errstr = e.Message;
                     }
                 }
                 else
@@ -455,12 +454,12 @@ namespace ObmeFen.PropertiesData
                 catch (Exception)
                 {
 
-                    d = new byte[1024];
+                    d = new byte[SDKExtend.STATIC_BUFFER_SIZE];
                 }
             }
             else
             {
-                return new byte[1024];
+                return new byte[SDKExtend.STATIC_BUFFER_SIZE];
             }
             return d;
         }

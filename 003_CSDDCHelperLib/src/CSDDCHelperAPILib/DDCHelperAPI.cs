@@ -394,7 +394,7 @@ namespace CSDDCHelperAPILib
                 //APP处理
                 logDDCDrvRecord(GetLineNum, stLogBuf_t.sLogBuf);
                 iMaxValue = stDDCAPIPackage_t.MaxValue;
-                return (int)(stDDCAPIPackage_t.CurValue);
+                return stDDCAPIPackage_t.CurValue;
             }
         }
 
@@ -459,7 +459,7 @@ namespace CSDDCHelperAPILib
                 //APP处理
                 logDDCDrvRecord(GetLineNum, stLogBuf_t.sLogBuf);
                 iMaxValue = stDDCAPIPackage_t.MaxValue;
-                return (int)(stDDCAPIPackage_t.CurValue);
+                return stDDCAPIPackage_t.CurValue;
             }
         }
 

@@ -189,7 +189,7 @@ namespace CSDDCHelperLib
 
                 SupportEventRun();
 
-                SupportInfos = SupportOper.BuildSupports( DDCHelperAPI.stMonitorCapPackage_t.strCapabilites, (StandardGMenuSupportFun_E)VCPSupport);
+                SupportInfos = SupportOper.BuildSupports( DDCHelperAPI.stMonitorCapPackage_t.strCapabilites, VCPSupport);
             }
             else
             {

@@ -59,13 +59,11 @@ namespace USBHIDControl
 
             foreach (DISPLAYCONFIG_PATH_INFO path in paths)
             {
-                DISPLAYCONFIG_PATH_INFO path1 = path;
-
                 DISPLAYCONFIG_TARGET_DEVICE_NAME deviceName = new DISPLAYCONFIG_TARGET_DEVICE_NAME();
                 deviceName.header.type = DISPLAYCONFIG_DEVICE_INFO_TYPE.DISPLAYCONFIG_DEVICE_INFO_GET_TARGET_NAME;
                 deviceName.header.size = Marshal.SizeOf(typeof(DISPLAYCONFIG_TARGET_DEVICE_NAME));
-                deviceName.header.adapterId = path1.targetInfo.adapterId;
-                deviceName.header.id = path1.targetInfo.id;
+                deviceName.header.adapterId = path.targetInfo.adapterId;
+                deviceName.header.id = path.targetInfo.id;
                 retCode = DisplayConfigGetDeviceInfo(ref deviceName);
                 if (retCode != 0)
                 {
@@ -76,8 +74,8 @@ namespace USBHIDControl
                 DISPLAYCONFIG_GET_ADVANCED_COLOR_INFO deviceColor = new DISPLAYCONFIG_GET_ADVANCED_COLOR_INFO();
                 deviceColor.header.type = DISPLAYCONFIG_DEVICE_INFO_TYPE.DISPLAYCONFIG_DEVICE_INFO_GET_ADVANCED_COLOR_INFO;
                 deviceColor.header.size = Marshal.SizeOf(typeof(DISPLAYCONFIG_GET_ADVANCED_COLOR_INFO));
-                deviceColor.header.adapterId = path1.targetInfo.adapterId;
-                deviceColor.header.id = path1.targetInfo.id;
+                deviceColor.header.adapterId = path.targetInfo.adapterId;
+                deviceColor.header.id = path.targetInfo.id;
                 retCode = DisplayConfigGetDeviceInfo(ref deviceColor);
                 if (retCode != 0)
                 {

@@ -44,8 +44,7 @@ namespace CStorageLib.XMLConfig
                 using (StreamReader sr = File.OpenText(sConfigFileNameTmp))
                 {
                     XmlSerializer xrs = new XmlSerializer(obj.GetType());
-                    object objTmp = xrs.Deserialize(sr);
-                    obj = (T)objTmp;
+                    obj = (T)xrs.Deserialize(sr);
                     sr.Close();
                 }
             }

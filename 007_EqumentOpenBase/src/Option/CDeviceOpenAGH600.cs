@@ -71,8 +71,7 @@ namespace EqumentOpenBase.Option
         public override void DeviceDataCheck()
         {
             var profile = ProfileLoad();
-            var sf = profile.device;
-            ParameterToDevice(sf);
+            ParameterToDevice(profile.device);
         }
 
 
