@@ -77,12 +77,12 @@ namespace G_Menu.Hubs
                 ConsoleExtend.WriteLine($"GetProfile Lock", true);
                 var profile = SystemOper.GetProfile();
                 profile.RequestId = nameof(GetProfile);
-                var glist = SystemOper.GetModelList();
-                glist.RequestId = nameof(GetProfile);
+                var modelList = SystemOper.GetModelList();
+                modelList.RequestId = nameof(GetProfile);
                 var model = SystemOper.GetModelFile();
                 model.RequestId = nameof(GetProfile);
                 await StartClient.All.SendAsync("Profile", ConvertExtender.JsonSerialize(profile));
-                await StartClient.All.SendAsync("GetModelList", ConvertExtender.JsonSerialize(glist));
+                await StartClient.All.SendAsync("GetModelList", ConvertExtender.JsonSerialize(modelList));
                 await StartClient.All.SendAsync("Model", ConvertExtender.JsonSerialize(model));
                 SystemHub.InterFunRun("获取Profile", $"GetProfile()",
                                         new List<KeyValue>
@@ -91,7 +91,7 @@ namespace G_Menu.Hubs
                                         new List<KeyValue>
                                         {
                                                 new KeyValue("Profile", profile),
-                                                new KeyValue("GetModelList", glist),
+                                                new KeyValue("GetModelList", modelList),
                                                 new KeyValue("Model", model),
                                         });
             }
@@ -829,20 +829,20 @@ namespace G_Menu.Hubs
                 profileinfo.RequestId = "ProfileRefush";
                 var profile = SystemOper.GetProfile();
                 profile.RequestId = "ProfileRefush";
-                var glist = SystemOper.GetModelList();
-                glist.RequestId = "ProfileRefush";
+                var modelList = SystemOper.GetModelList();
+                modelList.RequestId = "ProfileRefush";
                 var model = SystemOper.GetModelFile();
                 model.RequestId = "ProfileRefush";
                 StartClient.All.SendAsync("GetProlist", ConvertExtender.JsonSerialize(profilelist));
                 StartClient.All.SendAsync("Profile", ConvertExtender.JsonSerialize(profile));
-                StartClient.All.SendAsync("GetModelList", ConvertExtender.JsonSerialize(glist));
+                StartClient.All.SendAsync("GetModelList", ConvertExtender.JsonSerialize(modelList));
                 StartClient.All.SendAsync("Model", ConvertExtender.JsonSerialize(model));
                 StartClient.All.SendAsync("GetProfileDicList", ConvertExtender.JsonSerialize(profileinfo));
                 fun.Agreement = new List<KeyValue>
                 {
                     new KeyValue("GetProlist",profilelist),
                     new KeyValue("Profile", profile),
-                    new KeyValue("GetModelList",glist),
+                    new KeyValue("GetModelList",modelList),
                     new KeyValue("Model", model),
                         new KeyValue("GetProfileDicList",profileinfo),
                 };

@@ -106,7 +106,7 @@ namespace GToolBase.Option
         /// <summary>
         /// 当前模式改变
         /// </summary>
-        public delegate void CurModelChange(Device_E device, byte profile);
+        public delegate void CurModelChange(Device_E device, byte model);
 
         /// <summary>
         /// 当前模式改变

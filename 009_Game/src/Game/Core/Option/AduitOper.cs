@@ -53,9 +53,9 @@ namespace Game.Core.Option
                         MMDevice = devEnum.GetDefaultAudioEndpoint(EDataFlow.eRender, ERole.eMultimedia);
                         FriendlyName = MMDevice.FriendlyName;
                     }
-                    var intResult = (MMDevice.AudioMeterInformation.MasterPeakValue * 100f).ToInt32();
+                    var peakPercent = (MMDevice.AudioMeterInformation.MasterPeakValue * 100f).ToInt32();
                     light.Brightness = brightness;
-                    light.Speed = intResult / 33;
+                    light.Speed = peakPercent / 33;
                     light.SysTick = false;
                     if (Speed != light.Speed)
                     {
@@ -96,12 +96,12 @@ namespace Game.Core.Option
                 return;
             if (guid == GuidResult)
             {
-                var t = devEnum.GetDefaultAudioEndpoint(EDataFlow.eRender, ERole.eMultimedia);
-                if (t.FriendlyName != FriendlyName)
+                var defaultDevice = devEnum.GetDefaultAudioEndpoint(EDataFlow.eRender, ERole.eMultimedia);
+                if (defaultDevice.FriendlyName != FriendlyName)
                 {
                     devEnum = new MMDeviceEnumerator();
-                    MMDevice = t;
-                    FriendlyName = t.FriendlyName;
+                    MMDevice = defaultDevice;
+                    FriendlyName = defaultDevice.FriendlyName;
                     ConsoleExtend.WriteLine("输出设备变为:" + FriendlyName, false);
                 }
                 Thread.Sleep(1000);

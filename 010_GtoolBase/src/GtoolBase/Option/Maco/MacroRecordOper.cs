@@ -90,11 +90,11 @@ namespace GToolBase.Option.Maco
                 switch (item.MacroEquipment)
                 {
                     case MacroEquipment.KeyBoard:
-                        GM510MouseRecord(ActionType.KeyBoard, item.DelayTime, item.uUsagePageID, item.MacroAction).CopyTo(data, count);
+                        GM510StepRecord(ActionType.KeyBoard, item.DelayTime, item.uUsagePageID, item.MacroAction).CopyTo(data, count);
                         count += 3;
                         break;
                     case MacroEquipment.Mouse:
-                        GM510MouseRecord(ActionType.MouseKey, item.DelayTime, item.uUsagePageID, item.MacroAction).CopyTo(data, count);
+                        GM510StepRecord(ActionType.MouseKey, item.DelayTime, item.uUsagePageID, item.MacroAction).CopyTo(data, count);
                         count += 3;
                         break;
                     default:
@@ -112,7 +112,7 @@ namespace GToolBase.Option.Maco
         /// <param name="time">time</param>
         /// <param name="uUsagePageID">按键键值</param>
         /// <param name="macroAction">按键动作</param>
-        private static byte[] GM510MouseRecord(ActionType actionType, int time, ushort uUsagePageID, MacroAction macroAction)
+        private static byte[] GM510StepRecord(ActionType actionType, int time, ushort uUsagePageID, MacroAction macroAction)
         {
             byte[] data = new byte[3];
             if (macroAction == MacroAction.Up)
@@ -403,7 +403,7 @@ namespace GToolBase.Option.Maco
             MacroInfo macro = new MacroInfo();
             for (byte byIdex = 0; byIdex < main_ParameterItem.dataCnt; byIdex++)
             {
-                uint type = (uint)(0xC000 & main_ParameterItem.data[byIdex]);
+                uint type = (uint)(CMainDefine.MAIN_PARAMETER_DATA_ACTION_MASK & main_ParameterItem.data[byIdex]);
                 switch (type)
                 {
                     case 0x8000:

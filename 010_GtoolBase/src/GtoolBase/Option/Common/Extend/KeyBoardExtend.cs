@@ -64,15 +64,15 @@ namespace GToolBase.Option.Common.Extend
         IEnumerable<KeyboardStateLed> BuildKeyboardStateLeds(bool isRefreshStateLedBuff)
         {
             byte[] reportBuff = this.stateLedBuff_Report.reportBuff;
-            foreach (KeyboardStateLedName itemstILN in Enum.GetValues(typeof(KeyboardStateLedName)))
+            foreach (KeyboardStateLedName ledName in Enum.GetValues(typeof(KeyboardStateLedName)))
             {
-                int idx = itemstILN.GetHashCode();
+                int idx = ledName.GetHashCode();
                 yield return new KeyboardStateLed()
                 {
-                    Name = itemstILN.ToString(),
+                    Name = ledName.ToString(),
                     LedColor = isRefreshStateLedBuff == true && idx <= reportBuff.Length / LEDRGB_STATE_LED_NUM
                     ? this.FormatStateLedColor(Color.FromArgb(reportBuff[idx], reportBuff[idx + LEDRGB_STATE_LED_NUM], reportBuff[idx + 2 * LEDRGB_STATE_LED_NUM]))
-                    : GetKeyStateLedColor(itemstILN)
+                    : GetKeyStateLedColor(ledName)
                 };
             }
         }
@@ -132,14 +132,14 @@ namespace GToolBase.Option.Common.Extend
                 {
                     return new JsonResult() { err_code = (int)ErrorCode.NOTSUPPORT, err_msg = "Does not support this feature" };
                 }
-                int num = Brightness();
+                int brightness = Brightness();
                 foreach (KeyboardStateLed color in stateLedColor)
                 {
                     KeyLed keyLed = new KeyLed()
                     {
                         KeyID = list.Count,
                         Name = color.Name,
-                        LedColor = num == 0 ? Color.Black : color.LedColor
+                        LedColor = brightness == 0 ? Color.Black : color.LedColor
                     };
                     list.Add(keyLed);
                 }
@@ -163,14 +163,14 @@ namespace GToolBase.Option.Common.Extend
             int nLightLevel = Brightness();
             foreach (EnumItem enumItem in GetButtonEnumItems())
             {
-                int nIndex = enumItem.Value.ToInt32();
+                int nIndex = enumItem.Value;
                 if (Enumerable.Range(0, this.ledRgbMatrixTab_Report.reportBuff.Length).Contains(nIndex))
                 {
                     byte byMatrixTab = this.ledRgbMatrixTab_Report.reportBuff[nIndex];
-                    int nR = 0, nG = 0;
-                    if (!byMatrixTab.Equals(0) && IsLedRgbIdxValValid((byte)(byMatrixTab - 1), ref nR, ref nG))
+                    int col = 0, row = 0;
+                    if (!byMatrixTab.Equals(0) && IsLedRgbIdxValValid((byte)(byMatrixTab - 1), ref col, ref row))
                     {
-                        int idx = nG * this.usbVendorDeviceInfo_e.ledRgbSegNum + nR;
+                        int idx = row * this.usbVendorDeviceInfo_e.ledRgbSegNum + col;
                         yield return new KeyLed()
                         {
                             KeyID = nIndex,
