@@ -42,7 +42,7 @@ namespace G_Menu.Hubs
                 new KeyValue("protocol",msg),
                 new KeyValue("requestStr",msg.RequestStr),
             }, new List<KeyValue> { new KeyValue(msg.Protocol, msg.JsonSerialize()) });
-            ((JsonResult)msg).RequestId = "RequestMsg";
+            msg.RequestId = "RequestMsg";
             StartClient.All.SendAsync(msg.Protocol, msg.JsonSerialize());
 
         }

@@ -19,7 +19,7 @@ namespace GTool.Core.Option
         {
             var info = macros.JsonDeserialize<MacroList>();
             if (info == null) return System.String.Empty;
-            foreach (var item in CDirDeal.GetFiles(FilePathConfig.MacroFilePath(facturer.Parse<Facturer_E>()))) {
+            foreach (var item in CDirDeal.GetFiles(FilePathConfig.MacroFilePath(facturer))) {
                 MacroList mac = new MacroList();
                 CXMLConfigManage.LoadTXTConfig(ref mac, item);
                 if (mac != null && mac.macros_list.JsonSerialize() == info.macros_list.JsonSerialize()) {
@@ -127,8 +127,7 @@ namespace GTool.Core.Option
             CXMLConfigManage.LoadTXTConfig<MacroList>(ref clist, file_name);
             if (clist == null || clist.Facturer != facturer.Parse<Facturer_E>()) return new JsonResult() { err_code = 9, err_msg = "导入文件不匹配！" };
             var lis = GetMacroList().Tag as List<MacroResult>;
-            string fileNamene = file_name.GetFileNameWithoutExtension();
-            clist.macro_name = GetFileName(facturer.Parse<Facturer_E>(), fileNamene);
+            clist.macro_name = GetFileName(facturer.Parse<Facturer_E>(), file_name.GetFileNameWithoutExtension());
             return SaveMacro(clist);
         }
         public static JsonResult MacroExport(string facturer,string file_name,string export_name)

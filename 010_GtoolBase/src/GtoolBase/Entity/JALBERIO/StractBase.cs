@@ -66,7 +66,7 @@ namespace GToolBase.Entity.JALBERIO
             public void setKeyboardType(byte byKeyboardType)
             {
                 this.UsbVendorDeviceInfo &= unchecked((byte)~UsbVendorDeviceInfo_E.deviceModeMask);
-                this.UsbVendorDeviceInfo = (byte)(this.UsbVendorDeviceInfo | ((byte)byKeyboardType << 2));
+                this.UsbVendorDeviceInfo = (byte)(this.UsbVendorDeviceInfo | (byKeyboardType << 2));
             }
 
             public bool deviceEepromValid()

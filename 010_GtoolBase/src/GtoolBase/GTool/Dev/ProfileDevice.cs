@@ -356,7 +356,7 @@ namespace GtoolBase.GTool.Dev
         public virtual JsonResult Apply()
         {
             ProfileSave();
-            return ParameterToDevice((T)Profile.device, CurDevInFile);
+            return ParameterToDevice(Profile.device, CurDevInFile);
             
         }
 

@@ -57,7 +57,7 @@ namespace GtoolBase.GTool.Dev
         /// <returns></returns>
         public virtual JsonResult ReplySpeedChanged(int iValue)
         {
-            if (iValue != SetupData.Speed.ToInt32())
+            if (iValue != SetupData.Speed)
             {
                 SetupData.Speed = iValue.ToUInt16();
                 CWinSysInfo.setOsKeyboardRepeatSpeed(SetupData.speed, true);
@@ -141,7 +141,7 @@ namespace GtoolBase.GTool.Dev
         /// <returns></returns>
         public virtual JsonResult ScrollSpeedChanged(int iValue)
         {
-            if (iValue != SetupData.ScrollSpeed.ToInt32())
+            if (iValue != SetupData.ScrollSpeed)
             {
                 SetupData.ScrollSpeed = iValue.ToUInt16();
                 CWinSysInfo.setOsMouseDoubleOnePage(SetupData.ScrollOnePage, SetupData.scrollSpeed, true);

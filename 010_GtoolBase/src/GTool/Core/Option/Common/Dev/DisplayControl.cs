@@ -406,8 +406,8 @@ namespace GTool.Core.Option.Common.Dev
         }
         public void RequestMsg(MethodResult result)
         {
-            if (((JsonResult)result).err_code == 0) {
-                this.DtsData = ((JsonResult)result).Tag.JsonDeserialize<MisaVex.Tools.RalmedexUIStringSingle>();
+            if (result.err_code == 0) {
+                this.DtsData = result.Tag.JsonDeserialize<MisaVex.Tools.RalmedexUIStringSingle>();
                 this.DtsData.IsConnection = true;
             }
         }
