@@ -93,7 +93,7 @@ namespace DraraNo.GTool.Dev
                     DeviceData.parameterNvr[index].set.ModeState = DeviceData.golbal.bParamterGroupIdx;
                     DeviceData.parameterNvr[index].checksum = LIGHT_TEMP_ENABLE_PSW;
                     byte[] buffer = CStructDeal.StructToBytes(DeviceData.parameterNvr[index]);
-                    WindowsUSBAPI.Report report = new WindowsUSBAPI.Report(0x20, buffer);
+                    WindowsUSBAPI.Report report = new WindowsUSBAPI.Report(USB_VENDOR_S_CONFIG_TEMP_DATA, buffer);
                     WindowsUSBAPI.HidD_SetFeatureReport(G_HidDeviceObject, ref report, 0);
                 }
                 return new JsonResult();
@@ -119,28 +119,28 @@ namespace DraraNo.GTool.Dev
                 Monitor.TryEnter(objectLockUSBDevice, ref bLockTaken);
                 if (bLockTaken)
                 {
-                    ushort wOffset = 0x2100;
-                    ushort wButtonOffset = 0x2200;
+                    ushort wOffset = EEPROM_ADDR_DEVICE_1;
+                    ushort wButtonOffset = EEPROM_ADDR_MACRO_1;
                     DeviceAZ2_T t = (DeviceAZ2_T)deviceData;
-                    if (!WriteUSBHID(0x02, 0x04, iDelayNormal, ((ushort)(0x00))))
+                    if (!WriteUSBHID(USB_VENDOR_CMD_UPDATE_START, USB_REP_ID, iDelayNormal, ((ushort)(0x00))))
                     {
                         return new JsonResult() { err_code = 9, err_msg = "AGM700强制写入失败" };
                     }
-                    for (int i = 0; i < 3; i++)
+                    for (int i = 0; i < NUM_OF_PARAMETER_GROUP; i++)
                     {
                         switch (i)
                         {
                             case 0:
-                                wOffset = 0x2100;
-                                wButtonOffset = 0x2200;
+                                wOffset = EEPROM_ADDR_DEVICE_1;
+                                wButtonOffset = EEPROM_ADDR_MACRO_1;
                                 break;
                             case 1:
-                                wOffset = 0x2B00;
-                                wButtonOffset = 0x2C00;
+                                wOffset = EEPROM_ADDR_DEVICE_2;
+                                wButtonOffset = EEPROM_ADDR_MACRO_2;
                                 break;
                             case 2:
-                                wOffset = 0x3500;
-                                wButtonOffset = 0x3600;
+                                wOffset = EEPROM_ADDR_DEVICE_3;
+                                wButtonOffset = EEPROM_ADDR_MACRO_3;
                                 break;
                         }
                         ProfileDataToDeviceParameter(ref t, (byte)i);
@@ -158,11 +158,11 @@ namespace DraraNo.GTool.Dev
                             {
                                 ushort wButtonTransferLength = (ushort)Marshal.SizeOf(t.parameter[i].button[k]);
                                 byte[] buttonData = CStructDeal.StructToBytes(t.parameter[i].button[k]);
-                                WriteUSBHID(0x06, 0x04, iDelayNormal, (ushort)(wButtonOffset + m), 0);
+                                WriteUSBHID(USB_VENDOR_CMD_ERASE, USB_REP_ID, iDelayNormal, (ushort)(wButtonOffset + m), 0);
                                 WriteParameter((ushort)(wButtonOffset + m), wButtonTransferLength, buttonData, false);
                             }
                             ++k;
-                            m += 0x100;
+                            m += EEPROM_MACRO_KEY_MAX_SIZE;
                         }
                     }
                     if (t.golbal.bParamterGroupIdx != Main_ParameterGolbal.bParamterGroupIdx)
@@ -170,12 +170,11 @@ namespace DraraNo.GTool.Dev
                         ushort wTransferLength = (ushort)Marshal.SizeOf(t.golbal);
                         t.golbal.checksum = CalcChecksum(t.golbal, Marshal.SizeOf(t.golbal) - 2);
                         byte[] buffer = CStructDeal.StructToBytes(t.golbal);
-                        WriteParameter(0x2000, wTransferLength, buffer, false);
+                        WriteParameter(EEPROM_ADDR_GOLBAL, wTransferLength, buffer, false);
                         Main_ParameterGolbal = t.golbal.ToCloning();
                     }
-                    const byte DI20Sim = 0x07;
-                    WriteUSBHID(DI20Sim, 0x04, iDelayNormal, (ushort)0, 0);
-                    for (int i = 0; i < 3; i++)
+                    WriteUSBHID(USB_VENDOR_CMD_UPDATE_END, USB_REP_ID, iDelayNormal, (ushort)0, 0);
+                    for (int i = 0; i < NUM_OF_PARAMETER_GROUP; i++)
                     {
                         parameterNvrDevice[i] = t.parameterNvr[i].ToCloning();
                         parameterDevice[i] = t.parameter[i].ToCloning();

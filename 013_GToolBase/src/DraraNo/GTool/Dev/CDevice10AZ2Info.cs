@@ -290,9 +290,7 @@ namespace DraraNo.GTool.Dev
             while (true)
             {
                 checksum += bytes[idx++];
-                int i5 = size - 1;
-                size = i5;
-                if (i5 == 0) break;
+                if (--size == 0) break;
             }
             return (UInt16)checksum;
         }
