@@ -57,7 +57,7 @@ namespace VelneRex
         /// for relative to wherever the process was started.
         /// </summary>
         private static string AppPath = Directory.GetCurrentDirectory();
-        private static string NitcmdPath = Path.Combine(AppPath, "ext/Nircmd.exe");
+        private static string NircmdPath = Path.Combine(AppPath, "ext/Nircmd.exe");
 
         public AGH600Controller() {
             _Device = new USB_LED_Control();
@@ -482,7 +482,7 @@ namespace VelneRex
             ProcessStartInfo startInfo = new ProcessStartInfo();
             startInfo.CreateNoWindow = false;
             startInfo.UseShellExecute = false;
-            startInfo.FileName = NitcmdPath;
+            startInfo.FileName = NircmdPath;
             startInfo.WindowStyle = ProcessWindowStyle.Hidden;
             startInfo.Arguments = args;
 

@@ -304,12 +304,10 @@ namespace GToolBase.Option.Sync
         }
         private ProfileInfo<SyncDevFile> LoadProfile()
         {
-            var temp = base.ProfileLoad(-1);
-
-            var result = temp;
-            this.Profile = temp;
+            var profile = base.ProfileLoad(-1);
+            this.Profile = profile;
             /* 返回结果 */
-            return result;
+            return profile;
         }
     }
 }
