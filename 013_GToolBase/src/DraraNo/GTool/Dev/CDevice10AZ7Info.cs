@@ -777,7 +777,7 @@ namespace DraraNo.GTool.Dev
         public override void SysTickCountToDevice()
         {
             byte[] tickCount = BitConverter.GetBytes(CSystemLib.Kernel32.Tick.CTick.GetTickCount());
-            var report = new Report(USB_INPUT_LENGTH, tickCount);
+            var report = new Report(USB_VENDOR_S_SYS_TICK_COUNT_ID, tickCount);
             WindowsUSBAPI.HidD_SetFeatureReport(G_HidDeviceObject, ref report, 0);
         }
         /// <summary>
@@ -912,7 +912,7 @@ namespace DraraNo.GTool.Dev
                             // example, bytes 0x90 0x01 at offset 3 give 400 for entry 0.
                             int offset = 3;
                             int cpi;
-                            for (int n = 0; n < 9; n++)
+                            for (int n = 0; n < MAIN_MOUSE_SENSOR_SUPPORT_CPI_TOTAL_LEVEL; n++)
                             {
                                 cpi = ((int)pData[offset+1]<<8 | (int)pData[offset]);
                                 deviceCpiValueTab[n] = cpi;
@@ -929,14 +929,14 @@ namespace DraraNo.GTool.Dev
                             case 0x02:
                             case 0x04:
                             case 0x08:
-                                base.DeviceData.parameterNvr.set.reportRateTime = (byte)bReportRate;
+                                base.DeviceData.parameterNvr.set.reportRateTime = bReportRate;
                                 break;
                         }
                         // A DPI slot of 6 or more is ignored. A valid slot is stored and also
                         // reported through EventOper.CurDPI.
                         if ((ushort)bDpi < MAIN_MOUSE_SENSOR_CPI_TOTAL_LEVEL)
                         {
-                            base.DeviceData.parameterNvr.set.mouseCpi = (byte)bDpi;
+                            base.DeviceData.parameterNvr.set.mouseCpi = bDpi;
                             EventOper.CurDPI(Device, bDpi);
                         }
                         // The slot the device says is active is marked enabled, even if the host

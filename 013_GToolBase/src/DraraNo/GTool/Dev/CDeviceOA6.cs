@@ -132,7 +132,7 @@ namespace DraraNo.GTool.Dev
                     // 31-byte block goes out with that marker. DeviceData.parameterNvr keeps the
                     // marker until a full write recomputes the checksum.
                     var param = CStructDeal.StructToBytes(DeviceData.parameterNvr);
-                    var report = new Report(unchecked((byte)CDeviceOA6Info.USB_VENDOR_S_CONFIG_TEMP_DATA), param);
+                    var report = new Report(CDeviceOA6Info.USB_VENDOR_S_CONFIG_TEMP_DATA, param);
                     HidD_SetFeatureReport(this.G_HidDeviceObject, ref report, 0);
                 }
                 return new JsonResult();

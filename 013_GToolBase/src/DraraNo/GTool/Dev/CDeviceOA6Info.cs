@@ -21,7 +21,7 @@ namespace DraraNo.GTool.Dev
 {
     public class CDeviceOA6Info : SensitiveDevice<CDeviceOA6Info.DeviceOA6_T>
     {
-        public CDeviceOA6Info() : base(Device_E.MOUSEPAD, USB_VID, USB_PID, 65305, 65305, true, CreateDeviceFileMode_E.NvrHid, DeviceFileFinishCheckFState_E.None)
+        public CDeviceOA6Info() : base(Device_E.MOUSEPAD, USB_VID, USB_PID, USB_USAGE_PAGE, USB_USAGE, true, CreateDeviceFileMode_E.NvrHid, DeviceFileFinishCheckFState_E.None)
         {
         }
         /// <summary>
@@ -456,7 +456,7 @@ namespace DraraNo.GTool.Dev
         }
         public override bool GetDeviceData()
         {
-            // Case 0x01 in usbHID_DataReceived has the same value as USB_VENDOR_CMD_STATE. A true
+            // usbHID_DataReceived takes the answer under its USB_VENDOR_CMD_STATE case. A true
             // result means both requests were sent, not that any data has arrived.
             if (!WriteUSBHID(USB_VENDOR_CMD_STATE, USB_REP_ID, iDelayNormal, 0, 0,
                 null))
@@ -488,9 +488,9 @@ namespace DraraNo.GTool.Dev
             byte nmemb = (iodata[3] < USB_INPUT_DATA_LENGTH) ? iodata[3] : (byte)USB_INPUT_DATA_LENGTH;
             switch (iodata[0])
             {
-                case 0x00:
+                case USB_VENDOR_CMD_NONE:
                     break;
-                case 0x01:
+                case USB_VENDOR_CMD_STATE:
                     // Only the set part is refreshed here. The bytes from position 1 are laid over
                     // a buffer serialized from the set held by MousePadOper.Equipment and decoded
                     // as TMain_ParameterSet. The result goes into both parameterNvrDevice and
@@ -500,7 +500,7 @@ namespace DraraNo.GTool.Dev
                     parameterNvrDevice.set = (TMain_ParameterSet)CStructDeal.BytesToStruct(paramDataTemp, typeof(CDeviceOA6Info.TMain_ParameterSet));
                     DeviceData.parameterNvr.set = parameterNvrDevice.set.ToCloning();
                     break;
-                case 0x03:
+                case USB_VENDOR_CMD_READ:
                     // A chunk that would run past the end of the block is dropped; an accepted
                     // chunk is copied into abparameterNvrDevice at its offset.
                     if (0 <= offset &&
