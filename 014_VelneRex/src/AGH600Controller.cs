@@ -68,7 +68,7 @@ namespace VelneRex
         /// UpdateInfo ignore any report left from before.
         /// </summary>
         public void Start() {
-            _Device.ModeSet(1);
+            _Device.ModeSet((int)ControllerMode.App);
             _Device.AppConnectSend(true);
             _Device.IsRead = false;
         }
@@ -161,21 +161,21 @@ namespace VelneRex
         private int CalculateColorMode(HeadsetLight lightInfo) {
 
             switch (lightInfo.LightMode) {
-                case 1:  //常亮
-                case 5:  //警告       
+                case (int)Headset_EFFECT.Static:
+                case (int)Headset_EFFECT.Warning:
                     if (!lightInfo.RGB) {
                         return 0;
                     }
 
                     return 1;
-                case 4:
+                case (int)Headset_EFFECT.Radar:
                     if (!lightInfo.RGB) {
                         return lightInfo.Direct + 3;
                     }
 
                     return lightInfo.Direct + 1;
 
-                case 6:
+                case (int)Headset_EFFECT.SpiralRainBow:
                     return 0;
             }
 

@@ -85,7 +85,7 @@ namespace IxleRel
             if (!lightInfo.IsValueValid())
                 return;
 
-            Utils.ResultHandle(DllWrapper.Device_Set_LED_Breath_Mode((uint)lightInfo.LEDBreathMode));
+            Utils.ResultHandle(DllWrapper.Device_Set_LED_Breath_Mode(lightInfo.LEDBreathMode));
             // BreathRate goes through SetSpeed, so only levels 0 to 2 reach the device.
             SetSpeed(lightInfo.BreathRate);
         }
@@ -132,7 +132,7 @@ namespace IxleRel
         public int SetKeyMode(uint keyMode)
         {
             // Returns the raw driver status instead of passing it through Utils.ResultHandle.
-            return DllWrapper.Devcie_Set_Key_Mode((uint)keyMode);
+            return DllWrapper.Devcie_Set_Key_Mode(keyMode);
         }
 
         /// <summary>
@@ -144,7 +144,7 @@ namespace IxleRel
         /// <returns></returns>
         public int SetButton(uint keyMode, uint keyIndex, ButtonValue value)
         {
-            return DllWrapper.Devcie_Set_Macro_Key((uint)keyMode, keyIndex, value.data0, value.data1, value.data2, value.data3);
+            return DllWrapper.Devcie_Set_Macro_Key(keyMode, keyIndex, value.data0, value.data1, value.data2, value.data3);
         }
 
         public int SetMacro(List<MacroData> datas)

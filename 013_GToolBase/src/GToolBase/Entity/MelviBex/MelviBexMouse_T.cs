@@ -34,7 +34,7 @@ namespace GToolBase.Entity.MelviBex
                 {
                     DPIInfo.DPIValues = DeviceData.DefaultDPIValues;
                 }
-                if (ButtonInfo.buttonValues.Length != 9)
+                if (ButtonInfo.buttonValues.Length != DataAttributes.BUTTON_COUNT)
                 {
                     ButtonInfo.buttonValues = DeviceData.GetDefaultButtonData();
                 }

@@ -187,7 +187,7 @@ namespace GToolBase.Option.ValleTo
         {
             if (val != DeviceData.LightInfo.LightMode.ToInt32())
             {
-                DeviceData.LightInfo.LightMode = (int)val;
+                DeviceData.LightInfo.LightMode = val;
                 var jsonResult = ParameterNvrToDeviceTemp();
                 if (jsonResult.err_code == 9)
                 {
