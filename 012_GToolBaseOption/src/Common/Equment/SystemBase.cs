@@ -513,9 +513,7 @@ namespace GToolBase.Option.Common.Equment
         /// <returns></returns>
         public static string SoftProfile(string SoftwareName)
         {
-            string jsonStr = SoftProfileList().GetSoftProfile(EquimentBase.Device, SoftwareName).JsonSerialize();
-
-            return jsonStr;
+            return SoftProfileList().GetSoftProfile(EquimentBase.Device, SoftwareName).JsonSerialize();
         }
 
         /// <summary>

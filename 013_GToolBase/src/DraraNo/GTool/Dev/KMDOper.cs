@@ -387,7 +387,7 @@ namespace DraraNo.GTool.Dev
         {
             get
             {
-                var effect = (byte)base.DeviceData.parameterNvr.set.config.effect;
+                var effect = base.DeviceData.parameterNvr.set.config.effect;
                 return base.DeviceData.parameterNvr.set.config.mode[effect].get_playTime();
             }
         }
@@ -396,7 +396,7 @@ namespace DraraNo.GTool.Dev
         {
             if (iValue != StopTime)
             {
-                var effect = (byte)base.DeviceData.parameterNvr.set.config.effect;
+                var effect = base.DeviceData.parameterNvr.set.config.effect;
                 base.DeviceData.parameterNvr.set.config.mode[effect].set_playTime(iValue.ToUInt16());
 
                 var json = ParameterNvrToDeviceTemp();
@@ -410,7 +410,7 @@ namespace DraraNo.GTool.Dev
 
         public override int Brightness()
         {
-            var effect = (byte)base.DeviceData.parameterNvr.set.config.effect;
+            var effect = base.DeviceData.parameterNvr.set.config.effect;
             return base.DeviceData.parameterNvr.set.config.mode[effect].get_brightness();
         }
 
@@ -419,7 +419,7 @@ namespace DraraNo.GTool.Dev
 
             if (iValue != Brightness())
             {
-                var effect = (byte)base.DeviceData.parameterNvr.set.config.effect;
+                var effect = base.DeviceData.parameterNvr.set.config.effect;
                 base.DeviceData.parameterNvr.set.config.mode[effect].set_brightness(iValue.ToByte());
 
                 var json = ParameterNvrToDeviceTemp();
@@ -435,7 +435,7 @@ namespace DraraNo.GTool.Dev
         {
             if (wise != base.DeviceData.parameterNvr.set.config.mode[(int)base.DeviceData.parameterNvr.set.config.effect].get_bool_direction())
             {
-                var effect = (byte)base.DeviceData.parameterNvr.set.config.effect;
+                var effect = base.DeviceData.parameterNvr.set.config.effect;
                 base.DeviceData.parameterNvr.set.config.mode[effect].set_bool_direction(wise);
 
                 var json = ParameterNvrToDeviceTemp();
@@ -450,7 +450,7 @@ namespace DraraNo.GTool.Dev
         {
             get
             {
-                var effect = (byte)base.DeviceData.parameterNvr.set.config.effect;
+                var effect = base.DeviceData.parameterNvr.set.config.effect;
                 if (base.DeviceData.parameterNvr.set.config.mode[effect].get_bool_colorMode())
                 {
                     return LedEffect.COLORFULL;
@@ -463,7 +463,7 @@ namespace DraraNo.GTool.Dev
             LedEffect led = effect.Parse<LedEffect>();
             if (led != LedEffect)
             {
-                var byteEffect = (byte)base.DeviceData.parameterNvr.set.config.effect;
+                var byteEffect = base.DeviceData.parameterNvr.set.config.effect;
                 if (led == LedEffect.COLORFULL)
                 {
                     base.DeviceData.parameterNvr.set.config.mode[byteEffect].set_bool_colorMode(true);
@@ -486,7 +486,7 @@ namespace DraraNo.GTool.Dev
         {
             get
             {
-                var effect = (byte)base.DeviceData.parameterNvr.set.config.effect;
+                var effect = base.DeviceData.parameterNvr.set.config.effect;
                 return base.DeviceData.parameterNvr.set.config.mode[effect].get_speed();
             }
         }
@@ -494,7 +494,7 @@ namespace DraraNo.GTool.Dev
         {
             if (iValue != LightSpeed)
             {
-                var effect = (byte)base.DeviceData.parameterNvr.set.config.effect;
+                var effect = base.DeviceData.parameterNvr.set.config.effect;
                 base.DeviceData.parameterNvr.set.config.mode[effect].set_speed(iValue.ToByte());
 
                 var json = ParameterNvrToDeviceTemp();
@@ -509,7 +509,7 @@ namespace DraraNo.GTool.Dev
         private List<ColorInfo> GetColorList()
         {
             var lstColor = new List<ColorInfo>();
-            var effect = (byte)base.DeviceData.parameterNvr.set.config.effect;
+            var effect = base.DeviceData.parameterNvr.set.config.effect;
             lstColor.Add(new ColorInfo()
             {
                 R = base.DeviceData.parameterNvr.set.config.mode[effect].get_colorTab(0),
@@ -522,7 +522,7 @@ namespace DraraNo.GTool.Dev
         {
             if (colors.JsonSerialize() != GetColorList().JsonSerialize())
             {
-                var effect = (byte)base.DeviceData.parameterNvr.set.config.effect;
+                var effect = base.DeviceData.parameterNvr.set.config.effect;
                 if (base.DeviceData.parameterNvr.set.config.mode[effect].get_bool_colorMode())
                 {
                     base.DeviceData.parameterNvr.set.config.mode[effect].set_bool_colorMode(false);

@@ -202,7 +202,7 @@ namespace GToolBase.Option.BeiYing
 
         public static IEnumerable<MacroInfo> _GetMacroList(int buttonData, byte[] Macros)
         {
-            int macroIndex = ((buttonData & 0xff00) >> 8);
+            int macroIndex = buttonData.GetSecondBytePair();
 
             byte[] currentMacro = Macros.Skip(macroIndex * 510).Take(510).ToArray();
 

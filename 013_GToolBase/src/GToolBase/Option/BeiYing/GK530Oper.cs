@@ -108,7 +108,7 @@ namespace GToolBase.Option.BeiYing
 
         public bool TrySetMacro(string macro_name, out int macroIndex)
         {
-            var indexs = DeviceData.Matrix.Where(i => BeiYingDataConverter.GetFirstBytePair(i) == 112)
+            var indexs = DeviceData.Matrix.Where(i => BeiYingDataConverter.GetFirstBytePair(i) == (int)BeiYingButtonDataType.MACRO)
                 .Select(i => BeiYingDataConverter.GetSecondBytePair(i) - 1);
             for (var i = 0; i < DeviceData.MacroNames.Length; i++)
             {

@@ -42,7 +42,7 @@ namespace GToolBase.Option.BeiYing
         }
         public int GetMacroIndex(int buttonData)
         {
-            if (BeiYingDataConverter.GetFirstBytePair(buttonData) == 112)
+            if (BeiYingDataConverter.GetFirstBytePair(buttonData) == (int)BeiYingButtonDataType.MACRO)
             {
                 return BeiYingDataConverter.GetSecondBytePair(buttonData) - 1;
             }
@@ -107,7 +107,7 @@ namespace GToolBase.Option.BeiYing
 
         public bool TrySetMacro(string macro_name, out int macroIndex)
         {
-            var exsitMacroIndexs = DeviceData.Matrix.Where(b => BeiYingDataConverter.GetFirstBytePair(b) == 112).Select(d => BeiYingDataConverter.GetSecondBytePair(d) - 1);
+            var exsitMacroIndexs = DeviceData.Matrix.Where(b => BeiYingDataConverter.GetFirstBytePair(b) == (int)BeiYingButtonDataType.MACRO).Select(d => BeiYingDataConverter.GetSecondBytePair(d) - 1);
             for (var j = 0; j < DeviceData.MacroNames.Length; j++)
             {
                 if (DeviceData.MacroNames[j] == macro_name)

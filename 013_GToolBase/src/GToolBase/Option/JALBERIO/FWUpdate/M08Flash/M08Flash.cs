@@ -246,8 +246,7 @@ namespace GToolBase.Option.JALBERIO.FWUpdate.M08Flash
             }
             var data = System.IO.File.ReadAllBytes(filePath);
             var baseData = HandleFirmwareBaseData(data);
-            var result = HandleFirmwareUpdateDatas(baseData);
-            return result;
+            return HandleFirmwareUpdateDatas(baseData);
         }
 
         private List<byte[]> HandleFirmwareBaseData(byte[] baseData)
