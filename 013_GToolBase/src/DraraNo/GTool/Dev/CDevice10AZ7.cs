@@ -19,10 +19,10 @@ namespace DraraNo.GTool.Dev
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public override void DeviceDataCheck()
         {
-            if (WriteUSBHID(1, 4, iDelayNormal))
+            if (WriteUSBHID(USB_VENDOR_CMD_STATE, USB_REP_ID, iDelayNormal))
             {
                 byte[] dataByte2 = CToolClassLib.StructDeal.CStructDeal.StructToBytes(parameterNvrDeviceAll);
-                Report report2 = new USBHIDControl.WindowsUSBAPI.Report(0x43, dataByte2);
+                Report report2 = new USBHIDControl.WindowsUSBAPI.Report(USB_VENDOR_RW_NVR_ALL_DATA, dataByte2);
                 if (HidD_GetFeatureReport(G_HidDeviceObject, ref report2, dataByte2.Length) == true)
                 {
                     parameterNvrDeviceAll = (TMain_ParameterNvrAll)CToolClassLib.StructDeal.CStructDeal.BytesToStruct(dataByte2, typeof(TMain_ParameterNvrAll));
@@ -54,7 +54,7 @@ namespace DraraNo.GTool.Dev
                 {
                     DeviceData.parameterNvr.checksum = LIGHT_TEMP_ENABLE_PSW;
                     byte[] dataByte2 = CToolClassLib.StructDeal.CStructDeal.StructToBytes(DeviceData.parameterNvr);
-                    Report report2 = new USBHIDControl.WindowsUSBAPI.Report(0x20, dataByte2);
+                    Report report2 = new USBHIDControl.WindowsUSBAPI.Report(USB_VENDOR_S_CONFIG_TEMP_DATA, dataByte2);
                     HidD_SetFeatureReport(G_HidDeviceObject, ref report2, 0);
                 }
                 return new JsonResult();
@@ -84,7 +84,7 @@ namespace DraraNo.GTool.Dev
                 {
                     Boolean isDirty = false;
                     int try2count = 0;
-                    while (WriteUSBHID(2, 4, iDelayNormal) == false)
+                    while (WriteUSBHID(USB_VENDOR_CMD_UPDATE_START, USB_REP_ID, iDelayNormal) == false)
                     {
                         Thread.Sleep(2000);
                         try2count++;
@@ -112,7 +112,7 @@ namespace DraraNo.GTool.Dev
                     }
                     if ((isDirty == false) || (WriteParameter(parameterNvrDeviceAll) == true))
                     {
-                        for (int i = 0; i < 8; i++)
+                        for (int i = 0; i < MAIN_PARAMETER_PROFILE_KEY_NUM; i++)
                         {
                             if (CToolClassLib.StructDeal.CStructDeal.serializeObjToStr(DeviceData.parameter.button[i]).Equals(CToolClassLib.StructDeal.CStructDeal.serializeObjToStr(parameterDevice[CurDevInFile].button[i])) == false)
                             {
@@ -121,7 +121,7 @@ namespace DraraNo.GTool.Dev
                         }
                         parameterDevice[CurDevInFile] = DeviceData.parameter.ToCloning();
                     }
-                    WriteUSBHID(7, 4, iDelayNormal);
+                    WriteUSBHID(USB_VENDOR_CMD_UPDATE_END, USB_REP_ID, iDelayNormal);
 
 
                     ProfileInfo<DeviceAZ7_T> profLoad = ProfileLoad(iFileIndex);

@@ -39,10 +39,10 @@ namespace DraraNo.GTool.Dev
                 }
                 ILoggerLib.CILogger.Logger?.LogDebug(CUSBDevice.LOG_TAG, "srcData=" + readDataTemp[0]);
                 uint fileIndex = 0;
-                uint fileIndexOffset = fileIndex * 65536u;
+                uint fileIndexOffset = fileIndex * EEPROM_PROFILE_DATA_SIZE;
                 // 读取NVR参数
                 byte[] dstDataNvr = CStructDeal.StructToBytes(parameterNvrDevice[fileIndex]);
-                ReadParameter(fileIndexOffset + 65536u, dstDataNvr, Marshal.SizeOf(typeof(TMain_ParameterNvr)));
+                ReadParameter(fileIndexOffset + EEPROM_CONFIG_DATA_SADDR, dstDataNvr, Marshal.SizeOf(typeof(TMain_ParameterNvr)));
                 parameterNvrDevice[fileIndex] = (TMain_ParameterNvr)CStructDeal.BytesToStruct(dstDataNvr, typeof(TMain_ParameterNvr));
                 // 读取大图数据
                 byte[] dstDataUserMode = CStructDeal.StructToBytes(parameterUserModeDevice[fileIndex]);
@@ -212,11 +212,11 @@ namespace DraraNo.GTool.Dev
 
                             DeviceData.parameterNvr.checksum = CalcChecksum(DeviceData.parameterNvr, (ushort)(Marshal.SizeOf(typeof(TMain_ParameterNvr)) - sizeof(ushort)));
 
-                            if (EraseSectorParameter(65536u))
+                            if (EraseSectorParameter(EEPROM_CONFIG_DATA_SADDR))
                             {
                                 // NVR
                                 byte[] pDataSrc = CStructDeal.StructToBytes(DeviceData.parameterNvr);
-                                WriteParameter(65536u, (ushort)Marshal.SizeOf(typeof(TMain_ParameterNvr)), pDataSrc, true);
+                                WriteParameter(EEPROM_CONFIG_DATA_SADDR, (ushort)Marshal.SizeOf(typeof(TMain_ParameterNvr)), pDataSrc, true);
                             }
                             parameterNvrDevice[index] = DeviceData.parameterNvr.ToCloning();
                         }
@@ -267,7 +267,7 @@ namespace DraraNo.GTool.Dev
                             while (iLen > 0)
                             {
                                 // 强制写入宏对比
-                                ushort iTransLen = (ushort)(iLen >= 4096u ? 4096u : iLen);
+                                ushort iTransLen = (ushort)(iLen >= EEPROM_SECTOR_SIZE ? EEPROM_SECTOR_SIZE : iLen);
                                 byte[] parameterData = new byte[iTransLen];
                                 Array.Copy(Parameter, dstOffset, parameterData, 0, iTransLen);
                                 byte[] parameterDataDevice = new byte[iTransLen];

@@ -171,7 +171,7 @@ namespace DraraNo.GTool.Dev
                         if (iTryCnt == 2) break;
                     }
                     uint iFileIndexTem = iFileIndex.ToByte();
-                    uint addressOffset = iFileIndexTem * 65536u;
+                    uint addressOffset = iFileIndexTem * EEPROM_PROFILE_DATA_SIZE;
                     DeviceKMB_T deviceKMBData = (DeviceKMB_T)deviceData;
 
                     // 强制写入颜色配置（配置中的颜色配置可能出现被覆盖，导致虚拟屏上的颜色与实体的颜色不对应，因此需要在强制写入之前，更新颜色配置）
@@ -183,10 +183,10 @@ namespace DraraNo.GTool.Dev
                         deviceKMBData.parameterNvr.checksum = CDeviceKMBInfo.CalcChecksum(deviceKMBData.parameterNvr,
                             (ushort)(Marshal.SizeOf(typeof(TMain_ParameterNvr))
                             - sizeof(ushort)), Device);
-                        if (EraseSectorParameter(addressOffset + 65536u))
+                        if (EraseSectorParameter(addressOffset + EEPROM_CONFIG_DATA_SADDR))
                         {
                             byte[] Parameter_temp = CStructDeal.StructToBytes(deviceKMBData.parameterNvr);
-                            WriteParameter(addressOffset + 65536u,
+                            WriteParameter(addressOffset + EEPROM_CONFIG_DATA_SADDR,
                                 (ushort)Marshal.SizeOf(typeof(TMain_ParameterNvr)), Parameter_temp, true);
                         }
 
@@ -225,7 +225,7 @@ namespace DraraNo.GTool.Dev
                         while (iLen > 0)
                         {
                             // 强制写入宏对比
-                            ushort iTransLen = (ushort)(iLen >= 4096u ? 4096u : iLen);
+                            ushort iTransLen = (ushort)(iLen >= EEPROM_SECTOR_SIZE ? EEPROM_SECTOR_SIZE : iLen);
                             byte[] parameterData = new byte[iTransLen];
                             Array.Copy(Parameter, dstOffset, parameterData, 0, iTransLen);
                             byte[] parameterDataDevice = new byte[iTransLen];
