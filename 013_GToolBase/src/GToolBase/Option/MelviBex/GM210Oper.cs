@@ -152,7 +152,7 @@ namespace GToolBase.Option.MelviBex
                         RepeatCount = repeatCount
                     };
                     Utils.CleanMacroData(buttonSetting, key_id);
-                    if (Utils.GetCurMacroDataSize(buttonSetting) + 16 + temp.Content.Count > 512)
+                    if (Utils.GetCurMacroDataSize(buttonSetting) + MacroConstraint.MacroNameSize + temp.Content.Count > MacroConstraint.MacroDataSize)
                     {
                         return false;
                     }
@@ -356,9 +356,9 @@ namespace GToolBase.Option.MelviBex
 
                         DPIType = v.Name.Parse<DPIType>(),
                         DpiValue = DeviceData.DPIInfo.DPIValues[v.Value].ToInt32(),
-                        MaxDpiValue = 6400,
-                        MinDpiValue = 200,
-                        DpiStep = 50,
+                        MaxDpiValue = (int)DataAttributes.DPI_MAX,
+                        MinDpiValue = (int)DataAttributes.DPI_MIN,
+                        DpiStep = (int)DataAttributes.DPI_STEP,
 
                         isChecked = DeviceData.DPIInfo.CurDPI == v.Value,
                         isEnable = DeviceData.DPIInfo.CurDPI == v.Value,
@@ -625,7 +625,7 @@ namespace GToolBase.Option.MelviBex
             {
                 modifyKey |= (byte)h.ConvertTo();
             }
-            return new ButtonValue(2, modifyKey, (byte)hotKeyInfo.WinKey, 0)
+            return new ButtonValue(DataAttributes.KEY_TYPE_KEYBOARD, modifyKey, (byte)hotKeyInfo.WinKey, 0)
             {
                 buttonValueType = MacroType.组合键
             };
