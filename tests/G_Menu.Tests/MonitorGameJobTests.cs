@@ -142,6 +142,7 @@ namespace G_Menu.Tests
         public async Task TheMonitorsSavedAssociationTimerAndHotKeyAreReadBackAfterDetection()
         {
             string me = Process.GetCurrentProcess().ProcessName;
+            await Redetect(); // outlasts the return to the saved settings that a game switch's end starts in the background
             await host.Call("/GtoolHub", "DeviceChange", "DeviceChange", "LANRALIN");
             await host.Call("/GMenuHub", "GetGameSync", "GameSync");
             await host.Call("/GMenuHub", "GameModeSet", "GameSync", me, "2");
