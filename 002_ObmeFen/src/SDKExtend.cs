@@ -177,18 +177,9 @@ namespace ObmeFen
             // buffer carries the query input.
             IntPtr tempValueBuffer = CreateVoidPtr();
             IntPtr tempExtraValueBuffer = getExtraValueBuffer == null ? CreateVoidPtr() : CreateVoidPtr(getExtraValueBuffer);
-            try
-            {
-                DllWrapper.PropertyControl(devInfo, propertyName, ref tempValueBuffer, ref tempExtraValueBuffer, 0).ResultHandle();
-                // Copies all 1024 bytes, so the trailing zeros that terminate the text come back with
-                // it.
-                return GetBytesFromIntPtr(tempValueBuffer);
-            }
-            finally
-            {
-                Marshal.FreeHGlobal(tempValueBuffer);
-                Marshal.FreeHGlobal(tempExtraValueBuffer);
-            }
+            // Copies all 1024 bytes, so the trailing zeros that terminate the text come back with
+            // it.
+            return PropertyControl(devInfo, propertyName, tempValueBuffer, tempExtraValueBuffer, 0);
         }
 
         internal static byte[] GetPropertyValue<T>(DEVICEINFO devInfo, string propertyName, T t) where T : struct
@@ -196,16 +187,7 @@ namespace ObmeFen
             IntPtr tempValueBuffer = CreateVoidPtr();
             // Marshals the struct into fresh unmanaged memory to serve as the extra input.
             IntPtr tempExtraValueBuffer = t.ConvertToIntPtr();
-            try
-            {
-                DllWrapper.PropertyControl(devInfo, propertyName, ref tempValueBuffer, ref tempExtraValueBuffer, 0).ResultHandle();
-                return GetBytesFromIntPtr(tempValueBuffer);
-            }
-            finally
-            {
-                Marshal.FreeHGlobal(tempValueBuffer);
-                Marshal.FreeHGlobal(tempExtraValueBuffer);
-            }
+            return PropertyControl(devInfo, propertyName, tempValueBuffer, tempExtraValueBuffer, 0);
         }
 
         public static void SetPropertyValue(DEVICEINFO devInfo, string propertyName, byte[] getValueBuffer, byte[] getExtraValueBuffer)
@@ -214,29 +196,31 @@ namespace ObmeFen
             // A write with no extra value passes IntPtr.Zero, whereas a read passes a zeroed
             // buffer.
             IntPtr tempExtraValueBuffer = getExtraValueBuffer == null ? IntPtr.Zero : CreateVoidPtr(getExtraValueBuffer);
-            try
-            {
-                DllWrapper.PropertyControl(devInfo, propertyName, ref tempValueBuffer, ref tempExtraValueBuffer, 1).ResultHandle();
-            }
-            finally
-            {
-                Marshal.FreeHGlobal(tempValueBuffer);
-                Marshal.FreeHGlobal(tempExtraValueBuffer);
-            }
+            PropertyControl(devInfo, propertyName, tempValueBuffer, tempExtraValueBuffer, 1);
         }
 
         public static void SetPropertyValue<T>(DEVICEINFO devInfo, string propertyName, byte[] getValueBuffer, T t) where T : struct
         {
             IntPtr tempValueBuffer = CreateVoidPtr(getValueBuffer);
             IntPtr tempExtraValueBuffer = t.ConvertToIntPtr();
+            PropertyControl(devInfo, propertyName, tempValueBuffer, tempExtraValueBuffer, 1);
+        }
+
+        /// <summary>
+        /// Reads (rOrW 0) or writes (1) the property through the driver and frees both buffers; a read
+        /// answers the value buffer's bytes.
+        /// </summary>
+        private static byte[] PropertyControl(DEVICEINFO devInfo, string propertyName, IntPtr valueBuffer, IntPtr extraValueBuffer, byte rOrW)
+        {
             try
             {
-                DllWrapper.PropertyControl(devInfo, propertyName, ref tempValueBuffer, ref tempExtraValueBuffer, 1).ResultHandle();
+                DllWrapper.PropertyControl(devInfo, propertyName, ref valueBuffer, ref extraValueBuffer, rOrW).ResultHandle();
+                return rOrW == 0 ? GetBytesFromIntPtr(valueBuffer) : null;
             }
             finally
             {
-                Marshal.FreeHGlobal(tempValueBuffer);
-                Marshal.FreeHGlobal(tempExtraValueBuffer);
+                Marshal.FreeHGlobal(valueBuffer);
+                Marshal.FreeHGlobal(extraValueBuffer);
             }
         }
 
