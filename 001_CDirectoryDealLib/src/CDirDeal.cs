@@ -252,10 +252,7 @@ namespace CDirectoryDealLib
                     System.IO.File.Delete(destFilePath);
                 }
 
-                if (System.IO.File.Exists(sSrcFilePath))
-                {
-                    System.IO.File.Move(sSrcFilePath, destFilePath);
-                }
+                System.IO.File.Move(sSrcFilePath, destFilePath);
 
                 return true;
             }
@@ -283,11 +280,8 @@ namespace CDirectoryDealLib
                     System.IO.File.Delete(destFilePath);
                 }
 
-                if (System.IO.File.Exists(sSrcFilePath))
-                {
-                    string newDestFile = System.IO.Path.GetDirectoryName(destFilePath) + @"\" + System.IO.Path.GetFileName(sSrcFilePath);
-                    System.IO.File.Copy(sSrcFilePath, newDestFile, true);
-                }
+                string newDestFile = System.IO.Path.GetDirectoryName(destFilePath) + @"\" + System.IO.Path.GetFileName(sSrcFilePath);
+                System.IO.File.Copy(sSrcFilePath, newDestFile, true);
 
                 return true;
             }
