@@ -45,7 +45,6 @@ namespace CStorageLib.XMLConfig
                 {
                     XmlSerializer xrs = new XmlSerializer(obj.GetType());
                     obj = (T)xrs.Deserialize(sr);
-                    sr.Close();
                 }
             }
 
@@ -138,7 +137,6 @@ namespace CStorageLib.XMLConfig
                 using (StreamWriter sw = File.CreateText(sConfigFileNameTmp))
                 {
                     xs.Serialize(sw, obj);
-                    sw.Close();
                 }
             }
         }
