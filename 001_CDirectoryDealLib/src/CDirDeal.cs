@@ -280,8 +280,7 @@ namespace CDirectoryDealLib
                     System.IO.File.Delete(destFilePath);
                 }
 
-                string newDestFile = System.IO.Path.GetDirectoryName(destFilePath) + @"\" + System.IO.Path.GetFileName(sSrcFilePath);
-                System.IO.File.Copy(sSrcFilePath, newDestFile, true);
+                System.IO.File.Copy(sSrcFilePath, destFilePath, true);
 
                 return true;
             }

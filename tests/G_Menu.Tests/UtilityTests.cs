@@ -63,6 +63,31 @@ namespace G_Menu.Tests
         }
 
         [Fact]
+        public void AnUpgradeEntryAddedToTheXMLIsFoundAndReadBack()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xml");
+            File.WriteAllText(file, "<Upgrade />");
+            CXMLUpgrade entry = new CXMLUpgrade { FileName = "G_Menu.dll", Version = "1.2", Size = "10", dateTime = "2026-12-19", updateFlag = false };
+
+            CXMLProduce.AddXMLNode(file, entry);
+
+            Assert.True(CXMLProduce.XMLNodeJudgeExist(file, entry));
+            Assert.False(((CXMLUpgrade)CXMLProduce.SelectXML(file)["G_Menu.dll"]).updateFlag);
+        }
+
+        [Fact]
+        public void AReplacedFileHoldsTheSource()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            string source = Path.Combine(dir, "new.txt"), destination = Path.Combine(dir, "old.txt");
+            File.WriteAllText(source, "new");
+            File.WriteAllText(destination, "old");
+
+            Assert.True(CDirDeal.replaceFile(source, destination));
+            Assert.Equal("new", File.ReadAllText(destination));
+        }
+
+        [Fact]
         public void AShortcutThatDoesNotExistHasAnEmptyTarget()
         {
             Assert.Equal(string.Empty, CFilePath.getShortCutTargetPath(Path.Combine(Path.GetTempPath(), "no-such-shortcut.lnk")));

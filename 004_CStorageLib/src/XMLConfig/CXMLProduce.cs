@@ -39,7 +39,7 @@ namespace CStorageLib.XMLConfig
                         foreach (PropertyInfo prop in upgradeProps)
                         {
                             if (elem_FileInfo.Name.Equals(prop.Name))
-                                prop.SetValue(CXMLUpgrade_t, elem_FileInfo.InnerText, null);
+                                prop.SetValue(CXMLUpgrade_t, Convert.ChangeType(elem_FileInfo.InnerText, prop.PropertyType), null);
                         }
                     }
 
@@ -65,7 +65,7 @@ namespace CStorageLib.XMLConfig
             foreach (PropertyInfo prop in upgradeProps)
             {
                 XmlNode node1 = docXML.CreateElement(prop.Name);                //添加的节点
-                node1.InnerText = (string)prop.GetValue(CXMLUpgrade_c, null);
+                node1.InnerText = Convert.ToString(prop.GetValue(CXMLUpgrade_c, null));
                 node.AppendChild(node1);
             }
 
