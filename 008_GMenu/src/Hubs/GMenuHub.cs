@@ -71,9 +71,9 @@ namespace G_Menu.Hubs
         /// <returns></returns>
         public async Task GMenuDetection()
         {
+            var device = EquimentBase.Device;
             try
             {
-                var device = EquimentBase.Device;
                 EquimentBase.Device = Device_E.LANRALIN;
                 await StartClient.All.SendAsync("GMenuDetection", ConvertExtender.JsonSerialize(new JsonResult()
                 {
@@ -95,7 +95,7 @@ namespace G_Menu.Hubs
             }
             catch (Exception ex)
             {
-
+                EquimentBase.Device = device;
                 ThrowError(ex, "revice", "GMenuDetection", "");
             }
         }
@@ -115,10 +115,16 @@ namespace G_Menu.Hubs
                 {
 
                     DetectionFlg = true;
-                    result = DisPlayBase.GetDisPlayList();
-                    result.RequestId = "GMenuTest";
-                    await StartClient.All.SendAsync("revice", ConvertExtender.JsonSerialize(result));
-                    DetectionFlg = false;
+                    try
+                    {
+                        result = DisPlayBase.GetDisPlayList();
+                        result.RequestId = "GMenuTest";
+                        await StartClient.All.SendAsync("revice", ConvertExtender.JsonSerialize(result));
+                    }
+                    finally
+                    {
+                        DetectionFlg = false;
+                    }
                 }
                 else
                 {
