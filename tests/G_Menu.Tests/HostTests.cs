@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net.NetworkInformation;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -82,6 +83,15 @@ namespace G_Menu.Tests
             JObject result = await host.Call("/GMenuHub", "GMenuDetection", "GMenuDetection");
 
             Assert.Equal(0, (int)result["err_code"]);
+        }
+
+        [Fact]
+        public async Task TheMacAddressIsThatOfAnEthernetAdapter()
+        {
+            JObject result = await host.Call("/GtoolHub", "GetMacAddress", "GetMacAddress");
+
+            bool ethernet = NetworkInterface.GetAllNetworkInterfaces().Any(n => n.NetworkInterfaceType == NetworkInterfaceType.Ethernet);
+            Assert.Equal(ethernet, ((string)result["Tag"]).Length > 0);
         }
 
         [Fact]

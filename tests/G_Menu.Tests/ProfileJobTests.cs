@@ -38,6 +38,8 @@ namespace G_Menu.Tests
             string[] renamed = await Profiles();
             Assert.Contains("Play", renamed);
             Assert.DoesNotContain("Work", renamed);
+            await host.Call("/GtoolHub", "ProfileRename", "revice", "Play", "Play");
+            Assert.Contains("Play", await Profiles());
 
             // the mouse has two onboard slots; giving the other slot a new profile leaves the current one as it is
             await host.Call("/GtoolHub", "ProfileUpdate", "revice", "1", "Spare");
@@ -129,10 +131,12 @@ namespace G_Menu.Tests
             JObject package = await host.Call("/GtoolHub", "DiscoverPackage", "DiscoverPackage", new JArray(entry).ToString(), "share");
             JObject unpacked = await host.Call("/GtoolHub", "DiscoverUnpack", "DiscoverUnpack", (string)package["Tag"]);
             JToken file = unpacked["Tag"].First(d => (string)d["DeviceName"] == "KEYBOARD_GARNET");
-            JObject taken = await host.Call("/GtoolHub", "DiscoverFile", "receive", new JArray($"{file["EquipmentName"]},{file["FacturerName"]},KEYBOARD_GARNET,{file["file_name"]},{shared}").ToString());
+            string taking = $"{file["EquipmentName"]},{file["FacturerName"]},KEYBOARD_GARNET,{file["file_name"]},";
+            JObject taken = await host.Call("/GtoolHub", "DiscoverFile", "receive", new JArray(taking + shared + "Copy", taking + shared).ToString());
 
             Assert.Equal(shared, (string)taken["Tag"]["KEYBOARD_GARNET"]);
             Assert.Contains(shared, await Profiles());
+            Assert.Contains(shared + "Copy", await Profiles());
         }
 
         [Fact]

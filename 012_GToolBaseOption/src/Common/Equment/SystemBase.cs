@@ -386,7 +386,7 @@ namespace GToolBase.Option.Common.Equment
                 }
                 //导出文件
                 GetEqument(info.Device).DiscoverFile(source, target);
-                dic.Add(info.Device, target.GetFileNameWithoutExtension());
+                dic[info.Device] = target.GetFileNameWithoutExtension();
             }
 
             return new JsonResult() { Tag = dic };
@@ -566,7 +566,7 @@ namespace GToolBase.Option.Common.Equment
                 string name = adapter.Name;
                 string description = adapter.Description;
                 NetworkInterfaceType type = adapter.NetworkInterfaceType;
-                if (name.IndexOf("本地连接") >= 0)
+                if (name.IndexOf("本地连接") >= 0 || type == NetworkInterfaceType.Ethernet)
                 {
                     byte[] bytes = adapter.GetPhysicalAddress().GetAddressBytes();
                     for (int i = 0; i < bytes.Length; i++)

@@ -585,7 +585,7 @@ namespace GtoolBase.GTool.Dev
           
             Profile.file_name = FilePathConfig.DefaultFile(Device, new_name);
             ProfileSave(true);
-            return ProfileDel(old_name);
+            return string.Equals(old_name, new_name, StringComparison.OrdinalIgnoreCase) ? GetProlist() : ProfileDel(old_name);
 
         }
         /// <summary>
