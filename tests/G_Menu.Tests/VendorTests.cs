@@ -1,4 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
+using BeiYingUSBLib.Data.Entities;
+using GToolBase.Entity;
+using GToolBase.Option.BeiYing;
 using IxleRel;
 using IxleRel.Data;
 using IxleRel.Data.Entities;
@@ -18,6 +22,25 @@ namespace G_Menu.Tests
 
             Assert.True(Utils.ResultHandle(DllWrapper.Device_Get_Current_CPI_Gear(out uint gear)));
             Assert.Equal(3u, gear);
+        }
+
+        [Fact]
+        public void ABeiYingMacroIsReadBackAsItIsWritten()
+        {
+            MacroList written = new MacroList
+            {
+                macros_list = new List<MacroInfo>
+                {
+                    new MacroInfo { MacroEquipment = MacroEquipment.KeyBoard, MacroAction = MacroAction.Dowm, uUsagePageID = 4, DelayTime = 300 },
+                    new MacroInfo { MacroEquipment = MacroEquipment.Mouse, MacroAction = MacroAction.Up, uUsagePageID = 1, DelayTime = 300 },
+                }
+            };
+
+            List<MacroInfo> read = BeiYingDataConverter.GetMacroList((int)BeiYingButtonDataType.MACRO, BeiYingDataConverter.ConvertMacroListToBytes(written)).macros_list;
+
+            Assert.Equal(written.macros_list.Select(m => (m.MacroEquipment, m.MacroAction, m.uUsagePageID)), read.Select(m => (m.MacroEquipment, m.MacroAction, m.uUsagePageID)));
+            // each action is stored with the delay that follows it
+            Assert.Equal(300, read[0].DelayTime);
         }
 
         [Fact]

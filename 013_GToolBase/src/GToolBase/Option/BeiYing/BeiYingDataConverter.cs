@@ -206,7 +206,7 @@ namespace GToolBase.Option.BeiYing
 
             byte[] currentMacro = Macros.Skip(macroIndex * 510).Take(510).ToArray();
 
-            for (int i = 2; i + 2 < currentMacro.Length; i += 3)
+            for (int i = 2; i + 2 < currentMacro.Length && i < 2 + currentMacro[1] * 3; i += 3)
             {
                 yield return GetMacro(currentMacro[i], currentMacro[i + 1], currentMacro[i + 2]);
             }
@@ -215,7 +215,7 @@ namespace GToolBase.Option.BeiYing
         public static MacroInfo GetMacro(byte macroActionByte1, byte macroActionByte2, byte macroActionByte3)
         {
             MacroInfo macroInfo = new MacroInfo();
-            macroInfo.DelayTime = ((macroActionByte1 | 0xffff) << 8) | (macroActionByte2);
+            macroInfo.DelayTime = ((macroActionByte1 & 0x0f) << 8) | (macroActionByte2);
             macroInfo.MacroAction = ((macroActionByte1 & 0x80) == 0x80) ? MacroAction.press : MacroAction.key;
             macroInfo.uUsagePageID = (ushort)macroActionByte3;
             macroInfo.MacroEquipment = GetMacroEquipment(macroActionByte1);
@@ -226,7 +226,7 @@ namespace GToolBase.Option.BeiYing
         {
             try
             {
-                return (MacroActionButtonType)((macroActionByte1 >> 4) & 0xF);
+                return (MacroActionButtonType)((macroActionByte1 >> 4) & 0x7);
             }
             catch (Exception)
             {
@@ -245,10 +245,10 @@ namespace GToolBase.Option.BeiYing
                 case MacroActionButtonType.RightClick:
                 case MacroActionButtonType.WheelClick:
                 case MacroActionButtonType.BackwardsTravel:
-                    return MacroEquipment.keyboard;
+                    return MacroEquipment.mouse;
                 case MacroActionButtonType.Key:
                 case MacroActionButtonType.Media:
-                    return MacroEquipment.mouse;
+                    return MacroEquipment.keyboard;
                 default:
                     return MacroEquipment.unused;
             }
