@@ -255,7 +255,7 @@ namespace GToolBase.Option.LANRALIN
             GameModeInfo gameModeInfo = DDCHelAPIOper.DeviceLANRALIN_T.GameModeInfo;
 
             #region PP屏型号识别
-            if (DDCHelAPIOper.SupportInfos.FindIndex(x => x.Name == StandardGMenuSupportFun_E.DCBModel.ToString()) > 0)
+            if (DDCHelAPIOper.SupportInfos.FindIndex(x => x.Name == StandardGMenuSupportFun_E.DCBModel.ToString()) >= 0)
             {
                 List<EnumItem> list = EnumExtender.GetDatas(typeof(DCBModel));
                 DDCHelAPIOper.DeviceLANRALIN_T.GameModeInfo.DCBModel.Value = 0;
